@@ -1,0 +1,42 @@
+/*
+ * A destructible brick. ApplyDamage plays its particles, freezes and hides it, turns off its
+ * collider, bumps the shared BrickCount.count and removes the object after half a second. Hitting
+ * anything sends that object 4 damage and schedules the same removal.
+ */
+using UnityEngine;
+using System.Collections;
+
+public class Brick : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	public void ApplyDamage(float damage){
+		ParticleSystem ps = GetComponent<ParticleSystem>();
+		ps.Play();
+		Rigidbody r = GetComponent<Rigidbody>();
+		r.freezeRotation = true;
+		r.isKinematic = true;
+		(GetComponent<MeshRenderer>() as Renderer).enabled = false;
+		GetComponent<Collider>().enabled = false;
+		StartCoroutine(destoryBody());
+		BrickCount.count++;
+	}
+
+	IEnumerator destoryBody() {
+		yield return new WaitForSeconds(0.5f);
+		Destroy(this.gameObject);
+	}
+
+	void OnCollisionEnter(Collision c){
+		Debug.Log("Brick:" + c.gameObject.name);
+		c.gameObject.SendMessage("ApplyDamage",new Damage((float)4,this),SendMessageOptions.DontRequireReceiver);
+		StartCoroutine(destoryBody());
+	}
+}

@@ -1,0 +1,7 @@
+/*
+ * An empty MonoBehaviour with no fields or methods of its own.
+ */
+using UnityEngine;
+
+public class ElevatorCrushCollider : MonoBehaviour {
+}

@@ -1,0 +1,7 @@
+/*
+ * Declares an empty MonoBehaviour component with no fields or behaviour.
+ */
+using UnityEngine;
+
+public class FSMBaseObject : MonoBehaviour {
+}

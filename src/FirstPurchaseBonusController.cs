@@ -1,0 +1,22 @@
+/*
+ * Lets a close button or message remove the popup by destroying its whole game object through
+ * OnClose.
+ */
+using UnityEngine;
+
+public class FirstPurchaseBonusController : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void OnClose(){
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SetSensitivityHelper : MonoBehaviour {
+	
+	public float sensitivity = 0.5F;
+	// Use this for initialization
+	void Start () {
+		GameSetting.GetInstance().playerConfiguration.sensitivity = sensitivity;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class Shooter : MonoBehaviour {
+	private Camera mainCamera;
+	
+	void Start() {
+		mainCamera = Camera.main;
+	}
+	
+	
+	// Update is called once per frame
+	void Update() {
+		if(Input.GetMouseButtonDown(0)) {
+			Vector2 screenPoint = new Vector2(Screen.width*0.5f, Screen.height*0.5f);
+			Ray ray = mainCamera.ScreenPointToRay(screenPoint);
+			
+			GameObject projectal = (GameObject)GameObject.CreatePrimitive(PrimitiveType.Sphere);
+			Transform projectalTransform = projectal.transform;
+			
+			Rigidbody rigidbody = projectal.AddComponent<Rigidbody>();
+			projectal.renderer.useLightProbes = true;
+			projectal.AddComponent<ProjectileCollider>();
+			
+			projectalTransform.position = ray.origin + ray.direction * 0.5f;
+			
+			projectalTransform.localScale *= 0.25f;
+			
+			rigidbody.AddForce(ray.direction * 1500f);
+			projectal.tag = "Respawn";
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class SnipUISwitcher : MonoBehaviour 
+{
+    private MODE _mode;
+    public MODE mode
+    {
+        get { return _mode; }
+        set
+        {
+            _mode = value;
+            if (_mode == MODE.UP)
+            {
+                rate = 1;
+            }
+            else if (_mode == MODE.DOWN)
+            {
+                rate = 0;
+            }
+        }
+    }
+
+    public float distance = 30.948f;
+
+    public float rate;
+
+    public Transform block;
+    public UISwitcherBg switcherBg;
+
+    private int rateAnimationMode;
+    private float lastCheckTime;
+
+    public GameObject eventListener;
+    public string eventFuncName;
+
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+
+    void LateUpdate()
+    {
+        if (rateAnimationMode == 2)
+        {
+            rate += (Time.realtimeSinceStartup - lastCheckTime) * 5f;
+            lastCheckTime = Time.realtimeSinceStartup;
+            if (rate >= 1)
+            {
+                rate = 1;
+                rateAnimationMode = 0;
+            }
+        }
+        else if (rateAnimationMode == 1)
+        {
+            rate -= (Time.realtimeSinceStartup - lastCheckTime) * 5f;
+            lastCheckTime = Time.realtimeSinceStartup;
+            if (rate <= 0)
+            {
+                rate = 0;
+                rateAnimationMode = 0;
+            }
+        }
+
+        switcherBg.rate = 1 - rate;
+
+        block.localPosition = new Vector3(distance * (rate - 0.5f), block.localPosition.y, block.localPosition.z);
+    }
+
+    private void OnPress(bool isPressed)
+    {
+        if (isPressed == false)
+        {
+            if (rate < 0.5f)
+            {
+                lastCheckTime = Time.realtimeSinceStartup;
+                rateAnimationMode = 2;
+                _mode = MODE.UP;
+                if (eventListener != null)
+                {
+                    eventListener.SendMessage(eventFuncName, true);
+                }
+            }
+            else
+            {
+                lastCheckTime = Time.realtimeSinceStartup;
+                rateAnimationMode = 1;
+                _mode = MODE.DOWN;
+                if (eventListener != null)
+                {
+                    eventListener.SendMessage(eventFuncName, false);
+                }
+            }
+        }
+    }
+
+    public enum MODE
+    {
+        STATIC,
+        UP,
+        DOWN,
+    }
+}

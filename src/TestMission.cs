@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Editor test helper: ticking test resets the game settings once.
+/// </summary>
+public class TestMission : MonoBehaviour {
+    public bool test;
+    public int index;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        if(test){
+            string str = (1999).ToString();
+
+            GameSetting.GetInstance().reset();
+            test = false;
+        }
+	}
+}

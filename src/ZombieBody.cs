@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class ZombieBody : MonoBehaviour {
+	public GameObject zombieAI;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	/// <summary>
+	/// Forwards damage to the AI object, which applies body damage.
+	/// </summary>
+	public void ApplyDamage (float damage) {
+		zombieAI.SendMessage("OnBodyAttacked", damage);
+	}
+}
