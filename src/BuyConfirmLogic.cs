@@ -67,10 +67,10 @@ public class BuyConfirmLogic : MonoBehaviour {
 		name.text = w.showName;
 		damageLabel.text = weapon.NextLevelRdamage.ToString();
 		damageProgress.rate = weapon.Rdamage;
-		accProgress.rate = weapon.Racc;
-		fireProgress.rate = weapon.RfireRate;
-		reloadProgress.rate = weapon.RreloadRate;
-		clipProgress.rate = weapon.Rammo;
+		accProgress.rate = (float)weapon.Racc;
+		fireProgress.rate = (float)weapon.RfireRate;
+		reloadProgress.rate = (float)weapon.RreloadRate;
+		clipProgress.rate = (float)weapon.Rammo;
 		// Next-level rates are zeroed so the bars show only the current stats.
 		damageProgress.nextLevelRate = 0;
 		accProgress.nextLevelRate = 0;
@@ -81,11 +81,11 @@ public class BuyConfirmLogic : MonoBehaviour {
 
 		// Each bar background is sized from the weapon's maximum rate: with maxRdamage 0.5 and the
 		// default 204 width it becomes 0.5 * 204 + 12 = 114 wide and 13 high.
-		damageProgressBg.transform.localScale = new Vector3(weapon.maxRdamage*maxProcessBgWidth + 12,13,0);
-		accProgressBg.transform.localScale = new Vector3(weapon.maxRacc*maxProcessBgWidth + 12,13,0);
-		fireProgressBg.transform.localScale = new Vector3(weapon.maxRfireRate*maxProcessBgWidth + 12,13,0);
-		reloadProgressBg.transform.localScale = new Vector3(weapon.maxRreloadRate*maxProcessBgWidth + 12,13,0);
-		clipProgressBg.transform.localScale = new Vector3(weapon.maxRammo*maxProcessBgWidth + 12,13,0);
+		damageProgressBg.transform.localScale = new Vector3((float)weapon.maxRdamage*maxProcessBgWidth + 12,13,0);
+		accProgressBg.transform.localScale = new Vector3((float)weapon.maxRacc*maxProcessBgWidth + 12,13,0);
+		fireProgressBg.transform.localScale = new Vector3((float)weapon.maxRfireRate*maxProcessBgWidth + 12,13,0);
+		reloadProgressBg.transform.localScale = new Vector3((float)weapon.maxRreloadRate*maxProcessBgWidth + 12,13,0);
+		clipProgressBg.transform.localScale = new Vector3((float)weapon.maxRammo*maxProcessBgWidth + 12,13,0);
 		
 		star.setStar(weapon.maxLevel, 0);
 

@@ -705,12 +705,11 @@ public class EquipManagerLogic : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// index comes from UnlockItemConfirm. Only values above 0 are treated as item slots. Anything
-	/// else, including the -1 from the weapon slot, redraws the weapon sprites and focuses the
-	/// second weapon slot.
+	/// index comes from UnlockItemConfirm. Values from 0 up are item slots; the -1 from the weapon
+	/// slot redraws the weapon sprites and focuses the second weapon slot.
 	/// </summary>
 	public void updateUnlockItemSlotForce(int index){
-		if(index > 0 ){
+		if(index >= 0 ){
 			// Rebuilds the slot name from the 0-based index. Index 2 gives "item3Slot", which
 			// matches the parsing in SetForceSlot.
 			SetForceSlot(itemSlots[index],"item"+(index+1) +"Slot");

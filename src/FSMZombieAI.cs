@@ -552,7 +552,7 @@ public class FSMZombieAI : MonoBehaviour
 			// Kills are credited with exp, and cash with gold times goldRate, both through
 			// SendMessage to the story object.
 			storyGameObject.SendMessage("addKills", exp);
-			storyGameObject.SendMessage("addCash",gold*iStoryController.goldRate());
+			storyGameObject.SendMessage("addCash",(int)(gold*iStoryController.goldRate()));
 			
 		}
 

@@ -95,13 +95,11 @@ public class GameEntry : MonoBehaviour
 		{
 			Ak47BigGiftbtn.SetActive(false);
 		}
-		// Hides the gift button when the counter has already reached 5. The counter is then set to
-		// 5 right away, so from the next visit on the button always starts hidden.
+		// Hides the gift button when the counter has already reached 5.
 		if (PlayerPrefs.GetInt("watchAdGetSinperGun") >= 5)
 		{
 			giftBtn.SetActive(false);
 		}
-		PlayerPrefs.SetInt("watchAdGetSinperGun", 5);
 
 		updateData();
 		topBarLogic.updateUserInfo();

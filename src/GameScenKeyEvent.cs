@@ -9,8 +9,7 @@ public class GameScenKeyEvent : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	    // GetKey is true on every frame the key is held, so backLastLevel is called repeatedly.
-	    if(Input.GetKey(KeyCode.Escape))
+	    if(Input.GetKeyUp(KeyCode.Escape))
 		{
 			LevelController.GetInstance().backLastLevel();
 		}

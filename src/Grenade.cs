@@ -20,7 +20,7 @@ public class Grenade : MonoBehaviour
 	void Start ()
 	{
 		hasBursted = false;
-		radius = GameSetting.GetInstance().weaponConfiguration.normalGrenade.range;
+		radius = (float)GameSetting.GetInstance().weaponConfiguration.normalGrenade.range;
         damage = GameSetting.GetInstance().weaponConfiguration.normalGrenade.damage;
 	
 	}

@@ -90,7 +90,7 @@ public class NewWeaponNotification : MonoBehaviour {
 		clipProgressBg.transform.localScale
 			= new Vector3((float)w.maxRammo * maxProcessBgWidth + 12.0f, 13.0f, 0.0f);
 
-		star.setStar(weapon.maxLevel);
+		star.setStar(weapon.maxLevel, 0);
 	}
 	
 	public void OnBuy() {

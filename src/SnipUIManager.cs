@@ -790,11 +790,11 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
         if (!hasGoldenClip)
         {
             // Oil is split into whole and hundredths parts. For example, 12.345 shows "12." and
-            // "34". The fraction is truncated, and a value like 12.05 shows "5" rather than "05".
+            // "34". The fraction is truncated to two digits, so 12.05 shows "05".
             int am = (int)ammo;
             int sm = (int)((ammo - am)*100);
             ammoLabel.text = string.Empty + am+".";
-            ammo2Label.text = sm.ToString();
+            ammo2Label.text = sm.ToString("00");
             hasGoldenClipSign.gameObject.SetActive(false);
         }
         else
@@ -995,7 +995,7 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
                     // icon's parent space.
                     flayGoldObj.transform.localPosition = weapinSprite.transform.localPosition + new Vector3(-100, -40, 5);
                     flayGoldObj.transform.localScale = new Vector3(1, 1, 1);
-                    flayGoldObj.GetComponent<FlyingGoldController>().startNegativeAnim(res.cash);
+                    flayGoldObj.GetComponent<FlyingGoldController>().startNegativeAnim(res.cash, 1);
                     playerPropsManager.updateWeaponAmmo();
                     if (GameSetting.GetInstance().playerConfiguration.isSoundOn)
                     {
@@ -1129,7 +1129,7 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
             if(topBarLogic != null)
             {
                 topBarLogic.showLoading(false);
-                topBarLogic.ShowGetItem("normalGrenade",5);
+                topBarLogic.ShowGetItem(GameSetting.GetInstance().weaponConfiguration.healthRecover.altasName,5);
             }
         },() =>
                               {
@@ -1204,7 +1204,6 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
             if(topBarLogic != null)
             {
                 topBarLogic.showLoading(false);
-                topBarLogic.ShowGetItem("normalGrenade",5);
             }
         });
     }

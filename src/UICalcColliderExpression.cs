@@ -149,10 +149,10 @@ public class UICalcColliderExpression : MonoBehaviour {
 			String target = name.Substring(1,name.Length - 2);
 			int index = int.Parse(target);
 			if(index < anchors.Length){
-			   if(name[name.Length - 2] == 'x'){
+			   if(name[name.Length - 1] == 'x'){
 					return root.GetFixedPosition(anchors[index].position).x;
 			   }
-			   else if(name[name.Length - 2] == 'w'){
+			   else if(name[name.Length - 1] == 'w'){
 				    Vector3 p = anchors[index].localScale;
 			        return p.x;
 			   }

@@ -474,9 +474,8 @@ public class WeaponManagerLogic : MonoBehaviour
 
                 ammoPriceLabel.text = currentSelectedWeapon.buyAmmoResource().cash.ToString();
 
-                // A count of exactly 999 with a golden clip, or with no clip, goes to the "~"
-                // branch, because neither of the first two conditions covers it.
-                if (!hasGoldenClip && currentSelectedWeapon.restAmmo < 999)
+                // With a golden clip and at most 999 rounds the count shows as "~".
+                if (!hasGoldenClip && currentSelectedWeapon.restAmmo <= 999)
                 {
                     restAmmoLabel.text = currentSelectedWeapon.restAmmo.ToString();
 

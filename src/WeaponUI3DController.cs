@@ -147,7 +147,7 @@ public class WeaponUI3DController : MonoBehaviour {
                 o.SetActive(true);
                 currentActiveWeaponObj = o;
 
-                o.SendMessage("SetFireSpeed", _weapon.fireRate);
+                o.SendMessage("SetFireSpeed", (float)_weapon.fireRate);
             }
             else
             {

@@ -33,9 +33,6 @@ public class ZombieAttackLeftRightState : ZombieAttackState
         {
             startTime = Time.time;
             parentState.zombieAI.playAnimation(attackName);
-            // The next clip is picked right after starting the current one, so DoExecute times the
-            // attack with the next clip's length, not the one playing.
-            attackName = Random.Range(0, 2) != 0 ? "attack2" : "attack1";
         }
 
         public override void DoExecute()
@@ -48,7 +45,7 @@ public class ZombieAttackLeftRightState : ZombieAttackState
 
         public override void DoExit()
         {
-
+            attackName = Random.Range(0, 2) != 0 ? "attack2" : "attack1";
         }
     }
 }

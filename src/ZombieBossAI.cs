@@ -219,7 +219,7 @@ public class ZombieBossAI : MonoBehaviour
 			}
 			agent.enabled = false;
 			if (storyGameObject != null) {
-				storyGameObject.SendMessage ("addKills");
+				storyGameObject.SendMessage ("addKills", 0);
 				storyGameObject.SendMessage ("addCash", 100);
 			}
 			StartCoroutine ("BodyDispear");
@@ -372,7 +372,7 @@ public class ZombieBossAI : MonoBehaviour
 			hp -= damage * 2;
 			checkZombieProcess ();
 			if (storyGameObject != null) {
-				storyGameObject.SendMessage ("addHeadShot");
+				storyGameObject.SendMessage ("addHeadShot", 0);
 			}
 			if (hp > 0) {
 				if (action == Action.hit) {
@@ -469,7 +469,7 @@ public class ZombieBossAI : MonoBehaviour
 	
 	IEnumerator BodyDispear ()
 	{
-		playerPropsManager.updateZombieTargetHandle += OnUpdateZombieTarget;
+		playerPropsManager.updateZombieTargetHandle -= OnUpdateZombieTarget;
 		agent.enabled = false;
 		Collider bc = zombieHead.gameObject.GetComponent<Collider> ();
 		if (bc != null) {
