@@ -236,6 +236,7 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 	}
 	
 	void Update() {
+		headLargenRate = Mathf.MoveTowards(headLargenRate, isHeadLarge ? 1.7f : 1f, Time.deltaTime);
 	}
 	
 	public void Fire() {

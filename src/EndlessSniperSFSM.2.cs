@@ -13,6 +13,11 @@ public class EndlessSniperSFSM : MonoBehaviour
 	public bool test = false;
 	int wave = 0;
 	public EndlessZombieProfile endlessZombieProfile;
+	[HideInInspector]
+	public FPSPlayer userPlayer;
+	public int zombieWave { get { return wave; } }
+	private Dictionary<EndlessSniperSFSMState, FSMBaseState> fsmStates = new Dictionary<EndlessSniperSFSMState, FSMBaseState>();
+	private FSMBaseState fsmState;
 
 	[Serializable]
 	public class State
@@ -182,6 +187,22 @@ public class EndlessSniperSFSM : MonoBehaviour
 		
 		startTime = Time.time;
 		endlessSniperController = GameObject.Find ("EndlessSniperController").GetComponent<EndlessSniperController> ();
+		userPlayer = endlessSniperController.GetComponent<FPSPlayer>();
+		// The states are the classes marked with FSMState; the isStart one is entered first.
+		FSMBaseState startState = null;
+		foreach(Type t in GetType().Assembly.GetTypes())
+		{
+			foreach(FSMStateAttribute a in t.GetCustomAttributes(typeof(FSMStateAttribute), false))
+			{
+				fsmStates[a.state] = (FSMBaseState)Activator.CreateInstance(t);
+				fsmStates[a.state].fsm = this;
+				if(a.isStart)
+				{
+					startState = fsmStates[a.state];
+				}
+			}
+		}
+		changeFSMState(startState);
 		StartCoroutine (OnChangeNextState ());
 	}
 	public State state;
@@ -192,6 +213,36 @@ public class EndlessSniperSFSM : MonoBehaviour
 		{
 			test = false;
 		}
+		// The game is paused while its time stands still, and failed once the run is over.
+		if(isOver)
+		{
+			changeFSMState(fsmStates[EndlessSniperSFSMState.GAME_FAIL]);
+		}else if(Time.timeScale == 0)
+		{
+			changeFSMState(fsmStates[EndlessSniperSFSMState.PAUSE]);
+		}else if(fsmState == fsmStates[EndlessSniperSFSMState.PAUSE])
+		{
+			changeFSMState(fsmStates[EndlessSniperSFSMState.PLAY]);
+		}
+		FSMBaseState next = fsmState.UpdateState();
+		if(next != null)
+		{
+			changeFSMState(next);
+		}
+	}
+
+	void changeFSMState(FSMBaseState next)
+	{
+		if(next == fsmState)
+		{
+			return;
+		}
+		if(fsmState != null)
+		{
+			fsmState.Leave();
+		}
+		fsmState = next;
+		fsmState.Enter();
 	}
 
 	public void OnEventDone(SZEvent ev)

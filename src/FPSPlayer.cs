@@ -106,6 +106,32 @@ public class FPSPlayer : MonoBehaviour {
 	
 	public StoryController mStoryController;
 
+	/// <summary>
+	/// What uses the items: the props manager in a mission, the EndlessSniperController beside
+	/// this player in endless mode.
+	/// </summary>
+	public MonoBehaviour itemController {
+		get {
+			if(mPlayerPropsManager != null) {
+				return mPlayerPropsManager;
+			}
+			return GetComponent<EndlessSniperController>();
+		}
+	}
+
+	public EndlessSniperController currentItemCtrl {
+		get {
+			return itemController as EndlessSniperController;
+		}
+	}
+
+	/// <summary>
+	/// The player keeps no burn state, so it never burns.
+	/// </summary>
+	public bool OnBurning() {
+		return false;
+	}
+
 	private bool isFirstUpdate;
 	
 	private bool pickUpBtnState=true;

@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-public class FSMBaseState {
+public partial class FSMBaseState {
 	public FSMStateMachine stateMachine;
 	public FSMBaseState(FSMStateMachine stateMachine) {
 		this.stateMachine = stateMachine;

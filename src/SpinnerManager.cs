@@ -573,6 +573,10 @@ public class SpinnerManager : MonoBehaviour {
 		LevelController.GetInstance().transmitObject = "bank";
 		LevelController.GetInstance().loadLevel("shop");
 	}
+
+	public void OnPushToBankLuckOfMoneyCash() {
+		OnPushToBankLuckOfMoney();
+	}
 	
 	/// <summary>
 	/// When spinCost for the current count is 0, the spin button shows a free icon instead of a

@@ -3,12 +3,15 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Exposes only whether the running story has finished, so callers need not depend on the concrete
-/// controller.
+/// Exposes whether the running story has finished, its story object, and the head shot and gold
+/// rate that zombies report through, so callers need not depend on the concrete controller.
 /// </summary>
 public interface IStoryController
 {
     bool isOver{ get;}
+    GameObject currentStoryGameObject{ get;}
+    void addHeadShot(int gold);
+    float goldRate();
 }
 
 /// This class act as the Controller of the story

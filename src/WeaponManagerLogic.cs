@@ -840,6 +840,11 @@ public class WeaponManagerLogic : MonoBehaviour
         OnEquip();
     }
 
+    public void updateItemSprites()
+    {
+        updateWeaponData();
+    }
+
     void UpdateWatchGetSniperAdTime(string name = "Sniper")
     {
         // The ad count is stored in PlayerPrefs per weapon name; once the maximum is reached, both

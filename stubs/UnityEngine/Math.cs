@@ -404,7 +404,7 @@ namespace UnityEngine {
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 		/// Both ends included (Unity's float rule).
 		public static float Range(float min, float max) => min + (max - min) * value;
-		public static float value => (float)(rng.Next(0, 1 << 24 + 1) / (double)(1 << 24));
+		public static float value => (float)(rng.Next(0, (1 << 24) + 1) / (double)(1 << 24));
 		public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
 		public static Vector2 insideUnitCircle { get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
 		public static Vector3 onUnitSphere { get { Vector3 v; do v = insideUnitSphere; while (v.sqrMagnitude < 1e-4f); return v.normalized; } }

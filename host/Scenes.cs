@@ -1,0 +1,451 @@
+// The scene table: what each scene the game loads holds, and the prefabs the code loads or
+// instantiates. Objects carry the game's scripts; every inspector reference left unassigned gets a
+// blank placeholder (a child named after the field, carrying the field's type). Art stays blank.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+public static class Scenes {
+	// Object entries, separated by ';': "path[#tag][@layer][~]:Type,Type[{field=spec|field=spec}]".
+	// path is "a/b" below the scene (or below the prefab root, "" being the root); '~' leaves it inactive.
+	// A field spec (here or in Fields): "'value" a plain value; "@path" a link to an object of this
+	// scene or prefab ("@" the prefab root); else a placeholder: "*" makes it a prefab, "~" inactive,
+	// a number sizes an array, type names are added to it.
+
+	/// Scenes in build order; each mission's level and the score scene follow.
+	static readonly Dictionary<string, string> Table = new Dictionary<string, string> {
+		{"FirstLoad", "FirstLoadSceneCtr:FirstLoadSceneCtr;AdVedioCallBack:AdVedioCallBack;AdVedioCallBack/AdMangager:AdMangager;AdPayCallback:AdPayCallback"},
+		{"loading", "LoadingScenLogic:LoadingScenLogic"},
+		{"Equip", Menu + "UI Root/EquipManagerLogic:EquipManagerLogic;UI Root/EquipManagerLogic/mainWeaponSlot:UISprite;UI Root/EquipManagerLogic/secondWeaponSlot:UISprite;"
+			+ "UI Root/EquipManagerLogic/panel:UIPanel,SpringPanel;UI Root/EquipManagerLogic/panel/table:UIGrid"},
+		{"GamePanel", Menu + "UI Root/PanelLogic:GameEntry"},
+		{"weapon", Menu + "UI Root/WeaponManagerLogic:WeaponManagerLogic,GameScenKeyEvent"},
+		{"WeaponDetial", "WeaponDetialLogic:WeaponDetialLogic,GameScenKeyEvent"},
+		{"shop", Menu + "UI Root/ShopManagerLogic:ShopManagerLogic,GameScenKeyEvent"},
+		{"profile", Menu + "UI Root/ProfileManager:ProfileManager,GameScenKeyEvent"},
+		{"Spinner", Menu + "UI Root/SpinnerManager:SpinnerManager"},
+		{"slot", "SlotController:SlotController,GameScenKeyEvent"},
+		{"propsManager", "ToolsLogic:ToolsLogic,GameScenKeyEvent"},
+		{"CasinoTable", ""},
+		{"JalranoShop", Menu + "UI Root/JalranoShopViewController:JalranoShopViewController,JalranoTopBarViewController"},
+		{"JalranoWeapon", Menu + "UI Root/JalranoWeaponManagerLogic:JalranoWeaponManagerLogic,JalranoTopBarViewController"},
+		{"endless_sniper", "EndlessSniperController:EndlessSniperController,EndlessSniperCameraController,AudioSource;EndlessSniperController/Main Camera#MainCamera:Camera,EndlessSniperCameraKickBack;"
+			+ "EndlessSniperController/Sniper:EndlessSniperWeaponBehavior;EndlessSniperController/SVD:EndlessSniperWeaponBehavior;Story:EndlessSniperSFSM;"
+			+ "EndlessSniperUIManager:EndlessSniperUIManager,SplashBloodController;PlayerTutorials:PlayerTutorialsController{isEndlessSniper='true};PlayerTutorials/Camera:Camera,UICamera"},
+		{"endlessSniperScore", "UI Root:UIRoot;UI Root/EndlessScoreViewController:EndlessScoreViewController"},
+		{SFSM_Sniper_Zombie.SCORE_SCENE, "UI Root:UIRoot;UI Root/ScoreController:ScoreController"},
+	};
+
+	/// A menu: the UI root and its camera, the top bar, the menu music and the tutorial layer.
+	const string Menu = "UI Root:UIRoot;UI Root/Camera:Camera,UICamera;UI Root/TopBar:TopBarLogic;UIBackgroundAudioController:UIBackgroundAudioController;"
+		+ "PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera;";
+
+	/// A mission's level: the story controller, the player rig and the HUD.
+	const string Level = "StoryController:StoryController;!!!FPS Player Main:PlayerPropsManager;!!!FPS Player Main/FPS Camera{pos='0 1.6 0}:SmoothMouseLook;"
+		+ "!!!FPS Player Main/FPS Camera/Main Camera#MainCamera:Camera,CameraKick;!!!FPS Player Main/FPS Player#Player{pos='0 1 0}:FPSPlayer,Ironsights,FPSRigidBodyWalker,CapsuleCollider;"
+		+ "!!!FPS Player Main/FPS Weapons{pos='0 1.6 0}:PlayerWeapons;SnipUIManager:SnipUIManager,SplashBloodController;LookAtTarget;"
+		+ "PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera";
+
+	/// Resources paths of prefabs; the first entry is the root.
+	static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string> {
+		{"Prefabs/grenades_1", ":Grenade,Rigidbody,SphereCollider"},
+		{"Prefabs/grenades_2", ":HighGrenade,Rigidbody,SphereCollider"},
+		{"Prefabs/grenades_3", ":BurnGrenade,Rigidbody,SphereCollider"},
+		{"Prefabs/buff_fire", ":ParticleSystem"},
+		{"Prefabs/ZombieAttractTarget", ":ZombieAttractTarget,Rigidbody,SphereCollider"},
+		{"Prefabs/SelfDestructTarget", ":SelfDestructTarget,Rigidbody,SphereCollider"},
+		{"prefabs/WatchAdGetGrenadesWindow", ":WatchAdGetGrenadesWindow"},
+		{"Prize2", ":ShowItem"},
+	};
+
+	/// Inspector references filled other than with a bare placeholder, by "Class.field".
+	static readonly Dictionary<string, string> Fields = new Dictionary<string, string> {
+		{"UIBackgroundAudioController.backgroundAudio", "*UIBackgroundAudio,AudioSource"},
+		{"LoadingScenLogic.loadingPoint", "4"},
+		{"EquipManagerLogic.defaultForceGameObject", "@UI Root/EquipManagerLogic/mainWeaponSlot"},
+		{"EquipManagerLogic.secondWeaponSlot", "@UI Root/EquipManagerLogic/secondWeaponSlot;"
+			+ "UI Root/EquipManagerLogic/panel:UIPanel,SpringPanel;UI Root/EquipManagerLogic/panel/table:UIGrid"},
+		{"EquipManagerLogic.topBar", "@UI Root/TopBar"},
+		{"EquipManagerLogic.items", "9"},
+		{"EquipManagerLogic.itemsNumController", "9"},
+		{"EquipManagerLogic.itemSlots", "9,UISprite"},
+		{"EquipManagerLogic.buyConfirmObject", "*BuyConfirmLogic"},
+		{"EquipManagerLogic.characterBuyConfirm", "*ShopCharacterBuyConfirm"},
+		{"EquipManagerLogic.characterCell", "*EquipCharacterCell"},
+		{"EquipManagerLogic.compareGameObject", "*EquipWeaponCompareManager"},
+		{"EquipManagerLogic.itemBuyConfirm", "*ShopItemBuyConfirm"},
+		{"EquipManagerLogic.itemCell", "*EquipTableItemCell"},
+		{"EquipManagerLogic.luckOfMoneyGameObject", "*LuckOfMoneyController"},
+		{"EquipManagerLogic.unlockItemSlotConfirm", "*UnlockItemConfirm"},
+		{"EquipManagerLogic.weaponCell", "*EquipTableWeaponCell"},
+		{"GameEntry.mapButton", "*DebugMapButton"},
+		{"GameEntry.killAllMapButton", "*MapButton"},
+		{"GameEntry.protectMapButton", "*MapButton"},
+		{"GameEntry.bossMapButton", "*MapButton"},
+		{"GameEntry.timeLimitMapButton", "*MapButton"},
+		{"MapButton.functionName", "'OnShowMissionInfo"},
+		{"DebugMapButton.functionName", "'OnStartStory"},
+		{"GameEntry.missionInfoObject", "*MissionInfoController"},
+		{"MissionInfoController.rewardSlotObjects", "3"},
+		{"MissionInfoController.rewardSlotSprites", "3"},
+		{"MissionInfoController.rewardSlotLabels", "3"},
+		{"MissionInfoController.difficultySprites", "5"},
+		{"GameEntry.dailyTaskBtn", "TweenScale"},
+		{"GameEntry.topBarGoldObject", "TweenScale"},
+		{"GameEntry.onlineRewardBtn", "TweenRotation"},
+		{"GameEntry.vungleGoldFlyObject", "TweenPosition,VungleGoldTopController"},
+		{"GameEntry.vungleGoldWord", "UILabel"},
+		{"GameEntry.debugMapButtonPanel", "UIGrid"},
+		{"GameEntry.dailyTaskObject", "*~DailyTaskViewController"},
+		{"GameEntry.endlessSniperMissionGameObject", "*EndlessSniperMissionViewController"},
+		{"GameEntry.failRecommendObject", "*~FailRecommendViewController"},
+		{"GameEntry.onlineRewardObject", "*~OnlineRewardsViewController"},
+		{"GameEntry.specialGiftObj", "*~SpecialGiftPopupController"},
+		{"GameEntry.specialOffObject", "*~SpecialOffPopupController"},
+		{"GameEntry.luckOfMoneyGameObject", "*LuckOfMoneyController"},
+		{"GameEntry.newWeaponNotification", "~"},
+		{"DailyTaskViewController.cell", "*DailyTaskCell"},
+		{"DailyTaskViewController.cellParent", "UIGrid"},
+		{"EndlessSniperMissionViewController.rewards", "3"},
+		{"WeaponManagerLogic.topBar", "@UI Root/TopBar"},
+		{"WeaponManagerLogic.ammoBtnObj", "BoxCollider"},
+		{"WeaponManagerLogic.unlockWord", "UILabel"},
+		{"WeaponManagerLogic.chooseEquipWeaponIndex", "*ChooseEquipIndexController"},
+		{"WeaponManagerLogic.luckOfMoneyGameObject", "*LuckOfMoneyController"},
+		{"WeaponManagerLogic.unlockRightWeaponSlotGameObject", "*UnlockItemConfirm"},
+		{"WeaponManagerLogic.weaponBuyConfirm", "*WeaponBuyConfirmLogic"},
+		{"WeaponManagerLogic.weaponFlyingAmmo", "*WeaponFlyingAmmoController"},
+		{"WeaponManagerLogic.weaponTableCell", "*WeaponScenTableCell"},
+		{"ShopManagerLogic.bankCell", "*ShopBankItemCell"},
+		{"ShopManagerLogic.characterCell", "*ShopCharacterCell"},
+		{"ShopManagerLogic.itemCell", "*ShopItemCell"},
+		{"ShopManagerLogic.luckOfMoneyGameObject", "*LuckOfMoneyController"},
+		{"ShopManagerLogic.panel", "SpringPanel"},
+		{"ShopManagerLogic.shopBankBuyConfirm", "*ShopBankBuyConfirm"},
+		{"ShopManagerLogic.shopCharacterBuyConfirm", "*ShopCharacterBuyConfirm"},
+		{"ShopManagerLogic.shopItemBuyConfirm", "*ShopItemBuyConfirm"},
+		{"SpinnerManager.slotList", "8"},
+		{"SpinnerManager.spinCost", "'0,100,200,300,400,500,600,700,800"},
+		{"SpinnerManager.maskBg", "TweenAlpha"},
+		{"SpinnerManager.luckOfMoneyGameObject", "*LuckOfMoneyController"},
+		{"SpinnerManager.prizeGameObject", "*SpinnerPriceController"},
+		{"SlotController.leftGrid", "SlotGrid"},
+		{"SlotController.midGrid", "SlotGrid"},
+		{"SlotController.rightGrid", "SlotGrid"},
+		{"SlotController.spinItem", "*UISprite"},
+		{"JalranoShopViewController.gWeaponSign", "*JalranoShopGiftWeapon"},
+		{"JalranoShopViewController.gbox", "*JalranoGiftBoxViewController"},
+		{"JalranoShopViewController.ibox", "*JalranoItemBoxViewController"},
+		{"JalranoShopViewController.luckOfItemObject", "*LuckOfMoneyController"},
+		{"JalranoShopViewController.luckOfMoneyGameObject", "*LuckOfMoneyController"},
+		{"JalranoTopBarViewController.backBtn", "BoxCollider"},
+		{"JalranoWeaponManagerLogic.jalranoWeaponResourceItem", "3"},
+		{"TopBarLogic.backBtn", "BoxCollider"},
+		{"ScoreController.jalranoSlot", "4"},
+		{"ScoreController.headshots", "TweenAlpha,WordCountAnimation"},
+		{"ScoreController.kills", "TweenAlpha,WordCountAnimation"},
+		{"ScoreController.missionTime", "WordCountAnimation"},
+		{"ScoreController.xpBar", "SlideBarValueAnimation"},
+		{"ScoreController.levelUpNotificationObject", "~LevelupController"},
+		{"ScoreController.gloveSignObject", "UISprite"},
+		{"EndlessScoreViewController.headshots", "TweenAlpha,WordCountAnimation"},
+		{"EndlessScoreViewController.kills", "TweenAlpha,WordCountAnimation"},
+		{"EndlessScoreViewController.missionTime", "WordCountAnimation"},
+		{"EndlessScoreViewController.xpBar", "SlideBarValueAnimation"},
+		{"EndlessScoreViewController.levelUpNotificationObject", "~LevelupController"},
+		{"EndlessScoreViewController.gloveSignObject", "UISprite"},
+		{"ScoreSlotItem.label", "WordCountAnimation"},
+		{"LevelupController.originalItem", "*LevelupItemController"},
+		{"EndlessSniperBestWaveViewController.originalItem", "*LevelupItemController"},
+		{"EndlessSniperBestWaveViewController.itemParent", "UIGridMid"},
+		{"EndlessSniperController.levelLoadFadeObj", "*LevelLoadFade"},
+		{"EndlessSniperController.scenMusic", "1"},
+		{"EndlessSniperReloadViewController.g", "UISprite"},
+		{"FPSPlayer.levelLoadFadeObj", "*LevelLoadFade"},
+		{"FPSPlayer.weaponObj", "@!!!FPS Player Main/FPS Weapons"},
+		{"FPSPlayer.shadow", "Projector"},
+		{"PlayerPropsManager.scenMusic", "1"},
+		{"SnipUIManager.itemSlots", "9"},
+		{"SnipUIManager.ammoObject", "TweenAlphaGroup"},
+		{"SnipUIManager.flyGoldOriginal", "*FlyingGoldController"},
+		{"SnipUIManager.grenadeBtnObject", "UIButtonMessage"},
+		{"SnipUIManager.pauseUI", "*SnipUIPauseManager"},
+		{"SnipUIManager.newZombieTypeController", "~"},
+		{"HurtFadeController.hurtFadeSprites", "1"},
+		{"TimeFreezeFXController.sprites", "1"},
+		{"HeadShotUIController.gold", "*FlyingGoldController"},
+		{"HeadShotUIController.headshot", "TweenAlpha"},
+		{"HeadShotUIController.word", "TweenAlpha"},
+		{"KillStreakUIController.gold", "*FlyingGoldController"},
+		{"KillStreakUIController.num", "TweenAlpha"},
+		{"KillStreakUIController.word", "TweenAlpha"},
+		{"MissionNotificationController.originalObject", "*MissionNotificationWord"},
+		{"NewZombieTypeController.originalItem", "*UISprite"},
+		{"UIWeaponStarController.originalStar", "*UISprite"},
+		{"UIWeaponStarController.starFx", "*WeaponStarFX"},
+		{"FSMZombieAI.zombieObject", "@"},
+		{"ZombieHead.zombieAI", "@"},
+		{"ZombieBody.zombieAI", "@"},
+		{"ZombieBossGenerator.boss", "@Zombies/police"},
+		{"TutorialsBase.controller", "@"},
+		{"TutorialsUIController.description", "UILabel"},
+	};
+
+	static readonly Assembly game = typeof(GameSetting).Assembly, engine = typeof(GameObject).Assembly;
+
+	/// The scripts the scenes carry: a reference to one is that scene's object, or none.
+	static readonly HashSet<Type> Controllers = new HashSet<Type>();
+
+	public static void Register() {
+		Dictionary<string, string> prefabs = new Dictionary<string, string>(Prefabs);
+		foreach (string z in Enum.GetNames(typeof(Const.ZombieType))) {
+			string ai = z.StartsWith("crawl") ? "FSMCrawlZombieAI" : z == "dog" ? "FSMDogAI" : z == "police" ? "FSMBossAI" : "FSMZombieAI";
+			prefabs["Zombies/" + z] = "#Zombie:" + ai + ",Animation,NavMeshAgent;Head@Zombie{pos='0 1.6 0|radius='0.3}:ZombieHead,SphereCollider;"
+				+ "Body@Zombie{pos='0 0.8 0|size='0.6 1.6 0.5}:ZombieBody,BoxCollider";
+		}
+		List<string> names = new List<string>(Table.Keys);
+		foreach (StaticMissionContent.Mission m in new StaticMissionContent(null).missions) {
+			if (!names.Contains(m.scen)) names.Add(m.scen);
+			string events = m.type == "boss" ? "Boss{pos='0 0 30|endTime='300}:ZombieBossGenerator"
+				: "Zombies{pos='0 0 25|num='3|zombieList='MaleZombie1,FemaleZombie1|deltaTime='2|endTime='300}:ZombieGeneratorV2";
+			prefabs["Story/" + m.story] = "{storyType='" + (m.type == "timeLimit" ? "TIME_LIMIT" : "KILL_ALL") + "|storyEnemyType='"
+				+ (m.type == "protect" ? "Protect" : "NORMAL") + "}:SFSM_Sniper_Zombie;" + events;
+		}
+		for (int i = 1; i <= 48; i++) {
+			string step = i == 1 || i == 18 || i == 25 ? "Tutorials_" + i + "_Controller" : "TutorialsStateUniversallyController{state='" + i + "|isMaskEvent='true}";
+			prefabs["Tutorials/Tutorials_" + i] = ":TutorialsUIController,UIPanel," + step + ";mask:UIPanel";
+			if (i <= 3) prefabs["Tutorials/Tutorials_Endless_" + i] = prefabs["Tutorials/Jalrano_Tutorials_" + i] = prefabs["Tutorials/Tutorials_" + i];
+		}
+		foreach (string spec in new List<string>(Table.Values) { Level })
+			foreach (string e in Regex.Replace(spec, "{[^}]*}", "").Split(';'))
+				if (e.Contains(":")) foreach (string t in e.Substring(e.LastIndexOf(':') + 1).Split(',')) if (Ours(TypeNamed(t))) Controllers.Add(TypeNamed(t));
+		Engine.SceneNames = names;
+		Engine.SceneBuilder = Build;
+		foreach (KeyValuePair<string, string> p in prefabs) {
+			Engine.RegisterPrefab(p.Key, Prefab(p.Key.Substring(p.Key.LastIndexOf('/') + 1), p.Value));
+		}
+	}
+
+	/// Builds the named scene; a scene holding no script of ours stays empty.
+	public static void Build(string scene) {
+		if (Engine.LogWriter != null) Engine.LogWriter.WriteLine("[scene " + scene + "]");
+		string spec;
+		if (Table.TryGetValue(scene, out spec)) {
+			new Builder(null).Place(spec);
+		} else if (Engine.SceneNames.Contains(scene)) {
+			new Builder(null).Place(Level);
+		}
+	}
+
+	static GameObject Prefab(string name, string spec) {
+		GameObject root = Engine.NewPrefab(name);
+		new Builder(root).Place(spec);
+		return root;
+	}
+
+	/// A plain value: numbers, words, enum names, "x y z" vectors, "a,b" arrays.
+	static object Value(Type t, string s) {
+		if (t.IsArray) {
+			string[] parts = s.Split(',');
+			Array a = Array.CreateInstance(t.GetElementType(), parts.Length);
+			for (int i = 0; i < parts.Length; i++) a.SetValue(Value(t.GetElementType(), parts[i]), i);
+			return a;
+		}
+		if (t == typeof(Vector3)) {
+			string[] p = s.Split(' ');
+			return new Vector3(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture));
+		}
+		return t.IsEnum ? Enum.Parse(t, s) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+	}
+
+	static Type TypeNamed(string name) {
+		return game.GetType(name) ?? engine.GetType("UnityEngine." + name) ?? throw new ArgumentException("no type " + name);
+	}
+
+	/// Stand-ins (engine, NGUI and kits) keep their own defaults: only the game's scripts are filled.
+	static bool Ours(Type t) {
+		return t.Assembly == game;
+	}
+
+	class Builder {
+		readonly GameObject root;
+		readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
+		readonly Dictionary<Component, Dictionary<string, string>> own = new Dictionary<Component, Dictionary<string, string>>();
+		readonly List<Component> placed = new List<Component>();
+
+		public Builder(GameObject root) {
+			this.root = root;
+			if (root != null) objects[""] = root;
+		}
+
+		public void Place(string spec) {
+			foreach (string raw in spec.Split(';')) {
+				string e = raw.Trim();
+				Dictionary<string, string> values = null;
+				int open = e.IndexOf('{'), close = e.IndexOf('}');
+				if (open >= 0) {
+					values = new Dictionary<string, string>();
+					foreach (string kv in e.Substring(open + 1, close - open - 1).Split('|')) {
+						int eq = kv.IndexOf('=');
+						values[kv.Substring(0, eq)] = kv.Substring(eq + 1);
+					}
+					e = e.Remove(open, close - open + 1);
+				}
+				if (e.Length == 0 && values == null) continue;
+				int colon = e.LastIndexOf(':');
+				string head = colon < 0 ? e : e.Substring(0, colon);
+				bool inactive = head.EndsWith("~");
+				if (inactive) head = head.Substring(0, head.Length - 1);
+				int at = head.IndexOf('@');
+				if (at >= 0) {
+					string layer = head.Substring(at + 1);
+					head = head.Substring(0, at);
+					Obj(head).layer = LayerMask.NameToLayer(layer);
+				}
+				int hash = head.IndexOf('#');
+				if (hash >= 0) {
+					string tag = head.Substring(hash + 1);
+					head = head.Substring(0, hash);
+					Obj(head).tag = tag;
+				}
+				GameObject g = Obj(head);
+				string pos;
+				if (values != null && values.TryGetValue("pos", out pos)) g.transform.localPosition = (Vector3)Value(typeof(Vector3), pos.Substring(1));
+				if (colon >= 0) {
+					foreach (string t in e.Substring(colon + 1).Split(',')) {
+						Component c = Add(g, TypeNamed(t.Trim()));
+						placed.Add(c);
+						if (values == null) continue;
+						own[c] = values;
+						if (Ours(c.GetType())) continue;
+						foreach (KeyValuePair<string, string> kv in values) {
+							PropertyInfo pi = c.GetType().GetProperty(kv.Key);
+							FieldInfo fi = c.GetType().GetField(kv.Key);
+							if (pi != null) pi.SetValue(c, Value(pi.PropertyType, kv.Value.Substring(1)));
+							else if (fi != null) fi.SetValue(c, Value(fi.FieldType, kv.Value.Substring(1)));
+						}
+					}
+				}
+				if (inactive) g.SetActive(false);
+			}
+			foreach (Component c in placed.ToArray()) {
+				Fill(c, 0);
+			}
+		}
+
+		GameObject Obj(string path) {
+			GameObject g;
+			if (objects.TryGetValue(path, out g)) return g;
+			int slash = path.LastIndexOf('/');
+			Transform parent = slash < 0 ? (root == null ? null : root.transform) : Obj(path.Substring(0, slash)).transform;
+			g = Child(parent, slash < 0 ? path : path.Substring(slash + 1));
+			objects[path] = g;
+			return g;
+		}
+
+		static GameObject Child(Transform parent, string name) {
+			GameObject g = new GameObject(name);
+			if (parent != null) g.transform.parent = parent;
+			return g;
+		}
+
+		static Component Add(GameObject g, Type t) {
+			if (t == typeof(Transform)) return g.transform;
+			return g.GetComponent(t) ?? g.AddComponent(t);
+		}
+
+		void Fill(Component c, int depth) {
+			if (!Ours(c.GetType())) return;
+			Dictionary<string, string> values;
+			own.TryGetValue(c, out values);
+			for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					string spec = null;
+					if (values == null || !values.TryGetValue(f.Name, out spec)) Fields.TryGetValue(t.Name + "." + f.Name, out spec);
+					if (spec == null && f.IsDefined(typeof(HideInInspector), false)) continue;
+					FillField(c, f, spec, depth);
+				}
+			}
+		}
+
+		void FillField(Component c, FieldInfo f, string spec, int depth) {
+			Type ft = f.FieldType;
+			object v = f.GetValue(c);
+			if (spec != null && spec.StartsWith("'")) {
+				f.SetValue(c, Value(ft, spec.Substring(1)));
+			} else if (typeof(UnityEngine.Object).IsAssignableFrom(ft)) {
+				if (!(v as UnityEngine.Object)) f.SetValue(c, Make(c, f.Name, ft, spec, depth));
+			} else if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType())) {
+				if (v != null && ((Array)v).Length > 0) return;
+				int n = 0;
+				if (spec != null) foreach (string p in spec.Split(',')) int.TryParse(p, out n);
+				if (spec == null) {
+					List<Component> all = placed.FindAll(o => ft.GetElementType().IsInstanceOfType(o));
+					if (all.Count > 0) {
+						Array linked = Array.CreateInstance(ft.GetElementType(), all.Count);
+						for (int i = 0; i < all.Count; i++) linked.SetValue(all[i], i);
+						f.SetValue(c, linked);
+						return;
+					}
+				}
+				Array a = Array.CreateInstance(ft.GetElementType(), n);
+				for (int i = 0; i < n; i++) a.SetValue(Make(c, f.Name + i, ft.GetElementType(), spec, depth), i);
+				f.SetValue(c, a);
+			} else if (v == null && ft == typeof(string)) {
+				f.SetValue(c, "");
+			} else if (v == null && ft.IsArray) {
+				f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+			} else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) {
+				f.SetValue(c, Activator.CreateInstance(ft));
+			}
+		}
+
+		/// The placeholder for a reference of this type, or the object the spec links to.
+		object Make(Component owner, string name, Type type, string spec, int depth) {
+			bool isGo = type == typeof(GameObject);
+			if (!isGo && !typeof(Component).IsAssignableFrom(type)) return Resources.Load(name, type);
+			if (spec != null && spec.StartsWith("@")) {
+				GameObject target = Link(spec.Substring(1));
+				return isGo ? (object)target : target.GetComponent(type);
+			}
+			bool prefab = false, inactive = false;
+			List<Type> extra = new List<Type>();
+			if (spec != null) {
+				foreach (string raw in spec.Split(',')) {
+					string p = raw.Trim();
+					if (p.StartsWith("*")) { prefab = true; p = p.Substring(1); }
+					if (p.StartsWith("~")) { inactive = true; p = p.Substring(1); }
+					if (p.Length > 0 && !char.IsDigit(p[0])) extra.Add(TypeNamed(p));
+				}
+			}
+			if (!isGo && !prefab && extra.Count == 0) {
+				foreach (Component c in placed) if (c != owner && type.IsInstanceOfType(c)) return c;
+			}
+			if (!isGo && (type.IsAbstract || type.IsInterface || Controllers.Contains(type)) && extra.Count == 0) return null;
+			GameObject g;
+			Builder inner = this;
+			if (prefab) {
+				g = Engine.NewPrefab(name);
+				inner = new Builder(g);
+			} else {
+				g = Child(owner.transform, name);
+			}
+			List<Component> added = new List<Component>();
+			if (!isGo && !type.IsAbstract) added.Add(Add(g, type));
+			foreach (Type t in extra) added.Add(Add(g, t));
+			if (inactive) g.SetActive(false);
+			if (depth < 1 || prefab && depth < 3) foreach (Component c in added) inner.Fill(c, depth + 1);
+			return isGo ? (object)g : g.GetComponent(type);
+		}
+
+		GameObject Link(string path) {
+			GameObject g;
+			if (objects.TryGetValue(path, out g)) return g;
+			return GameObject.Find(path) ?? Resources.Load(path) as GameObject;
+		}
+	}
+}

@@ -1,0 +1,56 @@
+/*
+ * Stands in for SwiftSDK, the phone's ad and payment SDK. As the phone SDK does, it answers on a
+ * later frame (through a hidden runner object kept across loads): ShowAd reports a finished video
+ * ("1") to AdVedioCallBack; Pay reports a failed payment ("0,<payId>") to AdPayCallback; doRestore
+ * finds no purchases and reports nothing. initSdk does nothing.
+ * payAnswersPaid makes Pay report "1,<payId>" instead; only code in tests/ may set it.
+ */
+using UnityEngine;
+using System.Collections;
+
+public static class SwiftSDK
+{
+	public static bool payAnswersPaid;
+
+	private static SwiftSDKRunner runner;
+
+	public static void initSdk()
+	{
+	}
+
+	public static void ShowAd(int position)
+	{
+		Later(() => AdVedioCallBack.Instance.handleResult("1"));
+	}
+
+	public static void Pay(string payId)
+	{
+		string answer = (payAnswersPaid ? "1," : "0,") + payId;
+		Later(() => AdPayCallback.Instance.handleResult(answer));
+	}
+
+	public static void doRestore()
+	{
+	}
+
+	private static void Later(System.Action answer)
+	{
+		if (runner == null)
+		{
+			GameObject go = new GameObject("SwiftSDK");
+			Object.DontDestroyOnLoad(go);
+			runner = go.AddComponent<SwiftSDKRunner>();
+		}
+		runner.StartCoroutine(NextFrame(answer));
+	}
+
+	private static IEnumerator NextFrame(System.Action answer)
+	{
+		yield return null;
+		answer();
+	}
+}
+
+public class SwiftSDKRunner : MonoBehaviour
+{
+}
