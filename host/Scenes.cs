@@ -34,7 +34,7 @@ public static class Scenes {
 		{"JalranoWeapon", Menu + "UI Root/JalranoWeaponManagerLogic:JalranoWeaponManagerLogic,JalranoTopBarViewController"},
 		{"endless_sniper", "EndlessSniperController:EndlessSniperController,EndlessSniperCameraController,AudioSource;EndlessSniperController/Main Camera#MainCamera:Camera,EndlessSniperCameraKickBack;"
 			+ "EndlessSniperController/Sniper:EndlessSniperWeaponBehavior;EndlessSniperController/SVD:EndlessSniperWeaponBehavior;Story:EndlessSniperSFSM;"
-			+ "EndlessSniperUIManager:EndlessSniperUIManager,SplashBloodController;PlayerTutorials:PlayerTutorialsController{isEndlessSniper='true};PlayerTutorials/Camera:Camera,UICamera"},
+			+ "EndlessSniperUIManager:EndlessSniperUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController;PlayerTutorials:PlayerTutorialsController{isEndlessSniper='true};PlayerTutorials/Camera:Camera,UICamera"},
 		{"endlessSniperScore", "UI Root:UIRoot;UI Root/EndlessScoreViewController:EndlessScoreViewController"},
 		{SFSM_Sniper_Zombie.SCORE_SCENE, "UI Root:UIRoot;UI Root/ScoreController:ScoreController"},
 	};
@@ -46,10 +46,10 @@ public static class Scenes {
 	/// A mission's level: the story controller, the player rig and the HUD.
 	const string Level = "StoryController:StoryController;!!!FPS Player Main:PlayerPropsManager;!!!FPS Player Main/FPS Camera{pos='0 1.6 0}:SmoothMouseLook;"
 		+ "!!!FPS Player Main/FPS Camera/Main Camera#MainCamera:Camera,CameraKick;!!!FPS Player Main/FPS Player#Player{pos='0 1 0}:FPSPlayer,Ironsights,FPSRigidBodyWalker,CapsuleCollider;"
-		+ "!!!FPS Player Main/FPS Weapons{pos='0 1.6 0}:PlayerWeapons;SnipUIManager:SnipUIManager,SplashBloodController;LookAtTarget;"
-		+ "PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera";
+		+ "!!!FPS Player Main/FPS Weapons{pos='0 1.6 0}:PlayerWeapons;SnipUIManager:SnipUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController;LookAtTarget;"
+		+ "SnipUIManager/killStreak:KillStreakUIController;SnipUIManager/killStreak/num/label:UILabel;PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera";
 
-	/// Resources paths of prefabs; the first entry is the root.
+	/// Resources paths of prefabs ("=name": one an inspector field names); the first entry is the root.
 	static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string> {
 		{"Prefabs/grenades_1", ":Grenade,Rigidbody,SphereCollider"},
 		{"Prefabs/grenades_2", ":HighGrenade,Rigidbody,SphereCollider"},
@@ -59,6 +59,7 @@ public static class Scenes {
 		{"Prefabs/SelfDestructTarget", ":SelfDestructTarget,Rigidbody,SphereCollider"},
 		{"prefabs/WatchAdGetGrenadesWindow", ":WatchAdGetGrenadesWindow"},
 		{"Prize2", ":ShowItem"},
+		{"=mapButton", ":DebugMapButton;Label:UILabel"},
 	};
 
 	/// Inspector references filled other than with a bare placeholder, by "Class.field".
@@ -81,7 +82,7 @@ public static class Scenes {
 		{"EquipManagerLogic.luckOfMoneyGameObject", "*LuckOfMoneyController"},
 		{"EquipManagerLogic.unlockItemSlotConfirm", "*UnlockItemConfirm"},
 		{"EquipManagerLogic.weaponCell", "*EquipTableWeaponCell"},
-		{"GameEntry.mapButton", "*DebugMapButton"},
+		{"GameEntry.mapButton", "@=mapButton"},
 		{"GameEntry.killAllMapButton", "*MapButton"},
 		{"GameEntry.protectMapButton", "*MapButton"},
 		{"GameEntry.bossMapButton", "*MapButton"},
@@ -180,7 +181,7 @@ public static class Scenes {
 		{"HeadShotUIController.headshot", "TweenAlpha"},
 		{"HeadShotUIController.word", "TweenAlpha"},
 		{"KillStreakUIController.gold", "*FlyingGoldController"},
-		{"KillStreakUIController.num", "TweenAlpha"},
+		{"KillStreakUIController.num", "@SnipUIManager/killStreak/num"},
 		{"KillStreakUIController.word", "TweenAlpha"},
 		{"MissionNotificationController.originalObject", "*MissionNotificationWord"},
 		{"NewZombieTypeController.originalItem", "*UISprite"},
@@ -225,7 +226,7 @@ public static class Scenes {
 		Engine.SceneNames = names;
 		Engine.SceneBuilder = Build;
 		foreach (KeyValuePair<string, string> p in prefabs) {
-			Engine.RegisterPrefab(p.Key, Prefab(p.Key.Substring(p.Key.LastIndexOf('/') + 1), p.Value));
+			if (!p.Key.StartsWith("=")) Engine.RegisterPrefab(p.Key, Prefab(p.Key.Substring(p.Key.LastIndexOf('/') + 1), p.Value));
 		}
 	}
 
@@ -265,10 +266,16 @@ public static class Scenes {
 		return game.GetType(name) ?? engine.GetType("UnityEngine." + name) ?? throw new ArgumentException("no type " + name);
 	}
 
-	/// Stand-ins (engine, NGUI and kits) keep their own defaults: only the game's scripts are filled.
+	/// Stand-ins (engine, NGUI, kits) keep their own defaults: only the game's scripts are filled.
 	static bool Ours(Type t) {
-		return t.Assembly == game;
+		if (t.Assembly != game) return false;
+		for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType) if (StandIns.Contains(t.Name)) return false;
+		return true;
 	}
+
+	static readonly HashSet<string> StandIns = new HashSet<string>(("AIBehaviors AIBehaviorsAnimationStates CameraKick FPSRigidBodyWalker IgnoreTimeScale Ironsights LevelLoadFade "
+		+ "PlayerWeapons TypewriterEffect UIAtlas UIButtonMessage UICamera UIDraggablePanel UIDrawCall UIFont UIGrid UIPanel UIRoot UIScrollBar UISlider "
+		+ "UISpriteAnimation UIWidget WeaponBehavior iTween iTweenPath").Split(' '));
 
 	class Builder {
 		readonly GameObject root;
@@ -445,6 +452,7 @@ public static class Scenes {
 		GameObject Link(string path) {
 			GameObject g;
 			if (objects.TryGetValue(path, out g)) return g;
+			if (path.StartsWith("=")) return Prefab(path.Substring(1), Prefabs[path]);
 			return GameObject.Find(path) ?? Resources.Load(path) as GameObject;
 		}
 	}

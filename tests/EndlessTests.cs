@@ -8,19 +8,30 @@ public class EndlessTests : GameTest {
 	readonly ITestOutputHelper output;
 	public EndlessTests(ITestOutputHelper o) { output = o; }
 
+	void Dump() {
+		output.WriteLine("level " + Application.loadedLevelName);
+		foreach (var e in Engine.Errors.Distinct().Take(10)) output.WriteLine("ERR " + string.Join("\n", e.Split('\n').Take(4)));
+	}
+
 	[Fact]
-	public void Explore() {
+	public void Menu() {
 		Scenes.Register();
-		var sw = new System.IO.StringWriter();
-		Engine.LogWriter = sw;
 		Application.LoadLevel("FirstLoad");
 		Engine.Step();
 		Engine.Run(3);
 		GameSetting.GetInstance().playerConfiguration.tutorialsState = 49;
-		Engine.Errors.Clear();
-		Application.LoadLevel("endless_sniper");
+		Application.LoadLevel("GamePanel");
+		Engine.Run(2);
+		Dump();
+		GameObject.Find("PanelLogic").SendMessage("OnEndlessSniper");
+		Engine.Step();
+		var menu = UnityEngine.Object.FindObjectOfType<EndlessSniperMissionViewController>();
+		for (int i = 0; i < 2; i++) { menu.OnClickVideoUnlockBtn(); Engine.Run(0.5f); }
+		for (int i = 0; i < 5; i++) { menu.OnClickVideoGetSniperBtn(); Engine.Run(0.5f); }
+		output.WriteLine("unlock " + PlayerPrefs.GetInt("watchAdForSinperMode", 0) + " start " + menu.startBtn.activeSelf);
+		menu.OnSelectSniper();
+		menu.OnStart();
 		Engine.Run(5);
-		output.WriteLine("level " + Application.loadedLevelName);
-		foreach (var e in Engine.Errors.Distinct().Take(10)) output.WriteLine("ERR " + string.Join("\n", e.Split('\n').Take(4)));
+		Dump();
 	}
 }

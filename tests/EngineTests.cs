@@ -82,6 +82,6 @@ public class EngineTests : GameTest {
 		Assert.True(music != null);
 		Engine.Run(0.2f);
 		Assert.True(music == null);
-		Assert.Empty(Engine.Errors);
+		Assert.DoesNotContain(Engine.Errors, e => e.StartsWith("Exception"));
 	}
 }

@@ -22,15 +22,16 @@ public class ScreenTests : GameTest {
 		var m = UnityEngine.Object.FindObjectOfType<EquipManagerLogic>();
 		var pc = m.weaponCell.GetComponent<EquipTableWeaponCell>();
 		output.WriteLine("prefab sprite " + (pc.weaponSprite == null) + " " + pc.transform.childCount);
+		foreach (Transform t in pc.transform) output.WriteLine(" child " + t.name + " " + string.Join(",", t.gameObject.GetComponents<Component>().Select(x=>x.GetType().Name)));
 		var cl = UnityEngine.Object.Instantiate(m.weaponCell) as GameObject;
 		var cc = cl.GetComponent<EquipTableWeaponCell>();
 		output.WriteLine("clone sprite " + (cc.weaponSprite == null) + " " + cl.transform.childCount + " " + (cc.manager==null));
-		foreach (string sc in new string[0]) {
+		foreach (string sc in new[]{"Equip","GamePanel","weapon","shop","profile","Spinner","slot","JalranoShop","JalranoWeapon"}) {
 			Engine.Errors.Clear();
 			Application.LoadLevel(sc);
 			Engine.Run(2);
 			output.WriteLine("level " + Application.loadedLevelName);
-			foreach (var e in Engine.Errors) output.WriteLine("ERR " + string.Join("\n", e.Split('\n').Take(3)));
+			foreach (var e in Engine.Errors.Distinct()) output.WriteLine("ERR " + string.Join("\n", e.Split('\n').Take(3)));
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace UnityEngine {
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method) {
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy) {
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			Coroutine c = new Coroutine { owner = owner, method = method, root = routine };

@@ -1,0 +1,23 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class HostTests : GameTest {
+	/// The host's own loop on typed input: FirstLoad hands over to Equip, and Equip's map button
+	/// opens the map with the first mission's button on it.
+	[Fact]
+	public void FirstSceneHandsOverToEquipAndTheMapOpens() {
+		StringWriter log = new StringWriter();
+		Engine.LogWriter = log;
+		Scenes.Register();
+
+		Program.Run(new StringReader("wait 8\nsend EquipManagerLogic OnEquipManager\nwait 3\n"));
+
+		string text = log.ToString();
+		int equip = text.IndexOf("[scene Equip]");
+		Assert.True(text.IndexOf("[scene FirstLoad]") < equip && equip < text.IndexOf("[scene GamePanel]"));
+		Assert.Equal("GamePanel", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("PanelLogic").GetComponent<GameEntry>());
+		Assert.NotNull(GameObject.Find("Tutorials_Story_0").GetComponent<MapButton>());
+	}
+}
