@@ -9,15 +9,16 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class Scenes {
-	// Object entries, separated by ';': "path[#tag][@layer][~]:Type,Type[{field=spec|field=spec}]".
+	// Object entries, separated by ';': "path[#tag][@layer][~][{field=spec|...}]:Type,Type". In braces,
+	// "pos" places the object; other names set its scripts' fields (or the stand-ins' properties).
 	// path is "a/b" below the scene (or below the prefab root, "" being the root); '~' leaves it inactive.
 	// A field spec (here or in Fields): "'value" a plain value; "@path" a link to an object of this
 	// scene or prefab ("@" the prefab root); else a placeholder: "*" makes it a prefab, "~" inactive,
-	// a number sizes an array, type names are added to it.
+	// a number sizes an array ("a#b" names its items, # counting from 1), type names are added to it.
 
 	/// Scenes in build order; each mission's level and the score scene follow.
 	static readonly Dictionary<string, string> Table = new Dictionary<string, string> {
-		{"FirstLoad", "FirstLoadSceneCtr:FirstLoadSceneCtr;AdVedioCallBack:AdVedioCallBack;AdVedioCallBack/AdMangager:AdMangager;AdPayCallback:AdPayCallback"},
+		{"FirstLoad", "FirstLoadSceneCtr:FirstLoadSceneCtr;AdVedioCallBack:AdVedioCallBack;AdVedioCallBack/AdMangager:AdMangager;AdPayCallback:AdPayCallback;CountdownTimer:CountdownTimer"},
 		{"loading", "LoadingScenLogic:LoadingScenLogic"},
 		{"Equip", Menu + "UI Root/EquipManagerLogic:EquipManagerLogic;UI Root/EquipManagerLogic/mainWeaponSlot:UISprite;UI Root/EquipManagerLogic/secondWeaponSlot:UISprite;"
 			+ "UI Root/EquipManagerLogic/panel:UIPanel,SpringPanel;UI Root/EquipManagerLogic/panel/table:UIGrid"},
@@ -27,42 +28,47 @@ public static class Scenes {
 		{"shop", Menu + "UI Root/ShopManagerLogic:ShopManagerLogic,GameScenKeyEvent"},
 		{"profile", Menu + "UI Root/ProfileManager:ProfileManager,GameScenKeyEvent"},
 		{"Spinner", Menu + "UI Root/SpinnerManager:SpinnerManager"},
-		{"slot", "SlotController:SlotController,GameScenKeyEvent"},
+		{"slot", "SlotController:SlotController,GameScenKeyEvent;SlotController/left" + Reel + "SlotController/mid" + Reel + "SlotController/right" + Reel},
 		{"propsManager", "ToolsLogic:ToolsLogic,GameScenKeyEvent"},
 		{"CasinoTable", ""},
 		{"JalranoShop", Menu + "UI Root/JalranoShopViewController:JalranoShopViewController,JalranoTopBarViewController"},
 		{"JalranoWeapon", Menu + "UI Root/JalranoWeaponManagerLogic:JalranoWeaponManagerLogic,JalranoTopBarViewController"},
-		{"endless_sniper", "EndlessSniperController:EndlessSniperController,EndlessSniperCameraController,AudioSource;EndlessSniperController/Main Camera#MainCamera:Camera,EndlessSniperCameraKickBack;"
-			+ "EndlessSniperController/Sniper:EndlessSniperWeaponBehavior;EndlessSniperController/SVD:EndlessSniperWeaponBehavior;Story:EndlessSniperSFSM;"
+		{"endless_sniper", "EndlessSniperController#Player{enabled='false}:FPSPlayer;EndlessSniperController:EndlessSniperController,EndlessSniperCameraController,AudioSource;EndlessSniperController/Main Camera#MainCamera{pos='0 1.6 0}:Camera,EndlessSniperCameraKickBack;"
+			+ "EndlessSniperController/FPS Weapons{pos='0 1.6 0};EndlessSniperController/Sniper:EndlessSniperWeaponBehavior;EndlessSniperController/SVD:EndlessSniperWeaponBehavior;Story:EndlessSniperSFSM;Story/Near~{pos='0 0 25}:EndlessSniperZombieGenerator;"
+			+ "Story/Mid~{pos='0 0 30}:EndlessSniperZombieGenerator;Story/Far~{pos='0 0 35}:EndlessSniperZombieGenerator;"
 			+ "EndlessSniperUIManager:EndlessSniperUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController;PlayerTutorials:PlayerTutorialsController{isEndlessSniper='true};PlayerTutorials/Camera:Camera,UICamera"},
 		{"endlessSniperScore", "UI Root:UIRoot;UI Root/EndlessScoreViewController:EndlessScoreViewController"},
 		{SFSM_Sniper_Zombie.SCORE_SCENE, "UI Root:UIRoot;UI Root/ScoreController:ScoreController"},
 	};
 
+	/// A slot machine reel: cells 100 high, moving 40 a frame at first and slowing to a stop.
+	const string Reel = "{cellHeight='100|speedCurve='0 40 1 0}:UIGrid,SlotGrid;";
+
 	/// A menu: the UI root and its camera, the top bar, the menu music and the tutorial layer.
 	const string Menu = "UI Root:UIRoot;UI Root/Camera:Camera,UICamera;UI Root/TopBar:TopBarLogic;UIBackgroundAudioController:UIBackgroundAudioController;"
 		+ "PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera;";
 
-	/// A mission's level: the story controller, the player rig and the HUD.
-	const string Level = "StoryController:StoryController;!!!FPS Player Main:PlayerPropsManager;!!!FPS Player Main/FPS Camera{pos='0 1.6 0}:SmoothMouseLook;"
-		+ "!!!FPS Player Main/FPS Camera/Main Camera#MainCamera:Camera,CameraKick;!!!FPS Player Main/FPS Player#Player{pos='0 1 0}:FPSPlayer,Ironsights,FPSRigidBodyWalker,CapsuleCollider;"
-		+ "!!!FPS Player Main/FPS Weapons{pos='0 1.6 0}:PlayerWeapons;SnipUIManager:SnipUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController;LookAtTarget;"
-		+ "SnipUIManager/killStreak:KillStreakUIController;SnipUIManager/killStreak/num/label:UILabel;PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera";
+	/// A mission's level: the ground, the story controller, the player rig and the HUD.
+	const string Level = "Ground{center='0 -0.5 0|size='500 1 500}:BoxCollider;StoryController:StoryController;!!!FPS Player Main:PlayerPropsManager;!!!FPS Player Main/FPS Camera{pos='0 1.6 0}:SmoothMouseLook;"
+		+ "!!!FPS Player Main/FPS Camera/Main Camera#MainCamera:Camera,CameraKick,CameraBoom;!!!FPS Player Main/FPS Player#Player{center='0 1 0}:FPSPlayer,Ironsights,FPSRigidBodyWalker,CapsuleCollider;"
+		+ "!!!FPS Player Main/FPS Weapons{pos='0 1.6 0}:PlayerWeapons;UI Root:UIRoot;UI Root/SnipUIManager:SnipUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController,LeftRightUIController;LookAtTarget;"
+		+ "UI Root/SnipUIManager/Camera@NGUI:Camera,UICamera;UI Root/SnipUIManager/killStreak:KillStreakUIController;UI Root/SnipUIManager/killStreak/num/label:UILabel;PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera";
 
 	/// Resources paths of prefabs ("=name": one an inspector field names); the first entry is the root.
 	static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string> {
-		{"Prefabs/grenades_1", ":Grenade,Rigidbody,SphereCollider"},
-		{"Prefabs/grenades_2", ":HighGrenade,Rigidbody,SphereCollider"},
-		{"Prefabs/grenades_3", ":BurnGrenade,Rigidbody,SphereCollider"},
+		{"Prefabs/grenades_1", ":Grenade,Rigidbody,SphereCollider,MeshRenderer"},
+		{"Prefabs/grenades_2", ":HighGrenade,Rigidbody,SphereCollider,MeshRenderer"},
+		{"Prefabs/grenades_3", ":BurnGrenade,Rigidbody,SphereCollider,MeshRenderer"},
 		{"Prefabs/buff_fire", ":ParticleSystem"},
-		{"Prefabs/ZombieAttractTarget", ":ZombieAttractTarget,Rigidbody,SphereCollider"},
-		{"Prefabs/SelfDestructTarget", ":SelfDestructTarget,Rigidbody,SphereCollider"},
+		{"Prefabs/ZombieAttractTarget", ":ZombieAttractTarget,Rigidbody,SphereCollider,Animation"},
+		{"Prefabs/SelfDestructTarget", ":SelfDestructTarget,Rigidbody,SphereCollider,Animation"},
 		{"prefabs/WatchAdGetGrenadesWindow", ":WatchAdGetGrenadesWindow"},
 		{"Prize2", ":ShowItem"},
 		{"=mapButton", ":DebugMapButton;Label:UILabel"},
 	};
 
-	/// Inspector references filled other than with a bare placeholder, by "Class.field".
+	/// Inspector references filled other than with a bare placeholder, by "Class.field" (by "Class":
+	/// what every placeholder of that class also carries).
 	static readonly Dictionary<string, string> Fields = new Dictionary<string, string> {
 		{"UIBackgroundAudioController.backgroundAudio", "*UIBackgroundAudio,AudioSource"},
 		{"LoadingScenLogic.loadingPoint", "4"},
@@ -70,9 +76,11 @@ public static class Scenes {
 		{"EquipManagerLogic.secondWeaponSlot", "@UI Root/EquipManagerLogic/secondWeaponSlot;"
 			+ "UI Root/EquipManagerLogic/panel:UIPanel,SpringPanel;UI Root/EquipManagerLogic/panel/table:UIGrid"},
 		{"EquipManagerLogic.topBar", "@UI Root/TopBar"},
+		{"EquipManagerLogic.panel", "@UI Root/EquipManagerLogic/panel"},
+		{"EquipManagerLogic.table", "@UI Root/EquipManagerLogic/panel/table"},
 		{"EquipManagerLogic.items", "9"},
 		{"EquipManagerLogic.itemsNumController", "9"},
-		{"EquipManagerLogic.itemSlots", "9,UISprite"},
+		{"EquipManagerLogic.itemSlots", "9,UISprite,item#Slot"},
 		{"EquipManagerLogic.buyConfirmObject", "*BuyConfirmLogic"},
 		{"EquipManagerLogic.characterBuyConfirm", "*ShopCharacterBuyConfirm"},
 		{"EquipManagerLogic.characterCell", "*EquipCharacterCell"},
@@ -96,6 +104,7 @@ public static class Scenes {
 		{"MissionInfoController.difficultySprites", "5"},
 		{"GameEntry.dailyTaskBtn", "TweenScale"},
 		{"GameEntry.topBarGoldObject", "TweenScale"},
+		{"GameEntry.topBarCashObject", "TweenScale"},
 		{"GameEntry.onlineRewardBtn", "TweenRotation"},
 		{"GameEntry.vungleGoldFlyObject", "TweenPosition,VungleGoldTopController"},
 		{"GameEntry.vungleGoldWord", "UILabel"},
@@ -131,11 +140,14 @@ public static class Scenes {
 		{"SpinnerManager.slotList", "8"},
 		{"SpinnerManager.spinCost", "'0,100,200,300,400,500,600,700,800"},
 		{"SpinnerManager.maskBg", "TweenAlpha"},
+		{"SpinnerRotationItem.maxSpeed", "'720"},
+		{"SpinnerRotationItem.upAccelerated", "'720"},
+		{"SpinnerRotationItem.n", "'2"},
 		{"SpinnerManager.luckOfMoneyGameObject", "*LuckOfMoneyController"},
 		{"SpinnerManager.prizeGameObject", "*SpinnerPriceController"},
-		{"SlotController.leftGrid", "SlotGrid"},
-		{"SlotController.midGrid", "SlotGrid"},
-		{"SlotController.rightGrid", "SlotGrid"},
+		{"SlotController.leftGrid", "@SlotController/left"},
+		{"SlotController.midGrid", "@SlotController/mid"},
+		{"SlotController.rightGrid", "@SlotController/right"},
 		{"SlotController.spinItem", "*UISprite"},
 		{"JalranoShopViewController.gWeaponSign", "*JalranoShopGiftWeapon"},
 		{"JalranoShopViewController.gbox", "*JalranoGiftBoxViewController"},
@@ -160,15 +172,18 @@ public static class Scenes {
 		{"EndlessScoreViewController.gloveSignObject", "UISprite"},
 		{"ScoreSlotItem.label", "WordCountAnimation"},
 		{"LevelupController.originalItem", "*LevelupItemController"},
+		{"LevelupItemController.itemSprite", "ScaleToFitBound"},
 		{"EndlessSniperBestWaveViewController.originalItem", "*LevelupItemController"},
 		{"EndlessSniperBestWaveViewController.itemParent", "UIGridMid"},
 		{"EndlessSniperController.levelLoadFadeObj", "*LevelLoadFade"},
 		{"EndlessSniperController.scenMusic", "1"},
+		{"State.eventList", "EndlessSniperZombieGenerator"},
 		{"EndlessSniperReloadViewController.g", "UISprite"},
 		{"FPSPlayer.levelLoadFadeObj", "*LevelLoadFade"},
 		{"FPSPlayer.weaponObj", "@!!!FPS Player Main/FPS Weapons"},
 		{"FPSPlayer.shadow", "Projector"},
 		{"PlayerPropsManager.scenMusic", "1"},
+		{"SmoothMouseLook.ignoreCamera", "@UI Root/SnipUIManager/Camera"},
 		{"SnipUIManager.itemSlots", "9"},
 		{"SnipUIManager.ammoObject", "TweenAlphaGroup"},
 		{"SnipUIManager.flyGoldOriginal", "*FlyingGoldController"},
@@ -181,21 +196,41 @@ public static class Scenes {
 		{"HeadShotUIController.headshot", "TweenAlpha"},
 		{"HeadShotUIController.word", "TweenAlpha"},
 		{"KillStreakUIController.gold", "*FlyingGoldController"},
-		{"KillStreakUIController.num", "@SnipUIManager/killStreak/num"},
+		{"KillStreakUIController.num", "@UI Root/SnipUIManager/killStreak/num"},
 		{"KillStreakUIController.word", "TweenAlpha"},
 		{"MissionNotificationController.originalObject", "*MissionNotificationWord"},
 		{"NewZombieTypeController.originalItem", "*UISprite"},
+		{"UIWeaponStarController.bgStar", "*"},
+		{"TopBarLogic.panelSetting", "*"},
+		{"SnipUIManager.warningObject", "*"},
+		{"WeaponUI3DController.sparkObject", "*"},
+		{"Grenade.particleObject", "*"},
+		{"HighGrenade.particleObject", "*"},
+		{"BurnGrenade.particleObject", "*"},
+		{"ZombieAttractTarget.particleObject", "*"},
+		{"GunEjectTrace.thumpEffect", "*"},
+		{"DailyTaskCell.rewardObject", "*"},
+		{"DailyTaskViewController.goldObject", "*"},
+		{"DailyTaskViewController.cashObject", "*"},
+		{"OnlineRewardsViewController.goldObject", "*"},
+		{"OnlineRewardsViewController.cashObject", "*"},
+		{"JalranoWeaponManagerLogic.luckItem", "*"},
+		{"EndlessSniperUIManager.warningWordOriginal", "*"},
+		{"EndlessSniperUIManager.bestWaveOriginal", "*"},
+		{"WeaponManagerLogic.damageLabel", "UILabel"},
+		{"WeaponUIProgress", "MeshFilter,MeshRenderer"},
 		{"UIWeaponStarController.originalStar", "*UISprite"},
 		{"UIWeaponStarController.starFx", "*WeaponStarFX"},
 		{"FSMZombieAI.zombieObject", "@"},
 		{"ZombieHead.zombieAI", "@"},
 		{"ZombieBody.zombieAI", "@"},
 		{"ZombieBossGenerator.boss", "@Zombies/police"},
-		{"TutorialsBase.controller", "@"},
+		{"TutorialsBase.controller", "@ui"},
 		{"TutorialsUIController.description", "UILabel"},
 	};
 
 	static readonly Assembly game = typeof(GameSetting).Assembly, engine = typeof(GameObject).Assembly;
+	static readonly Dictionary<string, GameObject> templates = new Dictionary<string, GameObject>();
 
 	/// The scripts the scenes carry: a reference to one is that scene's object, or none.
 	static readonly HashSet<Type> Controllers = new HashSet<Type>();
@@ -205,7 +240,7 @@ public static class Scenes {
 		foreach (string z in Enum.GetNames(typeof(Const.ZombieType))) {
 			string ai = z.StartsWith("crawl") ? "FSMCrawlZombieAI" : z == "dog" ? "FSMDogAI" : z == "police" ? "FSMBossAI" : "FSMZombieAI";
 			prefabs["Zombies/" + z] = "#Zombie:" + ai + ",Animation,NavMeshAgent;Head@Zombie{pos='0 1.6 0|radius='0.3}:ZombieHead,SphereCollider;"
-				+ "Body@Zombie{pos='0 0.8 0|size='0.6 1.6 0.5}:ZombieBody,BoxCollider";
+				+ "Body@Zombie{pos='0 0.8 0|size='0.8 1.6 0.6}:ZombieBody,BoxCollider";
 		}
 		List<string> names = new List<string>(Table.Keys);
 		foreach (StaticMissionContent.Mission m in new StaticMissionContent(null).missions) {
@@ -217,7 +252,7 @@ public static class Scenes {
 		}
 		for (int i = 1; i <= 48; i++) {
 			string step = i == 1 || i == 18 || i == 25 ? "Tutorials_" + i + "_Controller" : "TutorialsStateUniversallyController{state='" + i + "|isMaskEvent='true}";
-			prefabs["Tutorials/Tutorials_" + i] = ":TutorialsUIController,UIPanel," + step + ";mask:UIPanel";
+			prefabs["Tutorials/Tutorials_" + i] = ":" + step + ";ui:TutorialsUIController,UIPanel";
 			if (i <= 3) prefabs["Tutorials/Tutorials_Endless_" + i] = prefabs["Tutorials/Jalrano_Tutorials_" + i] = prefabs["Tutorials/Tutorials_" + i];
 		}
 		foreach (string spec in new List<string>(Table.Values) { Level })
@@ -247,8 +282,14 @@ public static class Scenes {
 		return root;
 	}
 
-	/// A plain value: numbers, words, enum names, "x y z" vectors, "a,b" arrays.
+	/// A plain value: numbers, words, enum names, "x y z" vectors, "a,b" arrays, "t v t v" curves.
 	static object Value(Type t, string s) {
+		if (t == typeof(AnimationCurve)) {
+			float[] n = Array.ConvertAll(s.Split(' '), x => float.Parse(x, CultureInfo.InvariantCulture));
+			Keyframe[] keys = new Keyframe[n.Length / 2];
+			for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(n[2 * i], n[2 * i + 1]);
+			return new AnimationCurve(keys);
+		}
 		if (t.IsArray) {
 			string[] parts = s.Split(',');
 			Array a = Array.CreateInstance(t.GetElementType(), parts.Length);
@@ -282,6 +323,7 @@ public static class Scenes {
 		readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
 		readonly Dictionary<Component, Dictionary<string, string>> own = new Dictionary<Component, Dictionary<string, string>>();
 		readonly List<Component> placed = new List<Component>();
+		int nest;
 
 		public Builder(GameObject root) {
 			this.root = root;
@@ -327,12 +369,11 @@ public static class Scenes {
 						placed.Add(c);
 						if (values == null) continue;
 						own[c] = values;
-						if (Ours(c.GetType())) continue;
 						foreach (KeyValuePair<string, string> kv in values) {
 							PropertyInfo pi = c.GetType().GetProperty(kv.Key);
 							FieldInfo fi = c.GetType().GetField(kv.Key);
-							if (pi != null) pi.SetValue(c, Value(pi.PropertyType, kv.Value.Substring(1)));
-							else if (fi != null) fi.SetValue(c, Value(fi.FieldType, kv.Value.Substring(1)));
+							if (pi != null && pi.CanWrite) pi.SetValue(c, Value(pi.PropertyType, kv.Value.Substring(1)));
+							else if (fi != null && !Ours(c.GetType())) fi.SetValue(c, Value(fi.FieldType, kv.Value.Substring(1)));
 						}
 					}
 				}
@@ -355,7 +396,7 @@ public static class Scenes {
 
 		static GameObject Child(Transform parent, string name) {
 			GameObject g = new GameObject(name);
-			if (parent != null) g.transform.parent = parent;
+			if (parent != null) g.transform.SetParent(parent, false);
 			return g;
 		}
 
@@ -365,49 +406,53 @@ public static class Scenes {
 		}
 
 		void Fill(Component c, int depth) {
-			if (!Ours(c.GetType())) return;
+			if (Ours(c.GetType())) Fill(c, c, depth);
+		}
+
+		/// Fills the inspector fields of c, or of a serializable object o inside it.
+		void Fill(object o, Component c, int depth) {
 			Dictionary<string, string> values;
 			own.TryGetValue(c, out values);
-			for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType) {
+			for (Type t = o.GetType(); t != null && t.Assembly == game; t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
 					string spec = null;
-					if (values == null || !values.TryGetValue(f.Name, out spec)) Fields.TryGetValue(t.Name + "." + f.Name, out spec);
+					if (o != c || values == null || !values.TryGetValue(f.Name, out spec)) Fields.TryGetValue(t.Name + "." + f.Name, out spec);
 					if (spec == null && f.IsDefined(typeof(HideInInspector), false)) continue;
-					FillField(c, f, spec, depth);
+					FillField(o, c, f, spec, depth);
 				}
 			}
 		}
 
-		void FillField(Component c, FieldInfo f, string spec, int depth) {
+		void FillField(object o, Component c, FieldInfo f, string spec, int depth) {
 			Type ft = f.FieldType;
-			object v = f.GetValue(c);
+			object v = f.GetValue(o);
+			Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
 			if (spec != null && spec.StartsWith("'")) {
-				f.SetValue(c, Value(ft, spec.Substring(1)));
+				f.SetValue(o, Value(ft, spec.Substring(1)));
 			} else if (typeof(UnityEngine.Object).IsAssignableFrom(ft)) {
-				if (!(v as UnityEngine.Object)) f.SetValue(c, Make(c, f.Name, ft, spec, depth));
-			} else if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType())) {
-				if (v != null && ((Array)v).Length > 0) return;
+				if (!(v as UnityEngine.Object)) f.SetValue(o, Make(c, f.Name, ft, spec, depth));
+			} else if (et != null && typeof(UnityEngine.Object).IsAssignableFrom(et)) {
+				if (v != null && ((System.Collections.ICollection)v).Count > 0) return;
 				int n = 0;
-				if (spec != null) foreach (string p in spec.Split(',')) int.TryParse(p, out n);
-				if (spec == null) {
-					List<Component> all = placed.FindAll(o => ft.GetElementType().IsInstanceOfType(o));
-					if (all.Count > 0) {
-						Array linked = Array.CreateInstance(ft.GetElementType(), all.Count);
-						for (int i = 0; i < all.Count; i++) linked.SetValue(all[i], i);
-						f.SetValue(c, linked);
-						return;
-					}
-				}
-				Array a = Array.CreateInstance(ft.GetElementType(), n);
-				for (int i = 0; i < n; i++) a.SetValue(Make(c, f.Name + i, ft.GetElementType(), spec, depth), i);
-				f.SetValue(c, a);
+				if (spec != null) foreach (string p in spec.Split(',')) if (char.IsDigit(p[0])) n = int.Parse(p);
+				// Unsized: every object here carrying the element's type (or the one the spec names).
+				Type carried = spec == null ? (Ours(et) ? et : null) : n == 0 && char.IsLetter(spec[0]) ? TypeNamed(spec) : null;
+				List<object> items = new List<object>();
+				foreach (Component p in placed) if (carried != null && carried.IsInstanceOfType(p)) items.Add(et == typeof(GameObject) ? (object)p.gameObject : p);
+				string named = Array.Find(spec == null ? new string[0] : spec.Split(','), p => p.Contains("#"));
+				for (int i = 0; i < n; i++) items.Add(Make(c, named == null ? f.Name + i : named.Replace("#", (i + 1).ToString()), et, spec, depth));
+				Array a = Array.CreateInstance(et, items.Count);
+				for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
+				f.SetValue(o, ft.IsArray ? a : Activator.CreateInstance(ft, a));
 			} else if (v == null && ft == typeof(string)) {
-				f.SetValue(c, "");
-			} else if (v == null && ft.IsArray) {
-				f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-			} else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) {
-				f.SetValue(c, Activator.CreateInstance(ft));
+				f.SetValue(o, "");
+			} else if (v == null && et != null) {
+				f.SetValue(o, ft.IsArray ? Array.CreateInstance(et, 0) : Activator.CreateInstance(ft));
+			} else if (v == null && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Assembly == game) {
+				v = Activator.CreateInstance(ft);
+				Fill(v, c, depth);
+				f.SetValue(o, v);
 			}
 		}
 
@@ -426,18 +471,22 @@ public static class Scenes {
 					string p = raw.Trim();
 					if (p.StartsWith("*")) { prefab = true; p = p.Substring(1); }
 					if (p.StartsWith("~")) { inactive = true; p = p.Substring(1); }
-					if (p.Length > 0 && !char.IsDigit(p[0])) extra.Add(TypeNamed(p));
+					if (p.Length > 0 && !char.IsDigit(p[0]) && !p.Contains("#")) extra.Add(TypeNamed(p));
 				}
 			}
-			if (!isGo && !prefab && extra.Count == 0) {
+			// A script the scene holds is the one meant; widgets are each their own.
+			if (!isGo && !prefab && extra.Count == 0 && !typeof(UIWidget).IsAssignableFrom(type) && type != typeof(UIPanel) && type != typeof(UIGrid)) {
 				foreach (Component c in placed) if (c != owner && type.IsInstanceOfType(c)) return c;
 			}
 			if (!isGo && (type.IsAbstract || type.IsInterface || Controllers.Contains(type)) && extra.Count == 0) return null;
+			string also;
+			if (Fields.TryGetValue(type.Name, out also)) foreach (string t in also.Split(',')) extra.Add(TypeNamed(t));
 			GameObject g;
 			Builder inner = this;
 			if (prefab) {
 				g = Engine.NewPrefab(name);
 				inner = new Builder(g);
+				inner.nest = nest + 1;
 			} else {
 				g = Child(owner.transform, name);
 			}
@@ -445,14 +494,18 @@ public static class Scenes {
 			if (!isGo && !type.IsAbstract) added.Add(Add(g, type));
 			foreach (Type t in extra) added.Add(Add(g, t));
 			if (inactive) g.SetActive(false);
-			if (depth < 1 || prefab && depth < 3) foreach (Component c in added) inner.Fill(c, depth + 1);
+			// A placeholder's own references are filled, theirs not; a prefab's like a scene's, to a few levels.
+			if (prefab ? nest < 3 : depth < 1) foreach (Component c in added) inner.Fill(c, prefab ? 0 : depth + 1);
 			return isGo ? (object)g : g.GetComponent(type);
 		}
 
 		GameObject Link(string path) {
 			GameObject g;
 			if (objects.TryGetValue(path, out g)) return g;
-			if (path.StartsWith("=")) return Prefab(path.Substring(1), Prefabs[path]);
+			if (path.StartsWith("=")) {
+				if (!templates.TryGetValue(path, out g)) templates[path] = g = Prefab(path.Substring(1), Prefabs[path]);
+				return g;
+			}
 			return GameObject.Find(path) ?? Resources.Load(path) as GameObject;
 		}
 	}

@@ -50,10 +50,10 @@ public class EndlessSniperWeaponBehavior : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// One shot at most every fireRate seconds; an empty clip reloads instead.
+	/// fireRate shots a second at most; an empty clip reloads instead.
 	/// </summary>
 	public void Fire() {
-		if(isReloading || Time.time - lastFireTime < (float)weapon.fireRate) {
+		if(isReloading || Time.time - lastFireTime < 1f / (float)weapon.fireRate) {
 			return;
 		}
 		if(ammo <= 0) {

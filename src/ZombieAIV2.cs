@@ -243,7 +243,7 @@ public class ZombieAIV2 : MonoBehaviour {
             agent.enabled = false;
             // 加入kill统计
             if(storyGameObject!=null){
-                storyGameObject.SendMessage("addKills", 0);
+                storyGameObject.SendMessage("addKills", (object)0);
                 storyGameObject.SendMessage("addCash",100);
             }
             StartCoroutine("BodyDispear");
@@ -434,7 +434,7 @@ public class ZombieAIV2 : MonoBehaviour {
             // zero hp but not yet Dead.
             this.hp = this.hp - damage*2f;
             if(storyGameObject!=null){
-                storyGameObject.SendMessage("addHeadShot", 0);
+                storyGameObject.SendMessage("addHeadShot", (object)0);
             }
             if(this.hp > 0 && this.action != Action.hit && zombieSort != ZombieSort.dog_jiangshi){
                 StopAllCoroutines();

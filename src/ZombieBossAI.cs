@@ -219,7 +219,7 @@ public class ZombieBossAI : MonoBehaviour
 			}
 			agent.enabled = false;
 			if (storyGameObject != null) {
-				storyGameObject.SendMessage ("addKills", 0);
+				storyGameObject.SendMessage ("addKills", (object)0);
 				storyGameObject.SendMessage ("addCash", 100);
 			}
 			StartCoroutine ("BodyDispear");
@@ -372,7 +372,7 @@ public class ZombieBossAI : MonoBehaviour
 			hp -= damage * 2;
 			checkZombieProcess ();
 			if (storyGameObject != null) {
-				storyGameObject.SendMessage ("addHeadShot", 0);
+				storyGameObject.SendMessage ("addHeadShot", (object)0);
 			}
 			if (hp > 0) {
 				if (action == Action.hit) {
