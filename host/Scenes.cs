@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class Scenes {
-	// Object entries, separated by ';': "path[#tag][@layer][~][{field=spec|...}]:Type,Type". In braces,
+	// Object entries, separated by ';': "path[#tag][@layer name or number][~][{field=spec|...}]:Type,Type". In braces,
 	// "pos" places the object; other names set its scripts' fields (or the stand-ins' properties).
 	// path is "a/b" below the scene (or below the prefab root, "" being the root); '~' leaves it inactive.
 	// A field spec (here or in Fields): "'value" a plain value; "@path" a link to an object of this
@@ -50,18 +50,18 @@ public static class Scenes {
 
 	/// A mission's level: the ground, the story controller, the player rig and the HUD.
 	const string Level = "Ground{center='0 -0.5 0|size='500 1 500}:BoxCollider;StoryController:StoryController;!!!FPS Player Main:PlayerPropsManager;!!!FPS Player Main/FPS Camera{pos='0 1.6 0}:SmoothMouseLook;"
-		+ "!!!FPS Player Main/FPS Camera/Main Camera#MainCamera:Camera,CameraKick,CameraBoom;!!!FPS Player Main/FPS Player#Player{center='0 1 0}:FPSPlayer,Ironsights,FPSRigidBodyWalker,CapsuleCollider;"
+		+ "!!!FPS Player Main/FPS Camera/Main Camera#MainCamera:Camera,CameraKick,CameraBoom;!!!FPS Player Main/FPS Player#Player@Player{center='0 1 0}:FPSPlayer,Ironsights,FPSRigidBodyWalker,CapsuleCollider;"
 		+ "!!!FPS Player Main/FPS Weapons{pos='0 1.6 0}:PlayerWeapons;UI Root:UIRoot;UI Root/SnipUIManager:SnipUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController,LeftRightUIController;LookAtTarget;"
 		+ "UI Root/SnipUIManager/Camera@NGUI:Camera,UICamera;UI Root/SnipUIManager/killStreak:KillStreakUIController;UI Root/SnipUIManager/killStreak/num/label:UILabel;PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera";
 
 	/// Resources paths of prefabs ("=name": one an inspector field names); the first entry is the root.
 	static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string> {
-		{"Prefabs/grenades_1", ":Grenade,Rigidbody,SphereCollider,MeshRenderer"},
-		{"Prefabs/grenades_2", ":HighGrenade,Rigidbody,SphereCollider,MeshRenderer"},
-		{"Prefabs/grenades_3", ":BurnGrenade,Rigidbody,SphereCollider,MeshRenderer"},
+		{"Prefabs/grenades_1", "@12:Grenade,Rigidbody,SphereCollider,MeshRenderer"},
+		{"Prefabs/grenades_2", "@12:HighGrenade,Rigidbody,SphereCollider,MeshRenderer"},
+		{"Prefabs/grenades_3", "@12:BurnGrenade,Rigidbody,SphereCollider,MeshRenderer"},
 		{"Prefabs/buff_fire", ":ParticleSystem"},
-		{"Prefabs/ZombieAttractTarget", ":ZombieAttractTarget,Rigidbody,SphereCollider,Animation"},
-		{"Prefabs/SelfDestructTarget", ":SelfDestructTarget,Rigidbody,SphereCollider,Animation"},
+		{"Prefabs/ZombieAttractTarget", "#npc_follow_target:ZombieAttractTarget,Rigidbody,SphereCollider,Animation,NavMeshAgent"},
+		{"Prefabs/SelfDestructTarget", "#npc_follow_target:SelfDestructTarget,ZombieAttractTarget,Rigidbody,SphereCollider,Animation,NavMeshAgent"},
 		{"prefabs/WatchAdGetGrenadesWindow", ":WatchAdGetGrenadesWindow"},
 		{"Prize2", ":ShowItem"},
 		{"=mapButton", ":DebugMapButton;Label:UILabel"},
@@ -348,19 +348,20 @@ public static class Scenes {
 				string head = colon < 0 ? e : e.Substring(0, colon);
 				bool inactive = head.EndsWith("~");
 				if (inactive) head = head.Substring(0, head.Length - 1);
+				string layer = null, tag = null;
 				int at = head.IndexOf('@');
 				if (at >= 0) {
-					string layer = head.Substring(at + 1);
+					layer = head.Substring(at + 1);
 					head = head.Substring(0, at);
-					Obj(head).layer = LayerMask.NameToLayer(layer);
 				}
 				int hash = head.IndexOf('#');
 				if (hash >= 0) {
-					string tag = head.Substring(hash + 1);
+					tag = head.Substring(hash + 1);
 					head = head.Substring(0, hash);
-					Obj(head).tag = tag;
 				}
 				GameObject g = Obj(head);
+				if (layer != null) g.layer = char.IsDigit(layer[0]) ? int.Parse(layer) : LayerMask.NameToLayer(layer);
+				if (tag != null) g.tag = tag;
 				string pos;
 				if (values != null && values.TryGetValue("pos", out pos)) g.transform.localPosition = (Vector3)Value(typeof(Vector3), pos.Substring(1));
 				if (colon >= 0) {
