@@ -23,10 +23,10 @@ public static class Scenes {
 		{"Equip", Menu + "UI Root/EquipManagerLogic:EquipManagerLogic;UI Root/EquipManagerLogic/mainWeaponSlot:UISprite;UI Root/EquipManagerLogic/secondWeaponSlot:UISprite;"
 			+ "UI Root/EquipManagerLogic/panel:UIPanel,SpringPanel;UI Root/EquipManagerLogic/panel/table:UIGrid"},
 		{"GamePanel", Menu + "UI Root/PanelLogic:GameEntry"},
-		{"weapon", Menu + "UI Root/WeaponManagerLogic:WeaponManagerLogic,GameScenKeyEvent"},
+		{"weapon", Menu + "UI Root/WeaponManagerLogic:WeaponManagerLogic"},
 		{"WeaponDetial", "WeaponDetialLogic:WeaponDetialLogic,GameScenKeyEvent"},
-		{"shop", Menu + "UI Root/ShopManagerLogic:ShopManagerLogic,GameScenKeyEvent"},
-		{"profile", Menu + "UI Root/ProfileManager:ProfileManager,GameScenKeyEvent"},
+		{"shop", Menu + "UI Root/ShopManagerLogic:ShopManagerLogic"},
+		{"profile", Menu + "UI Root/ProfileManager:ProfileManager"},
 		{"Spinner", Menu + "UI Root/SpinnerManager:SpinnerManager"},
 		{"slot", "SlotController:SlotController,GameScenKeyEvent;SlotController/left" + Reel + "SlotController/mid" + Reel + "SlotController/right" + Reel},
 		{"propsManager", "ToolsLogic:ToolsLogic,GameScenKeyEvent"},

@@ -255,6 +255,12 @@ public class SFSM_Sniper_Zombie : AbstractMonoStory {
 		mr.headshotCash = headshotCashRewards;
 		mr.mission = mission;
 		LevelController.GetInstance().transmitObject = mr;
+		// The level's own result panel reads the counts from this machine when it starts.
+		ScoreViewController scoreView = playerPropsManager.scoreViewController;
+		if(scoreView != null) {
+			scoreView.mSFSM_Sniper_Zombie = this;
+			scoreView.gameObject.SetActive(true);
+		}
 		StartCoroutine(loadScoreLevelDelay(scoreDelay));
 	}
 

@@ -31,7 +31,7 @@ public class MendTests : GameTest {
 		Assert.Equal("999", weapons.restAmmoLabel.text);
 		Assert.True(weapons.ammoBtnObj.GetComponent<Collider>().enabled);
 
-		// Escape held over many frames goes back one scene, on its release.
+		// Escape held over many frames goes back one scene, on its release (the top bar does it in menus).
 		Open<SlotController>("slot");
 		Input.SetKey(KeyCode.Escape, true);
 		Engine.Run(0.5f);
