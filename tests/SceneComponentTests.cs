@@ -330,12 +330,13 @@ public class SceneComponentTests : GameTest {
 		Assert.Equal(new[] { "shown", "reward" }, host.calls);
 		// Payments answer unpaid; only a paid answer reaches the goods and marks the player as paying.
 		foreach(bool paid in new[] { false, true }) {
-			SwiftSDK.payAnswersPaid = paid;
+			System.Func<string, string> unpaid = SwiftSDK.payAnswer;
+			if(paid) SwiftSDK.payAnswer = payId => "1," + payId;
 			try {
 				PaymentTool.PurchaseProduct(0, "", id => host.calls.Add("paid " + id), () => host.calls.Add("unpaid"));
 				Engine.Run(0.1f);
 			} finally {
-				SwiftSDK.payAnswersPaid = false;
+				SwiftSDK.payAnswer = unpaid;
 			}
 			Assert.Equal(paid ? "paid " + MyTool.PayId[0] : "unpaid", host.calls.Last());
 			Assert.Equal(paid, PlayerPrefs.HasKey("IsPrice"));

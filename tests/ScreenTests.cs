@@ -433,13 +433,14 @@ public class ScreenTests : GameTest {
 
 	[Fact]
 	public void PaidGiftPackGivesTheSniperGoldAndCash() {
-		SwiftSDK.payAnswersPaid = true;
+		System.Func<string, string> unpaid = SwiftSDK.payAnswer;
+		SwiftSDK.payAnswer = payId => "1," + payId;
 		try {
 			Open("GamePanel");
 			Tap(Find<GameEntry>(), "OnClickGiftBuy");
 			Engine.Step();
 		} finally {
-			SwiftSDK.payAnswersPaid = false;
+			SwiftSDK.payAnswer = unpaid;
 		}
 		Assert.True(Game.weapons[3].hasWeapon());
 		Assert.Equal(new Resource(50, 10000), Player.resource);

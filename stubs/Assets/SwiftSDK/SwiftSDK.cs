@@ -3,14 +3,14 @@
  * later frame (through a hidden runner object kept across loads): ShowAd reports a finished video
  * ("1") to AdVedioCallBack; Pay reports a failed payment ("0,<payId>") to AdPayCallback; doRestore
  * finds no purchases and reports nothing. initSdk does nothing.
- * payAnswersPaid makes Pay report "1,<payId>" instead; only code in tests/ may set it.
+ * payAnswer gives that reply; only code in tests/ may replace it (to answer paid).
  */
 using UnityEngine;
 using System.Collections;
 
 public static class SwiftSDK
 {
-	public static bool payAnswersPaid;
+	public static System.Func<string, string> payAnswer = payId => "0," + payId;
 
 	private static SwiftSDKRunner runner;
 
@@ -25,7 +25,7 @@ public static class SwiftSDK
 
 	public static void Pay(string payId)
 	{
-		string answer = (payAnswersPaid ? "1," : "0,") + payId;
+		string answer = payAnswer(payId);
 		Later(() => AdPayCallback.Instance.handleResult(answer));
 	}
 
