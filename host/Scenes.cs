@@ -219,6 +219,7 @@ public static class Scenes {
 		{"EndlessSniperUIManager.bestWaveOriginal", "*"},
 		{"WeaponManagerLogic.damageLabel", "UILabel"},
 		{"WeaponUIProgress", "MeshFilter,MeshRenderer"},
+		{"NumSign", "MeshRenderer"},
 		{"UIWeaponStarController.originalStar", "*UISprite"},
 		{"UIWeaponStarController.starFx", "*WeaponStarFX"},
 		{"FSMZombieAI.zombieObject", "@"},
@@ -248,7 +249,7 @@ public static class Scenes {
 			string events = m.type == "boss" ? "Boss{pos='0 0 30|endTime='300}:ZombieBossGenerator"
 				: "Zombies{pos='0 0 25|num='3|zombieList='MaleZombie1,FemaleZombie1|deltaTime='2|endTime='300}:ZombieGeneratorV2";
 			prefabs["Story/" + m.story] = "{storyType='" + (m.type == "timeLimit" ? "TIME_LIMIT" : "KILL_ALL") + "|storyEnemyType='"
-				+ (m.type == "protect" ? "Protect" : "NORMAL") + "}:SFSM_Sniper_Zombie;" + events;
+				+ (m.type == "protect" ? "Protect" : "NORMAL") + "}:SFSM_Sniper_Zombie;" + events + (m.type == "protect" ? ";Target{pos='0 0 5}:ProtectTarget" : "");
 		}
 		for (int i = 1; i <= 48; i++) {
 			string step = i == 1 || i == 18 || i == 25 ? "Tutorials_" + i + "_Controller" : "TutorialsStateUniversallyController{state='" + i + "|isMaskEvent='true}";
@@ -497,7 +498,16 @@ public static class Scenes {
 			if (inactive) g.SetActive(false);
 			// A placeholder's own references are filled, theirs not; a prefab's like a scene's, to a few levels.
 			if (prefab ? nest < 3 : depth < 1) foreach (Component c in added) inner.Fill(c, prefab ? 0 : depth + 1);
+			else foreach (Component c in added) FillArt(c);
 			return isGo ? (object)g : g.GetComponent(type);
+		}
+
+		/// Art (materials, textures, sounds) gets its blank placeholder at any depth.
+		static void FillArt(Component c) {
+			for (Type t = c.GetType(); t != null && t.Assembly == game; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+					if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) && !typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject) && !(f.GetValue(c) as UnityEngine.Object))
+						f.SetValue(c, Resources.Load(f.Name, f.FieldType));
 		}
 
 		GameObject Link(string path) {

@@ -152,8 +152,8 @@ public class MissionTests : GameTest {
 		story = Play(3);
 		Assert.True(Find<StoryController>().isProtectMode);
 		Engine.Run(1.5f);
-		// What a protected target does when it is killed.
-		GameObject.Find("StoryController").SendMessage("OnNPCDie");
+		Find<ProtectTarget>().ApplyDamage(new Damage(1000));
+		Engine.Step();
 		Assert.True(story.isOver);
 		Assert.False(((MissionReward)LevelController.GetInstance().transmitObject).isSuccess);
 	}
