@@ -151,12 +151,9 @@ public class PlayerConfiguration {
 	/// Progress from 0 to 1 within the current level; 150 experience is half way through level 2.
 	/// </summary>
 	public float GetLevelRate() {
-		int level = 1;
-		int rest = experience;
-		while (rest >= level * ExperiencePerLevel) {
-			rest -= level * ExperiencePerLevel;
-			level++;
-		}
+		int level = GetLevel();
+		// Reaching level n takes (1 + 2 + ... + n-1) times ExperiencePerLevel.
+		int rest = experience - ExperiencePerLevel * level * (level - 1) / 2;
 		return rest / (float)(level * ExperiencePerLevel);
 	}
 }
