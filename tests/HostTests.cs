@@ -20,4 +20,22 @@ public class HostTests : GameTest {
 		Assert.NotNull(GameObject.Find("PanelLogic").GetComponent<GameEntry>());
 		Assert.NotNull(GameObject.Find("Tutorials_Story_0").GetComponent<MapButton>());
 	}
+
+	/// The command forms a tap needs: the n-th clone of a name, a quoted name, a call with an object
+	/// and a string as the inspector's events make it; quit saves what only PlayerPrefs holds.
+	[Fact]
+	public void CommandsReachClonesQuotedNamesAndSeveralArgumentsAndQuitSaves() {
+		StringWriter log = new StringWriter();
+		Engine.LogWriter = log;
+		Scenes.Register();
+
+		Program.Run(new StringReader("wait 8\nsend \"UI Root/EquipManagerLogic\" SetForceSlot @item1Slot item1Slot\nwait 1\n"
+			+ "send EquipManagerLogic OnWeaponManager\nwait 4\nsend weaponTableCell(Clone)#3 OnClick\nwait 1\n"));
+
+		Assert.Contains("update force:item1Slot item1Slot", log.ToString());
+		WeaponScenTableCell[] cells = Object.FindObjectsOfType<WeaponScenTableCell>();
+		Assert.Same(cells[2].weapon, Object.FindObjectOfType<WeaponManagerLogic>().currentSelectedWeapon);
+		Assert.True(Engine.QuitRequested);
+		Assert.Contains("isNotification", File.ReadAllText(prefsFile));
+	}
 }
