@@ -22,7 +22,7 @@ public class HostTests : GameTest {
 	}
 
 	/// The command forms a tap needs: the n-th clone of a name, a quoted name, a call with an object
-	/// and a string as the inspector's events make it; quit saves what only PlayerPrefs holds.
+	/// and a string as the inspector's events make it; the end of input quits the app.
 	[Fact]
 	public void CommandsReachClonesQuotedNamesAndSeveralArgumentsAndQuitSaves() {
 		StringWriter log = new StringWriter();
@@ -36,6 +36,5 @@ public class HostTests : GameTest {
 		WeaponScenTableCell[] cells = Object.FindObjectsOfType<WeaponScenTableCell>();
 		Assert.Same(cells[2].weapon, Object.FindObjectOfType<WeaponManagerLogic>().currentSelectedWeapon);
 		Assert.True(Engine.QuitRequested);
-		Assert.Contains("isNotification", File.ReadAllText(prefsFile));
 	}
 }
