@@ -247,9 +247,9 @@ public static class Scenes {
 		foreach (StaticMissionContent.Mission m in new StaticMissionContent(null).missions) {
 			if (!names.Contains(m.scen)) names.Add(m.scen);
 			string events = m.type == "boss" ? "Boss{pos='0 0 30|endTime='300}:ZombieBossGenerator"
-				: "Zombies{pos='0 0 25|num='3|zombieList='MaleZombie1,FemaleZombie1|deltaTime='2|endTime='300}:ZombieGeneratorV2";
+				: "Zombies{pos='0 0 25|num='3|zombieList='MaleZombie1,FemaleZombie1|deltaTime='2|endTime='" + (m.type == "timeLimit" ? 30 : 300) + "}:ZombieGeneratorV2";
 			prefabs["Story/" + m.story] = "{storyType='" + (m.type == "timeLimit" ? "TIME_LIMIT" : "KILL_ALL") + "|storyEnemyType='"
-				+ (m.type == "protect" ? "Protect" : "NORMAL") + "}:SFSM_Sniper_Zombie;" + events + (m.type == "protect" ? ";Target{pos='0 0 5}:ProtectTarget" : "");
+				+ (m.type == "protect" ? "Protect" : "NORMAL") + "}:SFSM_Sniper_Zombie;" + events + (m.type == "protect" ? ";Target#npc{pos='0 0 5}:ProtectTarget" : "");
 		}
 		for (int i = 1; i <= 48; i++) {
 			string step = i == 1 || i == 18 || i == 25 ? "Tutorials_" + i + "_Controller" : "TutorialsStateUniversallyController{state='" + i + "|isMaskEvent='true}";

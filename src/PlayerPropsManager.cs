@@ -627,7 +627,7 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 	public string enemyTag {
 		get;
 		set;
-	} = "Player";
+	}
 
 	#endregion
 	/// <summary>

@@ -3,7 +3,8 @@
  * it the mission and itself and enables it. It activates each SZEvent below it at the event's
  * startTime and ends it at its endTime, both counted in game seconds from its own start, so a pause
  * stops the story clock. The mission is won once every event is done, and lost when
- * OnMissionFailed arrives (the player or the protected target died). Either way it sets isOver,
+ * OnMissionFailed arrives (the player or the protected target died) or, in a time limit story,
+ * when the last event's end time passes first. Either way it sets isOver,
  * plays the player's success or fail effect, hands a MissionReward to the score scene through
  * LevelController.transmitObject and loads that scene scoreDelay seconds later.
  * Zombies report kills, cash and head shots here. Kill, kill streak and head shot cash go straight
@@ -89,6 +90,8 @@ public class SFSM_Sniper_Zombie : AbstractMonoStory {
 			}
 		}
 		zombieTypes = types.ToArray();
+		// Zombies go for the protected target in a protect story, else for the player.
+		playerPropsManager.enemyTag = storyEnemyType == StoryEnemyType.Protect ? GetComponentInChildren<ProtectTarget>().tag : "Player";
 		storyController.OnUpdateKillNum(0, sumZombie);
 	}
 
@@ -120,6 +123,9 @@ public class SFSM_Sniper_Zombie : AbstractMonoStory {
 		}
 		if(allDone) {
 			endMission(true);
+		} else if(storyType == StoryType.TIME_LIMIT && time >= missionTime) {
+			// The time ran out with zombies left: lost, as by a death.
+			OnMissionFailed();
 		}
 	}
 

@@ -156,6 +156,15 @@ public class MissionTests : GameTest {
 		Engine.Step();
 		Assert.True(story.isOver);
 		Assert.False(((MissionReward)LevelController.GetInstance().transmitObject).isSuccess);
+
+		// A time limit mission left alone is lost when its time runs out, the player alive.
+		story = Play(4);
+		Engine.Run(29);
+		Assert.False(story.isOver);
+		Engine.Run(1.5f);
+		Assert.True(story.isOver);
+		Assert.False(((MissionReward)LevelController.GetInstance().transmitObject).isSuccess);
+		Assert.True(Find<FPSPlayer>().hitPoints > 0);
 	}
 
 	[Fact]
