@@ -34,10 +34,6 @@ public class FSMFlyZombieAI : FSMZombieAI {
 
 	private void updateFlyTarget() {
 		GameObject targetObject = GetTargetObject();
-		// Once the story is over there is no target, and the last one is kept.
-		if(targetObject == null) {
-			return;
-		}
 		target = targetObject.transform.position;
 		attackPositionOffset = targetObject.transform.rotation * new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.5f, 0.5f), 0);
 	}
@@ -48,8 +44,6 @@ public class FSMFlyZombieAI : FSMZombieAI {
 	}
 
 	public override void OnDestroy() {
-		if(this.iZombieEnvironment != null) {
-			this.iZombieEnvironment.updateZombieTargetHandle -= OnUpdateFlyTarget;
-		}
+		this.iZombieEnvironment.updateZombieTargetHandle -= OnUpdateFlyTarget;
 	}
 }

@@ -123,11 +123,9 @@ public class PlayerConfiguration {
 	public int completeMissionsCount {
 		get {
 			int count = 0;
-			if (missionPrecess != null) {
-				foreach (bool done in missionPrecess) {
-					if (done) {
-						count++;
-					}
+			foreach (bool done in missionPrecess) {
+				if (done) {
+					count++;
 				}
 			}
 			return count;

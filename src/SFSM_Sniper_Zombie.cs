@@ -214,9 +214,6 @@ public class SFSM_Sniper_Zombie : AbstractMonoStory {
 	/// Every head hit counts; only the killing one carries cash.
 	/// </summary>
 	public void addHeadShot(int cash) {
-		if(cash < 0) {
-			cash = 0;
-		}
 		this.headShotsNum++;
 		headshotCashRewards += cash;
 		GameSetting.GetInstance().addCash(cash);
@@ -263,10 +260,8 @@ public class SFSM_Sniper_Zombie : AbstractMonoStory {
 		LevelController.GetInstance().transmitObject = mr;
 		// The level's own result panel reads the counts from this machine when it starts.
 		ScoreViewController scoreView = playerPropsManager.scoreViewController;
-		if(scoreView != null) {
-			scoreView.mSFSM_Sniper_Zombie = this;
-			scoreView.gameObject.SetActive(true);
-		}
+		scoreView.mSFSM_Sniper_Zombie = this;
+		scoreView.gameObject.SetActive(true);
 		StartCoroutine(loadScoreLevelDelay(scoreDelay));
 	}
 

@@ -27,7 +27,7 @@ public class WordManager {
 	/// </summary>
 	public string GetWord(string key) {
 		string word;
-		if (key != null && words.TryGetValue(key, out word)) {
+		if (words.TryGetValue(key, out word)) {
 			return word;
 		}
 		return key;
@@ -37,9 +37,6 @@ public class WordManager {
 	/// Turns each written "\n" into a line break and drops surrounding blanks.
 	/// </summary>
 	public static string Trim(string text) {
-		if (text == null) {
-			return "";
-		}
 		return text.Replace("\\n", "\n").Trim();
 	}
 }

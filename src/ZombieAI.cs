@@ -29,16 +29,10 @@ public class ZombieAI : MonoBehaviour {
 		if(zombieObject == null) {
 			zombieObject = gameObject;
 		}
-		GameObject playerMain = GameObject.Find("!!!FPS Player Main");
-		if(playerMain != null) {
-			playerPropsManager = playerMain.GetComponent<PlayerPropsManager>();
-			playerPropsManager.updatezombieMotionSpeedHandle += OnUpdateMotionSpeed;
-			enemyTag = playerPropsManager.enemyTag;
-		}
-		GameObject enemy = GameObject.FindGameObjectWithTag(enemyTag);
-		if(enemy != null) {
-			followTarget = enemy.transform;
-		}
+		playerPropsManager = GameObject.Find("!!!FPS Player Main").GetComponent<PlayerPropsManager>();
+		playerPropsManager.updatezombieMotionSpeedHandle += OnUpdateMotionSpeed;
+		enemyTag = playerPropsManager.enemyTag;
+		followTarget = GameObject.FindGameObjectWithTag(enemyTag).transform;
 		SendMessage("OnChangedToIdle", SendMessageOptions.DontRequireReceiver);
 	}
 
