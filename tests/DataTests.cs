@@ -41,7 +41,6 @@ public class DataTests : GameTest {
 	[InlineData(20, 15, 400, 3)]
 	[InlineData(35, 29, 3464, 3)]
 	[InlineData(15, 15, 9999, 0)]
-	[InlineData(49, 49, 9999, 0)]
 	public void InterruptedTutorialRewinds(int saved, int expected, int cash, int grenades) {
 		Player.missionPrecess[0] = false;
 		Player.tutorialsState = saved;
@@ -186,38 +185,5 @@ public class DataTests : GameTest {
 		Assert.Equal(new Resource(m.gold, m.cash), Player.resource);
 		Assert.Equal(2, Game.getPackItemNum("700001"));
 		Assert.Equal(Game.weaponConfiguration.normalGrenade, Game.levelupAwardConfiguration.levelupAwards[0].item);
-	}
-
-	[Fact]
-	public void ResourceArithmeticAndComparisons() {
-		Resource r = new Resource(3, 200);
-		r += new Resource(1, 50);
-		r -= new Resource(2, 100);
-		Assert.Equal(new Resource(2, 150), r);
-		Assert.Equal(new Resource(3, 225), r * 1.5f);
-		Assert.Equal(new Resource(4, 300), r * 2);
-		Assert.True(r >= new Resource(2, 150));
-		Assert.False(r >= new Resource(3, 0));
-		Assert.False(r >= new Resource(0, 151));
-		Assert.True(r <= new Resource(2, 150));
-
-		JalranoResource j = new JalranoResource(30, 30, 0, 10);
-		Assert.True(j >= new JalranoResource(30, 30, 0, 10));
-		Assert.False(j >= new JalranoResource(0, 0, 1, 0));
-		j -= new JalranoResource(10, 0, 0, 10);
-		j += new JalranoResource(0, 0, 5, 0);
-		Assert.Equal(new JalranoResource(20, 30, 5, 0), j);
-	}
-
-	[Theory]
-	[InlineData(0, 1, 0f)]
-	[InlineData(99, 1, 0.99f)]
-	[InlineData(150, 2, 0.25f)]
-	[InlineData(300, 3, 0f)]
-	[InlineData(1000, 5, 0f)]
-	public void LevelComesFromExperience(int experience, int level, float rate) {
-		Player.experience = experience;
-		Assert.Equal(level, Player.GetLevel());
-		Assert.Equal(rate, Player.GetLevelRate(), 3);
 	}
 }

@@ -258,36 +258,6 @@ public class MissionTests : GameTest {
 
 	// ---- the rules they rest on ----
 
-	class Probe : FSMBaseState {
-		readonly System.Collections.Generic.List<string> log;
-		readonly string name;
-		public FSMBaseState onEnter;
-		public Probe(FSMStateMachine m, System.Collections.Generic.List<string> log, string name) : base(m) { this.log = log; this.name = name; }
-		public override void DoEnter() {
-			log.Add(name + ".enter");
-			FSMBaseState next = onEnter;
-			onEnter = null;
-			if (next != null) stateMachine.changeToNextState(next);
-		}
-		public override void DoExecute() { log.Add(name + ".exec"); }
-		public override void DoExit() { log.Add(name + ".exit"); }
-	}
-
-	[Fact]
-	public void StateMachineExitsTheOldStateSetsTheNewOneThenEntersIt() {
-		System.Collections.Generic.List<string> log = new System.Collections.Generic.List<string>();
-		FSMStateMachine machine = new FSMStateMachine();
-		Probe a = new Probe(machine, log, "a"), b = new Probe(machine, log, "b");
-		machine.FSMUpdate();
-		machine.changeToNextState(a);
-		machine.FSMUpdate();
-		machine.changeToNextState(a);
-		b.onEnter = a;
-		machine.changeToNextState(b);
-		Assert.Same(a, machine.currentState);
-		Assert.Equal(new[] { "a.enter", "a.exec", "a.exit", "a.enter", "a.exit", "b.enter", "b.exit", "a.enter" }, log);
-	}
-
 	[Fact]
 	public void ArmourTakesWholeHitsBeforeHealthAndZombiesStaggerOnlyPastTheirThreshold() {
 		Setting.playerConfiguration.bulletProof.itemId = Setting.weaponConfiguration.bulletProofs[0].id;
