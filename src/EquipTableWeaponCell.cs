@@ -48,8 +48,4 @@ public class EquipTableWeaponCell : MonoBehaviour {
 	public void OnCompare(){
 		manager.ShowCompare(weapon);
 	}
-
-	public void OnBigGift(){
-		manager.OnClickBigGiftBtn(weapon);
-	}
 }

@@ -109,38 +109,38 @@ public class EndlessTests : GameTest {
 		FSMZombieAI z = Live().Single();
 		float hp = z.hp;
 		Aim(z);
-		hud.Fire();
+		player.Fire();
 		Engine.Step();
 		Assert.True(z.hp < hp);
 		Assert.Equal(1, sfsm.totalShotsNum);
 		Assert.Equal("4/", hud.ammoLabel.text);
 		Assert.Equal("20", hud.ammo2Label.text);
 
-		hud.OnReload();
+		player.OnReload();
 		Engine.Run(3.2f);
 		Assert.Equal("5/", hud.ammoLabel.text);
 		Assert.Equal(19, Setting.weaponWithName("Sniper").restAmmo);
 
-		hud.OnUpdateFV(0.5f);
+		player.OnUpdateFV(0.5f);
 		Engine.Step();
 		Assert.Equal(25f, Camera.main.fieldOfView, 1);
 
 		WeaponConfiguration wc = Setting.weaponConfiguration;
 		foreach (WeaponConfiguration.ShopItem item in new WeaponConfiguration.ShopItem[] { wc.normalGrenade, wc.healthRecover, wc.timeFreeze, wc.headLargen })
 			Setting.rewardItems(item, 1);
-		hud.throwNormalGrenade();
+		player.throwNormalGrenade();
 		Assert.Equal(0, Setting.getPackItemNum(wc.normalGrenade.id));
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<Grenade>());
 		Engine.Run(1);
 
 		player.hitPoints = 50;
-		hud.healthRecover();
+		player.healthRecover();
 		Assert.Equal(100f, player.hitPoints);
 		Engine.Run(1);
-		hud.timeFreeze();
+		player.timeFreeze();
 		Assert.Equal(0.4f, player.zombieMotionSpeed);
 		Engine.Run(1);
-		hud.useHeadLargen();
+		player.useHeadLargen();
 		Engine.Run(2);
 		// the heads grow while the item lasts, then shrink back
 		Assert.Equal(1.7f, player.headLargenRate);
@@ -155,7 +155,7 @@ public class EndlessTests : GameTest {
 		StartEndless();
 		int cash = Setting.playerConfiguration.resource.cash, exp = Setting.playerConfiguration.experience;
 		int deaths = Setting.playerConfiguration.deaths;
-		hud.Fire();
+		player.Fire();
 		// armour takes the first blow
 		player.ApplyDamage(new Damage(1000, null));
 		player.ApplyDamage(new Damage(1000, null));
@@ -180,17 +180,17 @@ public class EndlessTests : GameTest {
 	[Fact]
 	public void PauseHoldsTheWaveUntilContinueAndExitFromPauseScores() {
 		StartEndless();
-		hud.OnPause();
+		player.OnPause();
 		Assert.Equal(0f, Time.timeScale);
 		hud.waveLabel.text = "";
 		Engine.Run(1);
 		// PAUSE does not refresh the HUD; PLAY does again after continue
 		Assert.Equal("", hud.waveLabel.text);
-		hud.OnContinue();
+		player.OnContinue();
 		Engine.Step();
 		Assert.Equal("wave 1", hud.waveLabel.text);
-		hud.OnPause();
-		hud.OnExit();
+		player.OnContinue();
+		sfsm.OnExit();
 		Engine.Run(1);
 		Assert.Equal("endlessSniperScore", Application.loadedLevelName);
 	}
