@@ -182,12 +182,7 @@ namespace UnityEngine {
 	/// Text assets from Resources/ beside the game assembly, prefabs the host registered, blank placeholders for art.
 	public static class Resources {
 		static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
-		public static Object Load(string path) {
-			Object o = Prefab(path) ?? (Object)Text(path);
-			if (o is null && path.StartsWith("audio/", StringComparison.OrdinalIgnoreCase)) return Load(path, typeof(AudioClip));
-			if (o is null && path.StartsWith("Shaders/", StringComparison.OrdinalIgnoreCase)) return Load(path, typeof(Texture2D));
-			return o;
-		}
+		public static Object Load(string path) => Prefab(path) ?? (Object)Text(path);
 		public static Object Load(string path, Type type) {
 			if (type == typeof(Object)) return Load(path);
 			if (type == typeof(GameObject)) return Prefab(path);
