@@ -68,18 +68,11 @@ public class UIPanel : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	/// Cells per line before starting the next one; 0 keeps them all on one line.
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool repositionNow = false;
 	/// Lays children out in name order instead of child order.
 	public bool sorted = false;
-	/// Skips inactive children.
-	public bool hideInactive = true;
 
 	void Start() { Reposition(); }
 
@@ -92,8 +85,7 @@ public class UIGrid : MonoBehaviour
 		}
 	}
 
-	/// Puts the children in cells: rightwards then down (Horizontal) or down then rightwards
-	/// (Vertical), keeping each child's z.
+	/// Puts the active children in cells in one row, keeping each child's z.
 	public void Reposition()
 	{
 		List<Transform> list = new List<Transform>();
@@ -101,23 +93,12 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < myTrans.childCount; ++i)
 		{
 			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
+			if (t.gameObject.activeSelf) list.Add(t);
 		}
 		if (sorted) list.Sort((a, b) => string.Compare(a.name, b.name));
 
-		int x = 0, y = 0;
-		foreach (Transform t in list)
-		{
-			float z = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal) ?
-				new Vector3(cellWidth * x, -cellHeight * y, z) :
-				new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
-		}
+		int x = 0;
+		foreach (Transform t in list) t.localPosition = new Vector3(cellWidth * x++, 0, t.localPosition.z);
 	}
 }
 
@@ -125,7 +106,6 @@ public class UIDraggablePanel : MonoBehaviour
 {
 	/// How a drag or scroll maps onto the panel's axes.
 	public Vector3 scale = Vector3.one;
-	public float scrollWheelFactor = 0f;
 	bool mPressed;
 	Vector3 mLastPos;
 
@@ -152,10 +132,8 @@ public class UIDraggablePanel : MonoBehaviour
 		MoveRelative(Vector3.Scale(delta, scale));
 	}
 
-	public void Scroll(float delta)
-	{
-		if (scrollWheelFactor != 0f) MoveRelative(scale * (delta * scrollWheelFactor));
-	}
+	/// The wheel leaves the panel in place (no scene sets a scroll wheel factor).
+	public void Scroll(float delta) { }
 
 	/// Moves the panel and its clip range the opposite way, so the content scrolls in place.
 	void MoveRelative(Vector3 offset)
