@@ -22,7 +22,8 @@ public static class Scenes {
 		{"loading", "LoadingScenLogic:LoadingScenLogic"},
 		{"Equip", Menu + "UI Root/EquipManagerLogic:EquipManagerLogic;UI Root/EquipManagerLogic/mainWeaponSlot:UISprite;UI Root/EquipManagerLogic/secondWeaponSlot:UISprite;"
 			+ "UI Root/EquipManagerLogic/panel:UIPanel,SpringPanel;UI Root/EquipManagerLogic/panel/table:UIGrid"},
-		{"GamePanel", Menu + "UI Root/PanelLogic:GameEntry"},
+		// The map's tutorial layer keeps itself on at event state 0, for GameEntry to show the event's first step.
+		{"GamePanel", Menu + "UI Root/PanelLogic:GameEntry;PlayerTutorials{shouldLordJalranoForce='true}:PlayerTutorialsController"},
 		{"weapon", Menu + "UI Root/WeaponManagerLogic:WeaponManagerLogic"},
 		{"WeaponDetial", "WeaponDetialLogic:WeaponDetialLogic,GameScenKeyEvent"},
 		{"shop", Menu + "UI Root/ShopManagerLogic:ShopManagerLogic"},
@@ -31,8 +32,9 @@ public static class Scenes {
 		{"slot", "SlotController:SlotController,GameScenKeyEvent;SlotController/left" + Reel + "SlotController/mid" + Reel + "SlotController/right" + Reel},
 		{"propsManager", "ToolsLogic:ToolsLogic,GameScenKeyEvent"},
 		{"CasinoTable", ""},
-		{"JalranoShop", Menu + "UI Root/JalranoShopViewController:JalranoShopViewController,JalranoTopBarViewController"},
-		{"JalranoWeapon", Menu + "UI Root/JalranoWeaponManagerLogic:JalranoWeaponManagerLogic,JalranoTopBarViewController"},
+		{"JalranoShop", Menu + "UI Root/JalranoShopViewController:JalranoShopViewController,JalranoTopBarViewController;PlayerTutorials{isJalranoMode='true}:PlayerTutorialsController"},
+		{"JalranoWeapon", Menu + "UI Root/JalranoWeaponManagerLogic:JalranoWeaponManagerLogic,JalranoTopBarViewController;"
+			+ "PlayerTutorials{isJalranoMode='true|shouldLordJalranoForce='true}:PlayerTutorialsController"},
 		{"endless_sniper", "EndlessSniperController#Player{enabled='false}:FPSPlayer;EndlessSniperController:EndlessSniperController,EndlessSniperCameraController,AudioSource;EndlessSniperController/Main Camera#MainCamera{pos='0 1.6 0}:Camera,EndlessSniperCameraKickBack;"
 			+ "EndlessSniperController/FPS Weapons{pos='0 1.6 0};EndlessSniperController/Sniper:EndlessSniperWeaponBehavior;EndlessSniperController/SVD:EndlessSniperWeaponBehavior;Story:EndlessSniperSFSM;Story/Near~{pos='0 0 25}:EndlessSniperZombieGenerator;"
 			+ "Story/Mid~{pos='0 0 30}:EndlessSniperZombieGenerator;Story/Far~{pos='0 0 35}:EndlessSniperZombieGenerator;"
@@ -44,15 +46,40 @@ public static class Scenes {
 	/// A slot machine reel: cells 100 high, moving 40 a frame at first and slowing to a stop.
 	const string Reel = "{cellHeight='100|speedCurve='0 40 1 0}:UIGrid,SlotGrid;";
 
-	/// A menu: the UI root and its camera, the top bar, the menu music and the tutorial layer.
-	const string Menu = "UI Root:UIRoot;UI Root/Camera:Camera,UICamera;UI Root/TopBar:TopBarLogic;UIBackgroundAudioController:UIBackgroundAudioController;"
-		+ "PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera;";
+	/// A menu: the tutorial layer (first, so it starts before the screen: the map's step shows once, the
+	/// shop's before the shop marks it seen), the UI root and its camera, the top bar and the menu music.
+	const string Menu = "PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera;"
+		+ "UI Root:UIRoot;UI Root/Camera:Camera,UICamera;UI Root/TopBar:TopBarLogic;UIBackgroundAudioController:UIBackgroundAudioController;";
 
 	/// A mission's level: the ground, the story controller, the player rig and the HUD.
 	const string Level = "Ground{center='0 -0.5 0|size='500 1 500}:BoxCollider;StoryController:StoryController;!!!FPS Player Main:PlayerPropsManager;!!!FPS Player Main/FPS Camera{pos='0 1.6 0}:SmoothMouseLook;"
 		+ "!!!FPS Player Main/FPS Camera/Main Camera#MainCamera:Camera,CameraKick,CameraBoom;!!!FPS Player Main/FPS Player#Player@Player{center='0 1 0}:FPSPlayer,Ironsights,FPSRigidBodyWalker,CapsuleCollider;"
 		+ "!!!FPS Player Main/FPS Weapons{pos='0 1.6 0}:PlayerWeapons;UI Root:UIRoot;UI Root/SnipUIManager:SnipUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController,LeftRightUIController;LookAtTarget;"
 		+ "UI Root/SnipUIManager/Camera@NGUI:Camera,UICamera;UI Root/SnipUIManager/killStreak:KillStreakUIController;UI Root/SnipUIManager/killStreak/num/label:UILabel;PlayerTutorials:PlayerTutorialsController;PlayerTutorials/Camera:Camera,UICamera";
+
+	/// The screen each tutorial step shows on, from step 1: E the loadout, M the map, 1 and 2 the
+	/// training missions. Equip opens first and after each mission: the rewind points 15 and 29 and
+	/// the last step lie there; the map offers training 1 up to state 16. A step loads the next one
+	/// when both share a screen (18 and 25 load 20 and 27 themselves).
+	const string TutorialScreens = "EEEEEEEEEEEEEEE" + "MM" + "11111111111" + "EEEEEEE" + "MM" + "2222222222" + "E";
+
+	/// The tap a step asks for, sent on release: the ones leaving a screen, and training 1's pause
+	/// menu opened for step 25 and closed after it.
+	static readonly Dictionary<int, string> TutorialTaps = new Dictionary<int, string> {
+		{15, "EquipManagerLogic.OnEquipManager"}, {16, "PanelLogic.OnShowTutorials0MissionInfo"}, {17, "missionInfoObject_C.OnStart"},
+		{24, "SnipUIManager.OnTutorialsPause"}, {27, "PauseUI_C.OnClose"},
+		{35, "EquipManagerLogic.OnEquipManager"}, {36, "PanelLogic.OnShowTutorials1MissionInfo"}, {37, "missionInfoObject_C.OnStart"},
+	};
+
+	/// The event tutorial: the map's step opens the event weapon screen, whose step opens the shop.
+	static readonly Dictionary<int, string> JalranoTaps = new Dictionary<int, string> {
+		{1, "PanelLogic.OnPushToJalrano"}, {2, "JalranoWeaponManagerLogic.OnShop"},
+	};
+
+	static string Tap(Dictionary<int, string> taps, int step) {
+		string tap;
+		return taps.TryGetValue(step, out tap) ? "|eventObjectName='" + tap.Split('.')[0] + "|eventFuncName='" + tap.Split('.')[1] : "";
+	}
 
 	/// Resources paths of prefabs ("=name": one an inspector field names); the first entry is the root.
 	static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string> {
@@ -65,6 +92,7 @@ public static class Scenes {
 		{"prefabs/WatchAdGetGrenadesWindow", ":WatchAdGetGrenadesWindow"},
 		{"Prize2", ":ShowItem"},
 		{"=mapButton", ":DebugMapButton;Label:UILabel"},
+		{"=pauseUI", "{sensitivitySlider=@sensitivitySlider}:SnipUIPauseManager;sensitivitySlider/thumb;sensitivitySlider{thumb=@sensitivitySlider/thumb}:UISlider"},
 	};
 
 	/// Inspector references filled other than with a bare placeholder, by "Class.field" (by "Class":
@@ -188,7 +216,8 @@ public static class Scenes {
 		{"SnipUIManager.ammoObject", "TweenAlphaGroup"},
 		{"SnipUIManager.flyGoldOriginal", "*FlyingGoldController"},
 		{"SnipUIManager.grenadeBtnObject", "UIButtonMessage"},
-		{"SnipUIManager.pauseUI", "*SnipUIPauseManager"},
+		{"SnipUIManager.pauseUI", "@=pauseUI"},
+		{"UISwitcherBg", "MeshFilter,MeshRenderer"},
 		{"SnipUIManager.newZombieTypeController", "~"},
 		{"HurtFadeController.hurtFadeSprites", "1"},
 		{"TimeFreezeFXController.sprites", "1"},
@@ -227,6 +256,7 @@ public static class Scenes {
 		{"ZombieBody.zombieAI", "@"},
 		{"ZombieBossGenerator.boss", "@Zombies/police"},
 		{"TutorialsBase.controller", "@ui"},
+		{"Tutorials_25_Controller.pauseManager", "~"},
 		{"TutorialsUIController.description", "UILabel"},
 	};
 
@@ -252,9 +282,11 @@ public static class Scenes {
 				+ (m.type == "protect" ? "Protect" : "NORMAL") + "}:SFSM_Sniper_Zombie;" + events + (m.type == "protect" ? ";Target{pos='0 0 5}:ProtectTarget" : "");
 		}
 		for (int i = 1; i <= 48; i++) {
-			string step = i == 1 || i == 18 || i == 25 ? "Tutorials_" + i + "_Controller" : "TutorialsStateUniversallyController{state='" + i + "|isMaskEvent='true}";
-			prefabs["Tutorials/Tutorials_" + i] = ":" + step + ";ui:TutorialsUIController,UIPanel";
-			if (i <= 3) prefabs["Tutorials/Tutorials_Endless_" + i] = prefabs["Tutorials/Jalrano_Tutorials_" + i] = prefabs["Tutorials/Tutorials_" + i];
+			string step = "TutorialsStateUniversallyController{state='" + i + "|isMaskEvent='true";
+			if (i <= 3) prefabs["Tutorials/Tutorials_Endless_" + i] = ":" + (i == 1 ? "Tutorials_1_Controller" : step + "}") + ";ui:TutorialsUIController,UIPanel";
+			if (i <= 3) prefabs["Tutorials/Jalrano_Tutorials_" + i] = ":" + step + Tap(JalranoTaps, i) + "};ui:TutorialsUIController,UIPanel";
+			step += "|shouldLoadNextState='" + (i < 48 && TutorialScreens[i - 1] == TutorialScreens[i]) + Tap(TutorialTaps, i) + "}";
+			prefabs["Tutorials/Tutorials_" + i] = ":" + (i == 1 || i == 18 || i == 25 ? "Tutorials_" + i + "_Controller" : step) + ";ui:TutorialsUIController,UIPanel";
 		}
 		foreach (string spec in new List<string>(Table.Values) { Level })
 			foreach (string e in Regex.Replace(spec, "{[^}]*}", "").Split(';'))
@@ -375,7 +407,7 @@ public static class Scenes {
 							PropertyInfo pi = c.GetType().GetProperty(kv.Key);
 							FieldInfo fi = c.GetType().GetField(kv.Key);
 							if (pi != null && pi.CanWrite) pi.SetValue(c, Value(pi.PropertyType, kv.Value.Substring(1)));
-							else if (fi != null && !Ours(c.GetType())) fi.SetValue(c, Value(fi.FieldType, kv.Value.Substring(1)));
+							else if (fi != null && !Ours(c.GetType())) fi.SetValue(c, kv.Value.StartsWith("@") ? Make(c, kv.Key, fi.FieldType, kv.Value, 0) : Value(fi.FieldType, kv.Value.Substring(1)));
 						}
 					}
 				}

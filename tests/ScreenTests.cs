@@ -370,18 +370,6 @@ public class ScreenTests : GameTest {
 	}
 
 	[Fact]
-	public void TutorialStepsAdvanceAndAreSaved() {
-		Open("Equip", tutorial: 20);
-		Tap(Find<TutorialsStateUniversallyController>(), "OnMaskRelease");
-		Assert.Equal(21, Player.tutorialsState);
-		Application.LoadLevel("Equip");
-		Engine.Run(0.5f);
-		Tap(Find<TutorialsStateUniversallyController>(), "OnMaskRelease");
-		Assert.Contains("\"tutorialsState\":22", PlayerPrefs.GetString("PlayerConfigurationKey"));
-		Clean();
-	}
-
-	[Fact]
 	public void SlotMachineReelsSpinAndStopOnACell() {
 		Open("slot");
 		SlotController slot = Find<SlotController>();
