@@ -16,7 +16,6 @@ namespace UnityEngine {
 		[NonSerialized] internal bool destroyed;
 		[NonSerialized] internal string objName = "";
 		[NonSerialized] readonly int id = ++lastId;
-		[NonSerialized] public HideFlags hideFlags;
 
 		public string name {
 			get => this is Component c ? (c.go is null ? "" : c.go.objName) : objName;
@@ -45,7 +44,6 @@ namespace UnityEngine {
 		public static void Destroy(Object obj, float t) { if (!Dead(obj)) Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
-		public static void DestroyObject(Object obj) => Destroy(obj);
 		public static void DontDestroyOnLoad(Object obj) {
 			GameObject g = obj as GameObject ?? (obj as Component)?.go;
 			if (!(g is null)) g.transform.root.gameObject.keep = true;
@@ -239,7 +237,6 @@ namespace UnityEngine {
 				if (value) Engine.Wake(this); else Engine.Disable(this);
 			}
 		}
-		public bool isActiveAndEnabled => m_Enabled && !(go is null) && go.activeInHierarchy;
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -266,7 +263,6 @@ namespace UnityEngine {
 		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
-		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
 		public Vector3 TransformPoint(Vector3 p) { Vector3 r = lp + lr * Vector3.Scale(ls, p); return par is null ? r : par.TransformPoint(r); }
 		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
@@ -279,7 +275,6 @@ namespace UnityEngine {
 		public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
-		public Vector3 TransformVector(Vector3 v) => rotation * Vector3.Scale(lossyScale, v);
 
 		public Transform parent { get => par; set => SetParent(value, true); }
 		public void SetParent(Transform p) => SetParent(p, true);
@@ -301,9 +296,6 @@ namespace UnityEngine {
 		public int childCount => kids.Count;
 		public int GetChildCount() => kids.Count;
 		public Transform GetChild(int i) => kids[i];
-		public int GetSiblingIndex() => par is null ? 0 : par.kids.IndexOf(this);
-		public void SetAsLastSibling() { if (!(par is null)) { par.kids.Remove(this); par.kids.Add(this); } }
-		public void SetAsFirstSibling() { if (!(par is null)) { par.kids.Remove(this); par.kids.Insert(0, this); } }
 		/// Child by name (inactive ones too); "a/b" walks down.
 		public Transform Find(string name) {
 			Transform t = this;
@@ -317,7 +309,6 @@ namespace UnityEngine {
 		}
 		public Transform FindChild(string name) => Find(name);
 		public bool IsChildOf(Transform p) { for (Transform t = this; !(t is null); t = t.par) if (ReferenceEquals(t, p)) return true; return false; }
-		public void DetachChildren() { foreach (Transform k in kids.ToArray()) k.parent = null; }
 		public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 
 		public void Translate(Vector3 v) => Translate(v, Space.Self);

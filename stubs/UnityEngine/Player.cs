@@ -13,13 +13,7 @@ namespace UnityEngine {
 		public static int loadedLevel { get; internal set; } = -1;
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool isPlaying => true;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => true;
 		public static bool isLoadingLevel => Engine.pendingScene != null || Engine.loads.Exists(o => !o.isDone);
-		public static int levelCount => Engine.SceneNames.Count;
-		public static string persistentDataPath => Path.GetDirectoryName(PlayerPrefs.FilePath);
-		public static string dataPath => AppContext.BaseDirectory;
-		public static int targetFrameRate { get; set; } = -1;
 		/// Loaded at the end of the current frame.
 		public static void LoadLevel(string name) => Engine.pendingScene = name;
 		public static void LoadLevel(int index) => LoadLevel(Engine.SceneNames[index]);
@@ -54,12 +48,9 @@ namespace UnityEngine {
 		internal static bool inFixed;
 		public static float time { get; internal set; }
 		public static float deltaTime => inFixed ? fixedDeltaTime : dt;
-		public static float unscaledDeltaTime => Engine.frameTime;
 		public static float smoothDeltaTime { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime => time;
 		public static float realtimeSinceStartup => realtime;
-		public static float unscaledTime => realtime;
 		public static float timeSinceLevelLoad => time - levelStart;
 		public static int frameCount { get; internal set; }
 		public static float timeScale { get; set; } = 1;
@@ -96,11 +87,7 @@ namespace UnityEngine {
 		public static Vector3 mousePosition { get; private set; }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static Vector3 acceleration { get; set; }
-		public static bool anyKey => held.Count > 0;
-		public static bool anyKeyDown => down.Count > 0;
 		public static Touch[] touches => (Touch[])touchList.Clone();
-		public static int touchCount => touchList.Length;
-		public static Touch GetTouch(int i) => touchList[i];
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
@@ -109,11 +96,6 @@ namespace UnityEngine {
 		public static bool GetKeyUp(string k) => GetKeyUp(Parse(k));
 		public static bool GetMouseButton(int b) => held.Contains(KeyCode.Mouse0 + b);
 		public static bool GetMouseButtonDown(int b) => down.Contains(KeyCode.Mouse0 + b);
-		public static bool GetMouseButtonUp(int b) => up.Contains(KeyCode.Mouse0 + b);
-		public static float GetAxis(string name) => 0;
-		public static float GetAxisRaw(string name) => 0;
-		public static bool GetButton(string name) => false;
-		public static bool GetButtonDown(string name) => false;
 		static KeyCode Parse(string k) => Enum.TryParse(k.Replace(" ", ""), true, out KeyCode c) ? c : KeyCode.None;
 
 		public static void SetKey(KeyCode k, bool pressed) {
@@ -132,13 +114,9 @@ namespace UnityEngine {
 	public static class Screen {
 		public static int width => 960;
 		public static int height => 640;
-		public static float dpi => 240;
 		public static bool lockCursor { get; set; }
 		public static bool showCursor { get; set; } = true;
-		public static int sleepTimeout { get; set; }
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	/// The phone's key/value store, kept as JSON (a string→value object) in PLAYERPREFS_FILE or
 	/// ~/.zombie-sniper/playerprefs.json; read at first use and on Engine.Reset, written on Save and on quit.
@@ -161,7 +139,6 @@ namespace UnityEngine {
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
 		}
 		public static bool HasKey(string key) => Data.ContainsKey(key);
-		public static void DeleteKey(string key) => Data.Remove(key);
 		public static void DeleteAll() => Data.Clear();
 		public static int GetInt(string key) => GetInt(key, 0);
 		public static int GetInt(string key, int def) => Data.TryGetValue(key, out object v) && v is int i ? i : def;
@@ -197,7 +174,6 @@ namespace UnityEngine {
 			return o;
 		}
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-		public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
 
 		static GameObject Prefab(string path) {
 			if (Engine.prefabs.TryGetValue(path, out GameObject g)) return g;
@@ -236,8 +212,6 @@ namespace UnityEngine {
 		public static void DrawRay(Vector3 a, Vector3 b) { }
 		public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
 		public static void DrawRay(Vector3 a, Vector3 b, Color c, float d) { }
-		public static void Break() { }
-		public static bool isDebugBuild => false;
 	}
 
 	/// Offline: every request fails at once.

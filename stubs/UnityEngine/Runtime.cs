@@ -7,10 +7,8 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine, null);
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, Messages.NoArg);
 		/// By name: an argument to a parameterless coroutine is dropped.
 		public Coroutine StartCoroutine(string methodName, object value) {
@@ -25,13 +23,11 @@ namespace UnityEngine {
 		public void StopAllCoroutines() { foreach (Coroutine c in Engine.routines) if (c.owner == (object)this) c.done = true; }
 
 		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Invocation { owner = this, method = methodName, at = Time.time + time, repeat = -1 });
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Invocation { owner = this, method = methodName, at = Time.time + time, repeat = repeatRate });
 		public void CancelInvoke() { foreach (Invocation i in Engine.invokes) if (i.owner == (object)this) i.done = true; }
 		public void CancelInvoke(string methodName) { foreach (Invocation i in Engine.invokes) if (i.owner == (object)this && i.method == methodName) i.done = true; }
 		public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == (object)this && !i.done);
 		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == (object)this && i.method == methodName && !i.done);
 
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	class Invocation { internal MonoBehaviour owner; internal string method; internal float at, repeat; internal bool done; }
