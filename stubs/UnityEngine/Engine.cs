@@ -45,9 +45,11 @@ namespace UnityEngine {
 		/// Resources.Load(path) answers this prefab (paths as the game writes them, e.g. "Story/s1").
 		public static void RegisterPrefab(string path, GameObject prefab) { prefab.isAsset = true; prefabs[path] = prefab; }
 
-		/// Loads a scene now (what a pending LoadLevel does at the end of a frame).
+		/// Loads a scene now (what a pending LoadLevel does at the end of a frame). A name matches a
+		/// scene of SceneNames whatever its case, as in Unity; the scene keeps its own name.
 		public static void LoadScene(string name) {
 			pendingScene = null;
+			name = SceneNames.Find(s => string.Equals(s, name, StringComparison.OrdinalIgnoreCase)) ?? name;
 			foreach (GameObject g in objects.ToArray())
 				if (!g.destroyed && g.transform.par is null && !g.keep && !g.isAsset) DestroyNow(g);
 			objects.RemoveAll(g => g.destroyed);
