@@ -19,27 +19,41 @@ public static class Scenes {
 	/// Scenes in build order; each mission's level and the score scene follow.
 	static readonly Dictionary<string, string> Table = new Dictionary<string, string> {
 		{"FirstLoad", "FirstLoadSceneCtr:FirstLoadSceneCtr;AdVedioCallBack:AdVedioCallBack;AdVedioCallBack/AdMangager:AdMangager;AdPayCallback:AdPayCallback;CountdownTimer:CountdownTimer"},
-		{"loading", "LoadingScenLogic:LoadingScenLogic"},
-		{"Equip", Menu + "UI Root/EquipManagerLogic:EquipManagerLogic;UI Root/EquipManagerLogic/mainWeaponSlot:UISprite;UI Root/EquipManagerLogic/secondWeaponSlot:UISprite;"
+		{"loading", "LoadingScenLogic:LoadingScenLogic;UI Root:UIRoot;UI Root/bg:UISprite,LoadingImageScaler;UI Root/progressBar:UISlider,LoadingFixDownPosition"},
+		{"Equip", Menu + "UI Root/EquipManagerLogic:EquipManagerLogic;" + Slots("mainWeapon", "secondWeapon", "grenade", "bulletProof", "glove", "goldenClip", "goldenBullet")
 			+ "UI Root/EquipManagerLogic/panel:UIPanel,SpringPanel;UI Root/EquipManagerLogic/panel/table:UIGrid"},
-		{"GamePanel", Menu + "UI Root/PanelLogic:GameEntry"},
-		{"weapon", Menu + "UI Root/WeaponManagerLogic:WeaponManagerLogic"},
+		{"GamePanel", Menu + "UI Root/PanelLogic:GameEntry;UI Root/PanelLogic/newWeaponNotification~:NewWeaponNotification;"
+			+ "UI Root/mapPanel:UIPanel,SprintDraggablePanel,FixMapPanelClip;UI Root/mapPanel/map:FixMapScale"},
+		{"weapon", Menu + WeaponScreen + "UI Root/WeaponManagerLogic:WeaponManagerLogic"},
 		{"WeaponDetial", "WeaponDetialLogic:WeaponDetialLogic,GameScenKeyEvent"},
 		{"shop", Menu + "UI Root/ShopManagerLogic:ShopManagerLogic"},
 		{"profile", Menu + "UI Root/ProfileManager:ProfileManager"},
-		{"Spinner", Menu + "UI Root/SpinnerManager:SpinnerManager"},
+		{"spinner", Menu + "UI Root/SpinnerManager:SpinnerManager"},
 		{"slot", "SlotController:SlotController,GameScenKeyEvent;SlotController/left" + Reel + "SlotController/mid" + Reel + "SlotController/right" + Reel},
 		{"propsManager", "ToolsLogic:ToolsLogic,GameScenKeyEvent"},
 		{"CasinoTable", ""},
 		{"JalranoShop", Menu + "UI Root/JalranoShopViewController:JalranoShopViewController,JalranoTopBarViewController"},
-		{"JalranoWeapon", Menu + "UI Root/JalranoWeaponManagerLogic:JalranoWeaponManagerLogic,JalranoTopBarViewController"},
+		{"JalranoWeapon", Menu + WeaponScreen + "UI Root/JalranoWeaponManagerLogic:JalranoWeaponManagerLogic,JalranoTopBarViewController"},
 		{"endless_sniper", "EndlessSniperController#Player{enabled='false}:FPSPlayer;EndlessSniperController:EndlessSniperController,EndlessSniperCameraController,AudioSource;EndlessSniperController/Main Camera#MainCamera{pos='0 1.6 0}:Camera,EndlessSniperCameraKickBack;"
 			+ "EndlessSniperController/FPS Weapons{pos='0 1.6 0};EndlessSniperController/Sniper:EndlessSniperWeaponBehavior;EndlessSniperController/SVD:EndlessSniperWeaponBehavior;Story:EndlessSniperSFSM;Story/Near~{pos='0 0 25}:EndlessSniperZombieGenerator;"
 			+ "Story/Mid~{pos='0 0 30}:EndlessSniperZombieGenerator;Story/Far~{pos='0 0 35}:EndlessSniperZombieGenerator;"
 			+ "EndlessSniperUIManager:EndlessSniperUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController;PlayerTutorials:PlayerTutorialsController{isEndlessSniper='true};PlayerTutorials/Camera:Camera,UICamera"},
 		{"endlessSniperScore", "UI Root:UIRoot;UI Root/EndlessScoreViewController:EndlessScoreViewController"},
-		{SFSM_Sniper_Zombie.SCORE_SCENE, "UI Root:UIRoot;UI Root/ScoreController:ScoreController"},
+		{SFSM_Sniper_Zombie.SCORE_SCENE, "UI Root:UIRoot;UI Root/ScoreController:ScoreController;UI Root/ScoreController/PaiObj/Btn01:RandomRewardBtn;"
+			+ "UI Root/ScoreController/PaiObj/Btn02:RandomRewardBtn;UI Root/ScoreController/PaiObj/Btn03:RandomRewardBtn;UI Root/ScoreController/PaiObj/Btn04:RandomRewardBtn;"
+			+ "UI Root/ScoreController/PaiObj/Btn05:RandomRewardBtn;UI Root/ScoreController/PaiObj/Btn06:RandomRewardBtn"},
 	};
+
+	/// The loadout's slot buttons ("grenade" is grenadeSlot), each its category's focus frame.
+	static string Slots(params string[] names) {
+		return string.Concat(Array.ConvertAll(names, n => "UI Root/EquipManagerLogic/" + n + "Slot:UISprite,UIButtonSoundGobal;"));
+	}
+
+	/// The weapon screens' description and name fitters, and the gun models, one per weapon named as
+	/// the weapon: the active one blinks and sparks at its first child on an upgrade.
+	static string WeaponScreen => "UI Root/weaponInfo/description:UILabel,WeaponUIFixDescriptionWidth;UI Root/weaponInfo/name:UISprite,WeaponNameFixPosition;WeaponUI3D:WeaponUI3DController;"
+		+ string.Concat(Array.ConvertAll("Rifle Shotgun zuolun Sniper Katana AK47 SVD electricSaw AK47_2 Shotgun_2 zuolun_2".Split(' '),
+			w => "WeaponUI3D/" + w + ":WeaponUIBlink,Animation,WeaponUIFire;WeaponUI3D/" + w + "/muzzle;"));
 
 	/// A slot machine reel: cells 100 high, moving 40 a frame at first and slowing to a stop.
 	const string Reel = "{cellHeight='100|speedCurve='0 40 1 0}:UIGrid,SlotGrid;";
@@ -72,15 +86,18 @@ public static class Scenes {
 	static readonly Dictionary<string, string> Fields = new Dictionary<string, string> {
 		{"UIBackgroundAudioController.backgroundAudio", "*UIBackgroundAudio,AudioSource"},
 		{"LoadingScenLogic.loadingPoint", "4"},
+		{"LoadingScenLogic.bg", "@UI Root/bg"},
+		{"LoadingImageScaler.bounds", "'1136 640"},
+		{"LoadingFixDownPosition.anchor", "@UI Root/bg"},
 		{"EquipManagerLogic.defaultForceGameObject", "@UI Root/EquipManagerLogic/mainWeaponSlot"},
-		{"EquipManagerLogic.secondWeaponSlot", "@UI Root/EquipManagerLogic/secondWeaponSlot;"
-			+ "UI Root/EquipManagerLogic/panel:UIPanel,SpringPanel;UI Root/EquipManagerLogic/panel/table:UIGrid"},
+		{"EquipManagerLogic.secondWeaponSlot", "@UI Root/EquipManagerLogic/secondWeaponSlot"},
 		{"EquipManagerLogic.topBar", "@UI Root/TopBar"},
 		{"EquipManagerLogic.panel", "@UI Root/EquipManagerLogic/panel"},
 		{"EquipManagerLogic.table", "@UI Root/EquipManagerLogic/panel/table"},
 		{"EquipManagerLogic.items", "9"},
 		{"EquipManagerLogic.itemsNumController", "9"},
-		{"EquipManagerLogic.itemSlots", "9,UISprite,item#Slot"},
+		{"EquipManagerLogic.itemSlots", "9,UISprite,UIButtonSoundGobal,item#Slot"},
+		{"UIButtonSoundGobal.messageName", "'PlayButton1Sound"},
 		{"EquipManagerLogic.buyConfirmObject", "*BuyConfirmLogic"},
 		{"EquipManagerLogic.characterBuyConfirm", "*ShopCharacterBuyConfirm"},
 		{"EquipManagerLogic.characterCell", "*EquipCharacterCell"},
@@ -90,11 +107,15 @@ public static class Scenes {
 		{"EquipManagerLogic.luckOfMoneyGameObject", "*LuckOfMoneyController"},
 		{"EquipManagerLogic.unlockItemSlotConfirm", "*UnlockItemConfirm"},
 		{"EquipManagerLogic.weaponCell", "*EquipTableWeaponCell"},
+		{"EquipManagerLogic.PopupWindowObject", "*PopupWindow"},
 		{"GameEntry.mapButton", "@=mapButton"},
-		{"GameEntry.killAllMapButton", "*MapButton"},
-		{"GameEntry.protectMapButton", "*MapButton"},
-		{"GameEntry.bossMapButton", "*MapButton"},
-		{"GameEntry.timeLimitMapButton", "*MapButton"},
+		{"GameEntry.killAllMapButton", "*MapButton,UIButtonSoundGobal"},
+		{"GameEntry.protectMapButton", "*MapButton,UIButtonSoundGobal"},
+		{"GameEntry.bossMapButton", "*MapButton,UIButtonSoundGobal"},
+		{"GameEntry.timeLimitMapButton", "*MapButton,UIButtonSoundGobal"},
+		{"GameEntry.mapButtonPanel", "MapButtonPanelPosition"},
+		{"MapButtonPanelPosition.followTarget", "@UI Root/mapPanel"},
+		{"FixMapPanelClip.map", "@UI Root/mapPanel/map"},
 		{"MapButton.functionName", "'OnShowMissionInfo"},
 		{"DebugMapButton.functionName", "'OnStartStory"},
 		{"GameEntry.missionInfoObject", "*MissionInfoController"},
@@ -116,7 +137,8 @@ public static class Scenes {
 		{"GameEntry.specialGiftObj", "*~SpecialGiftPopupController"},
 		{"GameEntry.specialOffObject", "*~SpecialOffPopupController"},
 		{"GameEntry.luckOfMoneyGameObject", "*LuckOfMoneyController"},
-		{"GameEntry.newWeaponNotification", "~"},
+		{"GameEntry.PopupWindowObject", "*PopupWindow"},
+		{"GameEntry.specialOffBtn", "SpecialOffController"},
 		{"DailyTaskViewController.cell", "*DailyTaskCell"},
 		{"DailyTaskViewController.cellParent", "UIGrid"},
 		{"EndlessSniperMissionViewController.rewards", "3"},
@@ -129,14 +151,22 @@ public static class Scenes {
 		{"WeaponManagerLogic.weaponBuyConfirm", "*WeaponBuyConfirmLogic"},
 		{"WeaponManagerLogic.weaponFlyingAmmo", "*WeaponFlyingAmmoController"},
 		{"WeaponManagerLogic.weaponTableCell", "*WeaponScenTableCell"},
+		{"WeaponManagerLogic.PopupWindowObject", "*PopupWindow"},
+		{"WeaponManagerLogic.description", "@UI Root/weaponInfo/description"},
+		{"WeaponManagerLogic.nameSprite", "@UI Root/weaponInfo/name"},
+		{"WeaponNameFixPosition.description", "@UI Root/weaponInfo/description"},
+		{"WeaponUI3DController.weaponObjs", "WeaponUIBlink"},
 		{"ShopManagerLogic.bankCell", "*ShopBankItemCell"},
 		{"ShopManagerLogic.characterCell", "*ShopCharacterCell"},
 		{"ShopManagerLogic.itemCell", "*ShopItemCell"},
 		{"ShopManagerLogic.luckOfMoneyGameObject", "*LuckOfMoneyController"},
-		{"ShopManagerLogic.panel", "SpringPanel"},
+		{"ShopManagerLogic.panel", "SpringPanel,FixShopTablePanel"},
+		{"ShopManagerLogic.PopupWindowObject", "*PopupWindow"},
+		{"ShopManagerLogic.firstPurchaseBonusObject", "~FirstPurchaseBonusController"},
 		{"ShopManagerLogic.shopBankBuyConfirm", "*ShopBankBuyConfirm"},
 		{"ShopManagerLogic.shopCharacterBuyConfirm", "*ShopCharacterBuyConfirm"},
 		{"ShopManagerLogic.shopItemBuyConfirm", "*ShopItemBuyConfirm"},
+		{"ProfileManager.PopupWindowObject", "*PopupWindow"},
 		{"SpinnerManager.slotList", "8"},
 		{"SpinnerManager.spinCost", "'0,100,200,300,400,500,600,700,800"},
 		{"SpinnerManager.maskBg", "TweenAlpha"},
@@ -145,6 +175,7 @@ public static class Scenes {
 		{"SpinnerRotationItem.n", "'2"},
 		{"SpinnerManager.luckOfMoneyGameObject", "*LuckOfMoneyController"},
 		{"SpinnerManager.prizeGameObject", "*SpinnerPriceController"},
+		{"SpinnerManager.PopupWindowObject", "*PopupWindow"},
 		{"SlotController.leftGrid", "@SlotController/left"},
 		{"SlotController.midGrid", "@SlotController/mid"},
 		{"SlotController.rightGrid", "@SlotController/right"},
@@ -154,9 +185,9 @@ public static class Scenes {
 		{"JalranoShopViewController.ibox", "*JalranoItemBoxViewController"},
 		{"JalranoShopViewController.luckOfItemObject", "*LuckOfMoneyController"},
 		{"JalranoShopViewController.luckOfMoneyGameObject", "*LuckOfMoneyController"},
-		{"JalranoTopBarViewController.backBtn", "BoxCollider"},
+		{"JalranoTopBarViewController.backBtn", "BoxCollider,UIButtonSoundGobal"},
 		{"JalranoWeaponManagerLogic.jalranoWeaponResourceItem", "3"},
-		{"TopBarLogic.backBtn", "BoxCollider"},
+		{"TopBarLogic.backBtn", "BoxCollider,UIButtonSoundGobal"},
 		{"ScoreController.jalranoSlot", "4"},
 		{"ScoreController.headshots", "TweenAlpha,WordCountAnimation"},
 		{"ScoreController.kills", "TweenAlpha,WordCountAnimation"},
@@ -164,6 +195,11 @@ public static class Scenes {
 		{"ScoreController.xpBar", "SlideBarValueAnimation"},
 		{"ScoreController.levelUpNotificationObject", "~LevelupController"},
 		{"ScoreController.gloveSignObject", "UISprite"},
+		{"ScoreController.PaiObj", "@UI Root/ScoreController/PaiObj"},
+		{"ScoreController.PaiPropSpriteList", "6,~"},
+		{"ScoreController.PaiPropTeXiaoList01", "6,~"},
+		{"ScoreController.PaiPropTeXiaoList02", "6,~"},
+		{"ScoreController.PaiPropNumList", "6,~"},
 		{"EndlessScoreViewController.headshots", "TweenAlpha,WordCountAnimation"},
 		{"EndlessScoreViewController.kills", "TweenAlpha,WordCountAnimation"},
 		{"EndlessScoreViewController.missionTime", "WordCountAnimation"},
@@ -183,6 +219,7 @@ public static class Scenes {
 		{"FPSPlayer.weaponObj", "@!!!FPS Player Main/FPS Weapons"},
 		{"FPSPlayer.shadow", "Projector"},
 		{"PlayerPropsManager.scenMusic", "1"},
+		{"PlayerPropsManager.scoreViewController", "~"},
 		{"SmoothMouseLook.ignoreCamera", "@UI Root/SnipUIManager/Camera"},
 		{"SnipUIManager.itemSlots", "9"},
 		{"SnipUIManager.ammoObject", "TweenAlphaGroup"},
@@ -283,7 +320,7 @@ public static class Scenes {
 		return root;
 	}
 
-	/// A plain value: numbers, words, enum names, "x y z" vectors, "a,b" arrays, "t v t v" curves.
+	/// A plain value: numbers, words, enum names, "x y z" or "x y" vectors, "a,b" arrays, "t v t v" curves.
 	static object Value(Type t, string s) {
 		if (t == typeof(AnimationCurve)) {
 			float[] n = Array.ConvertAll(s.Split(' '), x => float.Parse(x, CultureInfo.InvariantCulture));
@@ -297,9 +334,9 @@ public static class Scenes {
 			for (int i = 0; i < parts.Length; i++) a.SetValue(Value(t.GetElementType(), parts[i]), i);
 			return a;
 		}
-		if (t == typeof(Vector3)) {
-			string[] p = s.Split(' ');
-			return new Vector3(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture), float.Parse(p[2], CultureInfo.InvariantCulture));
+		if (t == typeof(Vector3) || t == typeof(Vector2)) {
+			float[] p = Array.ConvertAll(s.Split(' '), x => float.Parse(x, CultureInfo.InvariantCulture));
+			return t == typeof(Vector2) ? (object)new Vector2(p[0], p[1]) : new Vector3(p[0], p[1], p[2]);
 		}
 		return t.IsEnum ? Enum.Parse(t, s) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
 	}

@@ -39,8 +39,7 @@ public class ScreenTests : GameTest {
 
 	/// A tap on a loadout slot: the slot button (its script is not in src) focuses itself by name.
 	static void Focus(EquipManagerLogic equip, string slot) {
-		GameObject button = GameObject.Find(slot) ?? new GameObject(slot, typeof(UISprite));
-		equip.SetForceSlot(button, slot);
+		equip.SetForceSlot(GameObject.Find(slot), slot);
 		Engine.Step();
 	}
 
@@ -219,16 +218,12 @@ public class ScreenTests : GameTest {
 		Tap(Find<LevelupController>(), "OnClose");
 		Tap(score, "OnClose");
 		Assert.True(score.PaiObj.activeSelf);
-		// The round's first card and its face (not in the host's scene table) are built here.
-		RandomRewardBtn card = new GameObject("Btn01", typeof(RandomRewardBtn)).GetComponent<RandomRewardBtn>();
-		score.PaiPropSpriteList.Add(new GameObject("prize", typeof(UISprite)).GetComponent<UISprite>());
-		score.PaiPropTeXiaoList01.Add(new GameObject("fx1"));
-		score.PaiPropTeXiaoList02.Add(new GameObject("fx2"));
-		score.PaiPropNumList.Add(new GameObject("num", typeof(UILabel)).GetComponent<UILabel>());
-		Tap(card, "OnClick");
-		Assert.False(card.gameObject.activeSelf);
+		GameObject card = GameObject.Find("Btn02");
+		Tap(card.transform, "OnClick");
+		Assert.False(card.activeSelf);
 		Assert.Equal("2", score.residueNumLabel.text);
-		Assert.StartsWith("X ", score.PaiPropNumList[0].text);
+		Assert.True(score.PaiPropSpriteList[1].gameObject.activeSelf);
+		Assert.StartsWith("X ", score.PaiPropNumList[1].text);
 		Tap(score, "OnClickCloseAtRandomReward");
 		Engine.Run(3);
 		Assert.Equal("Equip", Application.loadedLevelName);
@@ -297,9 +292,11 @@ public class ScreenTests : GameTest {
 		SpinnerPriceController prize = Find<SpinnerPriceController>();
 		Tap(prize, "OnClose");
 		Assert.True(Game.userPack.pack.Sum(p => p.num) > packs || Player.resource.gold + Player.resource.cash > 0 || Player.freeSpinCount > 0);
-		// The next spin costs 100 gold.
+		// The next spin costs 100 gold; the popup's free gold opens the spinner's own offer.
 		Tap(spinner, "OnSpin");
 		Assert.Equal(100, Find<LuckOfMoneyController>().resource.gold);
+		Tap(Find<LuckOfMoneyController>(), "OnFreeGold");
+		Assert.NotNull(Find<PopupWindow>());
 		Clean();
 	}
 
