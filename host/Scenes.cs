@@ -33,8 +33,8 @@ public static class Scenes {
 		{"CasinoTable", ""},
 		{"JalranoShop", Menu + "UI Root/JalranoShopViewController:JalranoShopViewController,JalranoTopBarViewController"},
 		{"JalranoWeapon", Menu + "UI Root/JalranoWeaponManagerLogic:JalranoWeaponManagerLogic,JalranoTopBarViewController"},
-		{"endless_sniper", "EndlessSniperController#Player{enabled='false}:FPSPlayer;EndlessSniperController:EndlessSniperController,EndlessSniperCameraController,AudioSource;EndlessSniperController/Main Camera#MainCamera{pos='0 1.6 0}:Camera,EndlessSniperCameraKickBack;"
-			+ "EndlessSniperController/FPS Weapons{pos='0 1.6 0};EndlessSniperController/Sniper:EndlessSniperWeaponBehavior;EndlessSniperController/SVD:EndlessSniperWeaponBehavior;Story:EndlessSniperSFSM;Story/Near~{pos='0 0 25}:EndlessSniperZombieGenerator;"
+		{"endless_sniper", "EndlessSniperController#Player{enabled='false|hitPoints='0}:FPSPlayer;EndlessSniperController{pos='0 1.6 0}:EndlessSniperController,EndlessSniperCameraController,AudioSource;"
+			+ "EndlessSniperController/Main Camera#MainCamera:Camera,EndlessSniperCameraKickBack;EndlessSniperController/FPS Weapons;EndlessSniperController/Sniper:EndlessSniperWeaponBehavior;EndlessSniperController/SVD:EndlessSniperWeaponBehavior;Story:EndlessSniperSFSM;Story/Near~{pos='0 0 25}:EndlessSniperZombieGenerator;"
 			+ "Story/Mid~{pos='0 0 30}:EndlessSniperZombieGenerator;Story/Far~{pos='0 0 35}:EndlessSniperZombieGenerator;"
 			+ "EndlessSniperUIManager:EndlessSniperUIManager,SplashBloodController,HurtFadeController,TimeFreezeFXController;PlayerTutorials:PlayerTutorialsController{isEndlessSniper='true};PlayerTutorials/Camera:Camera,UICamera"},
 		{"endlessSniperScore", "UI Root:UIRoot;UI Root/EndlessScoreViewController:EndlessScoreViewController"},
@@ -65,6 +65,12 @@ public static class Scenes {
 		{"prefabs/WatchAdGetGrenadesWindow", ":WatchAdGetGrenadesWindow"},
 		{"Prize2", ":ShowItem"},
 		{"=mapButton", ":DebugMapButton;Label:UILabel"},
+		{"=brick", ":Brick,BoxCollider,MeshRenderer,ParticleSystem"},
+		{"=pauseUI", "{sensitivitySlider=@sensitivitySlider|musicSwitcher=@musicSwitcher|soundSwitcher=@soundSwitcher|leftAimSwitcher=@leftAimSwitcher}:SnipUIPauseManager;"
+			+ "sensitivitySlider/foreground{localScale='200 1 1}:Transform;sensitivitySlider/thumb;"
+			+ "sensitivitySlider{foreground=@sensitivitySlider/foreground|thumb=@sensitivitySlider/thumb|eventReceiver=@|functionName='OnUpdateSensitivity}:UISlider;"
+			+ "musicSwitcher{eventFuncName='OnUpdateMusicState}:SnipUISwitcher;soundSwitcher{eventFuncName='OnUpdateSoundState}:SnipUISwitcher;"
+			+ "leftAimSwitcher{eventFuncName='OnUpdateLeftHandAimState}:SnipUISwitcher"},
 	};
 
 	/// Inspector references filled other than with a bare placeholder, by "Class.field" (by "Class":
@@ -178,6 +184,7 @@ public static class Scenes {
 		{"EndlessSniperController.levelLoadFadeObj", "*LevelLoadFade"},
 		{"EndlessSniperController.scenMusic", "1"},
 		{"State.eventList", "EndlessSniperZombieGenerator"},
+		{"State.warningFrontWord", "'true"},
 		{"EndlessSniperReloadViewController.g", "UISprite"},
 		{"FPSPlayer.levelLoadFadeObj", "*LevelLoadFade"},
 		{"FPSPlayer.weaponObj", "@!!!FPS Player Main/FPS Weapons"},
@@ -188,7 +195,10 @@ public static class Scenes {
 		{"SnipUIManager.ammoObject", "TweenAlphaGroup"},
 		{"SnipUIManager.flyGoldOriginal", "*FlyingGoldController"},
 		{"SnipUIManager.grenadeBtnObject", "UIButtonMessage"},
-		{"SnipUIManager.pauseUI", "*SnipUIPauseManager"},
+		{"SnipUIManager.pauseUI", "@=pauseUI"},
+		{"SnipUIManager.itemMessageReciever", "@!!!FPS Player Main"},
+		{"SnipUISwitcher.eventListener", "@"},
+		{"UISwitcherBg", "MeshFilter,MeshRenderer"},
 		{"SnipUIManager.newZombieTypeController", "~"},
 		{"HurtFadeController.hurtFadeSprites", "1"},
 		{"TimeFreezeFXController.sprites", "1"},
@@ -226,6 +236,9 @@ public static class Scenes {
 		{"ZombieHead.zombieAI", "@"},
 		{"ZombieBody.zombieAI", "@"},
 		{"ZombieBossGenerator.boss", "@Zombies/police"},
+		{"FSMBossAI.throwObject", "@=brick"},
+		{"FSMBossAI.throwTransform", "@throwTransform"},
+		{"ZombieFlyGenerator.zombieList", "@Zombies/flyZombie"},
 		{"TutorialsBase.controller", "@ui"},
 		{"TutorialsUIController.description", "UILabel"},
 	};
@@ -238,16 +251,20 @@ public static class Scenes {
 
 	public static void Register() {
 		Dictionary<string, string> prefabs = new Dictionary<string, string>(Prefabs);
-		foreach (string z in Enum.GetNames(typeof(Const.ZombieType))) {
-			string ai = z.StartsWith("crawl") ? "FSMCrawlZombieAI" : z == "dog" ? "FSMDogAI" : z == "police" ? "FSMBossAI" : "FSMZombieAI";
+		List<string> zombies = new List<string>(Enum.GetNames(typeof(Const.ZombieType))) { "flyZombie" };
+		foreach (string z in zombies) {
+			string ai = z.StartsWith("crawl") ? "FSMCrawlZombieAI" : z == "dog" ? "FSMDogAI" : z == "police" ? "FSMBossAI" : z == "flyZombie" ? "FSMFlyZombieAI" : "FSMZombieAI";
 			prefabs["Zombies/" + z] = "#Zombie:" + ai + ",Animation,NavMeshAgent;Head@Zombie{pos='0 1.6 0|radius='0.3}:ZombieHead,SphereCollider;"
-				+ "Body@Zombie{pos='0 0.8 0|size='0.8 1.6 0.6}:ZombieBody,BoxCollider";
+				+ "Body@Zombie{pos='0 0.8 0|size='0.8 1.6 0.6}:ZombieBody,BoxCollider" + (z == "police" ? ";throwTransform{pos='0.4 2.4 0.8}" : "");
 		}
 		List<string> names = new List<string>(Table.Keys);
 		foreach (StaticMissionContent.Mission m in new StaticMissionContent(null).missions) {
 			if (!names.Contains(m.scen)) names.Add(m.scen);
+			// Each kind of zombie plays in some story: crawlers protect, dogs and flying zombies race the clock.
+			string kinds = m.type == "protect" ? "crawlMaleZombie1,crawlFemaleZombie1" : m.type == "timeLimit" ? "dog" : "MaleZombie1,FemaleZombie1";
 			string events = m.type == "boss" ? "Boss{pos='0 0 30|endTime='300}:ZombieBossGenerator"
-				: "Zombies{pos='0 0 25|num='3|zombieList='MaleZombie1,FemaleZombie1|deltaTime='2|endTime='300}:ZombieGeneratorV2";
+				: "Zombies{pos='0 0 25|num='3|zombieList='" + kinds + "|deltaTime='2|endTime='300}:ZombieGeneratorV2"
+				+ (m.type == "timeLimit" ? ";Fly{pos='0 3 25|num='2|deltaTime='3|endTime='300}:ZombieFlyGenerator" : "");
 			prefabs["Story/" + m.story] = "{storyType='" + (m.type == "timeLimit" ? "TIME_LIMIT" : "KILL_ALL") + "|storyEnemyType='"
 				+ (m.type == "protect" ? "Protect" : "NORMAL") + "}:SFSM_Sniper_Zombie;" + events + (m.type == "protect" ? ";Target{pos='0 0 5}:ProtectTarget" : "");
 		}
@@ -263,6 +280,16 @@ public static class Scenes {
 		Engine.SceneBuilder = Build;
 		foreach (KeyValuePair<string, string> p in prefabs) {
 			if (!p.Key.StartsWith("=")) Engine.RegisterPrefab(p.Key, Prefab(p.Key.Substring(p.Key.LastIndexOf('/') + 1), p.Value));
+		}
+		// The attack clips strike halfway through, by their event; its int is the side (attack1 left, attack2 right).
+		string[] attacks = { "attack", "attack1", "attack2", "throw" };
+		foreach (string z in zombies) {
+			Animation a = ((GameObject)Resources.Load("Zombies/" + z)).GetComponent<Animation>();
+			for (int i = 0; i < attacks.Length; i++) {
+				AnimationClip clip = new AnimationClip { name = attacks[i] };
+				clip.AddEvent(new AnimationEvent { time = 0.5f, functionName = "attackTarget", intParameter = i % 3 });
+				a.AddClip(clip, attacks[i]);
+			}
 		}
 	}
 
@@ -375,7 +402,7 @@ public static class Scenes {
 							PropertyInfo pi = c.GetType().GetProperty(kv.Key);
 							FieldInfo fi = c.GetType().GetField(kv.Key);
 							if (pi != null && pi.CanWrite) pi.SetValue(c, Value(pi.PropertyType, kv.Value.Substring(1)));
-							else if (fi != null && !Ours(c.GetType())) fi.SetValue(c, Value(fi.FieldType, kv.Value.Substring(1)));
+							else if (fi != null && !Ours(c.GetType())) fi.SetValue(c, kv.Value.StartsWith("@") ? Ref(fi.FieldType, kv.Value.Substring(1)) : Value(fi.FieldType, kv.Value.Substring(1)));
 						}
 					}
 				}
@@ -436,7 +463,7 @@ public static class Scenes {
 				if (!(v as UnityEngine.Object)) f.SetValue(o, Make(c, f.Name, ft, spec, depth));
 			} else if (et != null && typeof(UnityEngine.Object).IsAssignableFrom(et)) {
 				if (v != null && ((System.Collections.ICollection)v).Count > 0) return;
-				int n = 0;
+				int n = spec != null && spec.StartsWith("@") ? 1 : 0;
 				if (spec != null) foreach (string p in spec.Split(',')) if (char.IsDigit(p[0])) n = int.Parse(p);
 				// Unsized: every object here carrying the element's type (or the one the spec names).
 				Type carried = spec == null ? (Ours(et) ? et : null) : n == 0 && char.IsLetter(spec[0]) ? TypeNamed(spec) : null;
@@ -463,8 +490,7 @@ public static class Scenes {
 			bool isGo = type == typeof(GameObject);
 			if (!isGo && !typeof(Component).IsAssignableFrom(type)) return Resources.Load(name, type);
 			if (spec != null && spec.StartsWith("@")) {
-				GameObject target = Link(spec.Substring(1));
-				return isGo ? (object)target : target.GetComponent(type);
+				return Ref(type, spec.Substring(1));
 			}
 			bool prefab = false, inactive = false;
 			List<Type> extra = new List<Type>();
@@ -508,6 +534,12 @@ public static class Scenes {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 					if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) && !typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject) && !(f.GetValue(c) as UnityEngine.Object))
 						f.SetValue(c, Resources.Load(f.Name, f.FieldType));
+		}
+
+		/// The object at path (see Link), or its component of that type.
+		object Ref(Type type, string path) {
+			GameObject target = Link(path);
+			return type == typeof(GameObject) ? (object)target : target.GetComponent(type);
 		}
 
 		GameObject Link(string path) {

@@ -85,8 +85,10 @@ public class MissionTests : GameTest {
 		float start = zombie.getDistance();
 		Assert.True(Reaches(zombie, "attack", 20));
 		Assert.True(zombie.getDistance() < zombie.attackRange && zombie.getDistance() < start);
-		// The attack clip's event strikes the player.
-		zombie.attackTarget(FSMZombieAI.AttackDirection.unknow);
+		// After the prepare time, the attack clip's event strikes the player halfway through the clip.
+		Engine.Run(0.9f);
+		Assert.Equal(100, Find<FPSPlayer>().hitPoints);
+		Engine.Run(0.3f);
 		Assert.Equal(100 - zombie.attackPoint, Find<FPSPlayer>().hitPoints);
 	}
 

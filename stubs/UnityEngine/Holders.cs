@@ -33,6 +33,18 @@ namespace UnityEngine {
 	public class AnimationClip : Object {
 		public float length = 1, frameRate = 30;
 		public WrapMode wrapMode;
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent e) => events.Add(e);
+	}
+
+	/// A call the clip makes when its playing state passes `time`: the function of that name on the object's
+	/// scripts, given the parameter its signature takes (an enum takes intParameter).
+	public class AnimationEvent {
+		public float time, floatParameter;
+		public int intParameter;
+		public string functionName, stringParameter;
+		public Object objectReferenceParameter;
+		public SendMessageOptions messageOptions;
 	}
 
 	[Serializable]
@@ -104,11 +116,23 @@ namespace UnityEngine {
 			bool ended = false;
 			foreach (AnimationState s in states.ToArray()) {
 				if (!s.enabled) continue;
+				float from = s.time;
 				s.time += dt * s.speed;
 				WrapMode w = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
+				Fire(s, from, w);
 				if (w == WrapMode.Once && (s.speed >= 0 ? s.time >= s.length : s.time <= 0)) { s.enabled = false; s.time = 0; ended = true; }
 			}
 			if (ended && queue.Count > 0 && !isPlaying) { string n = queue[0]; queue.RemoveAt(0); AnimationState s = State(n); s.enabled = true; s.weight = 1; s.time = 0; }
+		}
+
+		/// Sends the clip's events whose time the state passed this frame (on every lap of a looping clip).
+		void Fire(AnimationState s, float from, WrapMode w) {
+			if (s.clip is null || s.speed <= 0 || s.length <= 0) return;
+			foreach (AnimationEvent e in s.clip.events.ToArray())
+				for (float t = e.time + (w == WrapMode.Loop ? Mathf.Ceil((from - e.time) / s.length) * s.length : 0); t >= from && t < s.time; t += s.length) {
+					Messages.Event(gameObject, e);
+					if (w != WrapMode.Loop) break;
+				}
 		}
 	}
 

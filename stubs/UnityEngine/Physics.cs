@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: colliders as boxes/spheres in their own space, raycasts against them,
-// rigidbodies moved by velocity and gravity each fixed step, contact messages, and a NavMeshAgent that
-// walks straight to its destination.
+// rigidbodies moved by velocity and gravity each fixed step (a body resting on a collider stays on it),
+// contact messages, and a NavMeshAgent that walks straight over the ground to its destination.
 using System;
 using System.Collections.Generic;
 
@@ -71,10 +71,21 @@ namespace UnityEngine {
 					if (ignored[a.gameObject.layer, b.gameObject.layer] || !ba.Intersects(b.bounds)) continue;
 					now.Add((a, b));
 					if (!touching.Contains((a, b))) Contact(a, b, true);
+					Rest(a, b); Rest(b, a);
 				}
 			}
 			foreach (var p in touching) if (!now.Contains(p) && !Object.Dead(p.Item1) && !Object.Dead(p.Item2)) Contact(p.Item1, p.Item2, false);
 			touching.Clear(); touching.UnionWith(now);
+		}
+
+		/// A body on a collider (its centre above the collider's top) rests on it: lifted onto it, its fall stopped.
+		static void Rest(Collider a, Collider b) {
+			Rigidbody r = a.attachedRigidbody;
+			if (r is null || r.isKinematic || a.isTrigger || b.isTrigger || Object.Dead(a) || Object.Dead(b)) return;
+			Bounds ba = a.bounds, bb = b.bounds;
+			if (ba.center.y < bb.max.y) return;
+			r.position += Vector3.up * (bb.max.y - ba.min.y - 0.001f);
+			if (r.velocity.y < 0) r.velocity = new Vector3(r.velocity.x, 0, r.velocity.z);
 		}
 
 		static void Contact(Collider a, Collider b, bool enter) {
@@ -259,7 +270,7 @@ namespace UnityEngine {
 
 	public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
 
-	/// Walks straight toward its destination at its speed, turning at its angular speed.
+	/// Walks straight over the ground (at its own height) toward its destination at its speed, turning at its angular speed.
 	public class NavMeshAgent : Behaviour {
 		public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
 		public bool updatePosition = true, updateRotation = true, autoTraverseOffMeshLink = true, autoBraking = true;
@@ -272,12 +283,14 @@ namespace UnityEngine {
 		public bool pathPending => false;
 		public bool isOnOffMeshLink => false;
 		public bool isStopped { get => stopped; set => stopped = value; }
-		public float remainingDistance => path ? Vector3.Distance(transform.position, dest) : 0;
+		public float remainingDistance => path ? Flat.magnitude : 0;
+		/// The way to the destination over the ground.
+		Vector3 Flat { get { Vector3 d = dest - transform.position; d.y = 0; return d; } }
 		public Vector3 nextPosition { get => transform.position; set => transform.position = value; }
 		public Vector3 steeringTarget => dest;
 		/// No path when already there (within stoppingDistance).
 		public bool SetDestination(Vector3 target) { dest = target; path = !Arrived; return true; }
-		bool Arrived => Vector3.Distance(transform.position, dest) <= Mathf.Max(stoppingDistance, 0.01f);
+		bool Arrived => Flat.magnitude <= Mathf.Max(stoppingDistance, 0.01f);
 		public void Stop() { stopped = true; velocity = Vector3.zero; }
 		public void Stop(bool stopUpdates) => Stop();
 		public void Resume() => stopped = false;
@@ -287,7 +300,7 @@ namespace UnityEngine {
 		public void CompleteOffMeshLink() { }
 		internal void Advance(float dt) {
 			if (!path || stopped) { velocity = Vector3.zero; return; }
-			Vector3 pos = transform.position, d = dest - pos;
+			Vector3 pos = transform.position, d = Flat;
 			float dist = d.magnitude;
 			float step = Mathf.Min(speed * dt, dist);
 			velocity = d / dist * speed;

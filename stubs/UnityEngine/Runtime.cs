@@ -152,6 +152,21 @@ namespace UnityEngine {
 			return found;
 		}
 
+		/// An animation event: each script's method of that name, given the parameter its signature takes.
+		internal static void Event(GameObject go, AnimationEvent e) {
+			bool found = false;
+			foreach (Component c in go.comps.ToArray()) {
+				if (!(c is MonoBehaviour mb) || c.destroyed) continue;
+				MethodInfo m = Array.Find(Find(c.GetType(), e.functionName), x => x.GetParameters().Length <= 1);
+				if (m == null) continue;
+				found = true;
+				Type t = m.GetParameters().Length == 0 ? null : m.GetParameters()[0].ParameterType;
+				Invoke(mb, m, t == null ? NoArg : t == typeof(float) ? e.floatParameter : t == typeof(int) ? e.intParameter : t.IsEnum ? Enum.ToObject(t, e.intParameter)
+					: t == typeof(string) ? e.stringParameter : t == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter);
+			}
+			if (!found && e.messageOptions == SendMessageOptions.RequireReceiver) Debug.LogError("AnimationEvent '" + e.functionName + "' on " + go.name + " has no receiver!");
+		}
+
 		static void Missing(bool found, string name, SendMessageOptions o) {
 			if (!found && o == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
