@@ -10,10 +10,10 @@ using UnityEngine;
 
 public static class Scenes {
 	// Object entries, separated by ';': "path[#tag][@layer name or number][~][{field=spec|...}]:Type,Type". In braces,
-	// "pos" places the object; other names set its scripts' fields (or the stand-ins' properties).
-	// path is "a/b" below the scene (or below the prefab root, "" being the root); '~' leaves it inactive.
+	// "pos" places the object; other names set its scripts' fields (or the stand-ins' properties, and their fields to a
+	// value or a link). path is "a/b" below the scene (or below the prefab root, "" being the root); '~' leaves it inactive.
 	// A field spec (here or in Fields): "'value" a plain value; "@path" a link to an object of this
-	// scene or prefab ("@" the prefab root); else a placeholder: "*" makes it a prefab, "~" inactive,
+	// scene or prefab ("@" the prefab root; an array's one item); else a placeholder: "*" makes it a prefab, "~" inactive,
 	// a number sizes an array ("a#b" names its items, # counting from 1), type names are added to it.
 
 	/// Scenes in build order; each mission's level and the score scene follow.

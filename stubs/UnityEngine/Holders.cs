@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Animation (named states that advance with time), and the inert holders of
-// what the scripts set and read — audio, rendering, cameras (with pinhole maths), particles, GUI, attributes.
+// Stand-in for the Unity engine: Animation (named states that advance with time and raise their clips' events), and
+// the inert holders of what the scripts set and read — audio, rendering, cameras (with pinhole maths), particles, GUI, attributes.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -78,13 +78,16 @@ namespace UnityEngine {
 			touching.Clear(); touching.UnionWith(now);
 		}
 
-		/// A body on a collider (its centre above the collider's top) rests on it: lifted onto it, its fall stopped.
+		/// A body on a collider (above its centre, and in it less deep than across) rests on it: lifted onto its
+		/// top, its fall stopped.
 		static void Rest(Collider a, Collider b) {
 			Rigidbody r = a.attachedRigidbody;
 			if (r is null || r.isKinematic || a.isTrigger || b.isTrigger || Object.Dead(a) || Object.Dead(b)) return;
 			Bounds ba = a.bounds, bb = b.bounds;
-			if (ba.center.y < bb.max.y) return;
-			r.position += Vector3.up * (bb.max.y - ba.min.y - 0.001f);
+			Vector3 lo = Vector3.Max(ba.min, bb.min), hi = Vector3.Min(ba.max, bb.max);
+			float up = bb.max.y - ba.min.y;
+			if (ba.center.y < bb.center.y || up > hi.x - lo.x || up > hi.z - lo.z) return;
+			r.position += Vector3.up * (up - 0.001f);
 			if (r.velocity.y < 0) r.velocity = new Vector3(r.velocity.x, 0, r.velocity.z);
 		}
 
@@ -270,7 +273,7 @@ namespace UnityEngine {
 
 	public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
 
-	/// Walks straight over the ground (at its own height) toward its destination at its speed, turning at its angular speed.
+	/// Walks straight over the ground (at its own height) toward its destination at its speed, turning (while it moves) at its angular speed.
 	public class NavMeshAgent : Behaviour {
 		public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
 		public bool updatePosition = true, updateRotation = true, autoTraverseOffMeshLink = true, autoBraking = true;
@@ -306,7 +309,7 @@ namespace UnityEngine {
 			velocity = d / dist * speed;
 			if (updatePosition) transform.position = pos + d / dist * step;
 			Vector3 flat = new Vector3(d.x, 0, d.z);
-			if (updateRotation && flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
+			if (updateRotation && step > 0 && flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
 			if (Arrived) { path = false; velocity = Vector3.zero; }
 		}
 	}
