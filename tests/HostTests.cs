@@ -41,7 +41,12 @@ public class HostTests : GameTest {
 
 	static string Taps(int n) => string.Concat(Enumerable.Repeat("send ui OnMaskRelease\nwait 1\n", n));
 
-	const string Play = "send SnipUIManager OnStartFire\nwait 10\ndrag -70 0\nwait 20\nsend ScoreController OnClose\nwait 2\nsend ScoreController OnClickCloseAtRandomReward\nwait 8\n";
+	const string Score = "send ScoreController OnClose\nwait 2\nsend ScoreController OnClickCloseAtRandomReward\nwait 8\n";
+
+	/// Fires at the training zombies, turning to each; in the second they strike first and the pain
+	/// kick throws the view up, so the aim goes down first.
+	const string Play1 = "send SnipUIManager OnStartFire\nwait 10\ndrag -70 0\nwait 10\ndrag 35 0\nwait 10\n" + Score;
+	const string Play2 = "send SnipUIManager OnStartFire\nwait 2\ndrag 0 -200\nwait 10\ndrag -70 0\nwait 10\ndrag 35 0\nwait 10\n" + Score;
 
 	/// A new player taps each tutorial step from the loadout through the map and both training
 	/// missions (the pause menu's slider in the first) to its end; then, with the event on, the
@@ -53,7 +58,7 @@ public class HostTests : GameTest {
 		Scenes.Register();
 		// Step 1 takes three taps (two texts, the second typed out); 18 ends two seconds after its tap.
 		Program.Run(new StringReader("wait 8\n" + Taps(17) + "wait 3\n" + Taps(2) + "wait 12\n" + Taps(1) + "wait 3\n" + Taps(5)
-			+ "send sensitivitySlider OnPress false\nwait 1\n" + Taps(2) + Play + Taps(7) + "wait 3\n" + Taps(2) + "wait 12\n" + Taps(10) + Play + Taps(1)));
+			+ "send sensitivitySlider OnPress false\nwait 1\n" + Taps(2) + Play1 + Taps(7) + "wait 3\n" + Taps(2) + "wait 12\n" + Taps(10) + Play2 + Taps(1)));
 
 		Assert.DoesNotContain(Engine.Errors, e => e.StartsWith("Exception"));
 		int[] over = Enumerable.Range(1, 48).Where(s => s != 18 && s != 25).ToArray();

@@ -85,8 +85,10 @@ public class MissionTests : GameTest {
 		float start = zombie.getDistance();
 		Assert.True(Reaches(zombie, "attack", 20));
 		Assert.True(zombie.getDistance() < zombie.attackRange && zombie.getDistance() < start);
-		// The attack clip's event strikes the player.
-		zombie.attackTarget(FSMZombieAI.AttackDirection.unknow);
+		// After the prepare time, the attack clip's event strikes the player halfway through the clip.
+		Engine.Run(0.9f);
+		Assert.Equal(100, Find<FPSPlayer>().hitPoints);
+		Engine.Run(0.3f);
 		Assert.Equal(100 - zombie.attackPoint, Find<FPSPlayer>().hitPoints);
 	}
 
@@ -149,19 +151,24 @@ public class MissionTests : GameTest {
 		Engine.Run(story.scoreDelay + 0.5f);
 		Assert.Equal(SFSM_Sniper_Zombie.SCORE_SCENE, Application.loadedLevelName);
 
+		Setting.playerConfiguration.meetZombieTypes = new[] { "crawlMaleZombie1", "crawlFemaleZombie1" };
 		story = Play(3);
 		Assert.True(Find<StoryController>().isProtectMode);
-		Engine.Run(1.5f);
-		Find<ProtectTarget>().ApplyDamage(new Damage(1000));
-		Engine.Step();
+		// Left alone, its zombies go for the protected target, not the player, and kill it.
+		ProtectTarget target = Find<ProtectTarget>();
+		Engine.Run(5);
+		Assert.All(story.GetComponentsInChildren<FSMZombieAI>(), z => Assert.Same(target.transform, z.followTarget));
+		for (int i = 0; i < 300 && !story.isOver; i++) Engine.Run(1);
 		Assert.True(story.isOver);
+		Assert.Equal(100, Find<FPSPlayer>().hitPoints);
 		Assert.False(((MissionReward)LevelController.GetInstance().transmitObject).isSuccess);
 
 		// A time limit mission left alone is lost when its time runs out, the player alive.
+		Setting.playerConfiguration.meetZombieTypes = new[] { "dog", "flyZombie" };
 		story = Play(4);
-		Engine.Run(29);
+		Engine.Run(27);
 		Assert.False(story.isOver);
-		Engine.Run(1.5f);
+		Engine.Run(3);
 		Assert.True(story.isOver);
 		Assert.False(((MissionReward)LevelController.GetInstance().transmitObject).isSuccess);
 		Assert.True(Find<FPSPlayer>().hitPoints > 0);
