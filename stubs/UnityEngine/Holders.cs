@@ -28,7 +28,6 @@ namespace UnityEngine {
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend, Additive }
 
 	public class AnimationClip : Object {
 		public float length = 1, frameRate = 30;
@@ -55,9 +54,7 @@ namespace UnityEngine {
 		public bool enabled;
 		public int layer;
 		public WrapMode wrapMode;
-		public AnimationBlendMode blendMode;
 		public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
-		public float normalizedSpeed { get => length > 0 ? speed / length : 0; set => speed = value * length; }
 		public void AddMixingTransform(Transform mix) { }
 		public void AddMixingTransform(Transform mix, bool recursive) { }
 	}
@@ -78,12 +75,8 @@ namespace UnityEngine {
 			return s;
 		}
 		public IEnumerator GetEnumerator() => states.ToArray().GetEnumerator();
-		public int GetClipCount() => states.Count;
 		public bool isPlaying => states.Exists(s => s.enabled);
-		public bool IsPlaying(string name) => states.Exists(s => s.name == name && s.enabled);
 		public void AddClip(AnimationClip c, string name) { AnimationState s = State(name); s.clip = c; s.length = c?.length ?? 1; }
-		public void RemoveClip(string name) => states.RemoveAll(s => s.name == name);
-		public AnimationClip GetClip(string name) => states.Find(s => s.name == name)?.clip;
 		public bool Play() => Play(clip?.name ?? (states.Count > 0 ? states[0].name : null));
 		public bool Play(PlayMode mode) => Play();
 		public bool Play(string name) => Play(name, PlayMode.StopSameLayer);
@@ -105,7 +98,6 @@ namespace UnityEngine {
 			if (mode == QueueMode.PlayNow || !isPlaying) { Play(name); return State(name); }
 			queue.Add(name); return State(name);
 		}
-		public AnimationState CrossFadeQueued(string name, float fade = 0.3f, QueueMode mode = QueueMode.CompleteOthers) => PlayQueued(name, mode);
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } queue.Clear(); }
 		public void Stop(string name) { AnimationState s = states.Find(x => x.name == name); if (s != null) { s.enabled = false; s.time = 0; } }
 		public void Rewind() { foreach (AnimationState s in states) s.time = 0; }
@@ -139,10 +131,7 @@ namespace UnityEngine {
 	public class Animator : Behaviour {
 		public float speed = 1;
 		public void Play(string state) { }
-		public void SetTrigger(string name) { }
-		public void SetBool(string name, bool v) { }
 		public void SetFloat(string name, float v) { }
-		public void SetInteger(string name, int v) { }
 	}
 
 	[Serializable]
@@ -173,17 +162,14 @@ namespace UnityEngine {
 	// ---- audio ----
 	public class AudioClip : Object { public float length = 1; public int channels = 1, frequency = 44100, samples = 44100; }
 	public class AudioListener : Behaviour { public static float volume { get; set; } = 1; public static bool pause { get; set; } }
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time, minDistance = 1, maxDistance = 500, panStereo, spatialBlend, priority = 128;
 		public bool loop, mute, playOnAwake = true, ignoreListenerVolume, bypassEffects;
-		public AudioRolloffMode rolloffMode;
 		bool playing; float startedAt;
 		public bool isPlaying => playing && (loop || Time.realtimeSinceStartup - startedAt < (clip?.length ?? 0) / Mathf.Max(Mathf.Abs(pitch), 0.01f));
 		public void Play() { playing = !(clip is null); startedAt = Time.realtimeSinceStartup; }
 		public void Play(ulong delay) => Play();
-		public void PlayDelayed(float delay) => Play();
 		public void Stop() => playing = false;
 		public void Pause() => playing = false;
 		public void PlayOneShot(AudioClip clip) { }
@@ -196,7 +182,6 @@ namespace UnityEngine {
 	public class Shader : Object {
 		public static Shader Find(string name) => new Shader { objName = name };
 		public int renderQueue = 2000;
-		public bool isSupported => true;
 	}
 	public class Texture : Object {
 		public int width = 1, height = 1, anisoLevel;
@@ -209,10 +194,7 @@ namespace UnityEngine {
 		public Texture2D() { }
 		public Texture2D(int w, int h) { width = w; height = h; }
 		public Texture2D(int w, int h, TextureFormat f, bool mip) : this(w, h) { }
-		public void SetPixel(int x, int y, Color c) { }
-		public Color GetPixel(int x, int y) => Color.white;
 		public void Apply() { }
-		public bool LoadImage(byte[] data) => false;
 	}
 	public enum RenderTextureFormat { ARGB32, Depth, Default = 7 }
 	public class RenderTexture : Texture {
@@ -220,11 +202,7 @@ namespace UnityEngine {
 		public RenderTexture(int w, int h, int depth) { width = w; height = h; }
 		public RenderTexture(int w, int h, int depth, RenderTextureFormat f) : this(w, h, depth) { }
 		public static RenderTexture active { get; set; }
-		public static RenderTexture GetTemporary(int w, int h, int depth = 0) => new RenderTexture(w, h, depth);
-		public static void ReleaseTemporary(RenderTexture t) { }
-		public bool Create() => true;
 		public void Release() { }
-		public void DiscardContents() { }
 	}
 	public class Material : Object {
 		readonly Dictionary<string, object> props = new Dictionary<string, object>();
@@ -235,10 +213,6 @@ namespace UnityEngine {
 		public Material(string contents) { shader = new Shader(); }
 		public Material() : this(new Shader()) { }
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-		public Vector2 mainTextureScale { get => props.TryGetValue("_MainTex#s", out object v) ? (Vector2)v : Vector2.one; set => props["_MainTex#s"] = value; }
-		public bool HasProperty(string n) => true;
 		public void SetFloat(string n, float v) => props[n] = v;
 		public float GetFloat(string n) => props.TryGetValue(n, out object v) && v is float f ? f : 0;
 		public void SetInt(string n, int v) => props[n] = (float)v;
@@ -246,20 +220,13 @@ namespace UnityEngine {
 		public void SetColor(string n, Color v) => props[n] = v;
 		public Color GetColor(string n) => props.TryGetValue(n, out object v) && v is Color c ? c : Color.white;
 		public void SetVector(string n, Vector4 v) => props[n] = v;
-		public Vector4 GetVector(string n) => props.TryGetValue(n, out object v) && v is Vector4 c ? c : Vector4.zero;
 		public void SetTexture(string n, Texture t) => props[n] = t;
-		public Texture GetTexture(string n) => props.TryGetValue(n, out object v) ? v as Texture : null;
-		public void SetTextureOffset(string n, Vector2 o) => props[n + "#o"] = o;
-		public Vector2 GetTextureOffset(string n) => props.TryGetValue(n + "#o", out object v) ? (Vector2)v : Vector2.zero;
-		public void SetMatrix(string n, Matrix4x4 m) => props[n] = m;
-		public void CopyPropertiesFromMaterial(Material m) { foreach (var kv in m.props) props[kv.Key] = kv.Value; }
 	}
 
 	public class Renderer : Behaviour {
 		public Material[] sharedMaterials = new Material[1];
 		public bool castShadows, receiveShadows, useLightProbes, isVisible = true;
 		public int lightmapIndex = -1, sortingOrder;
-		public string sortingLayerName = "Default";
 		[NonSerialized] bool own;
 		public Material sharedMaterial { get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null; set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials[0] = value; own = false; } }
 		/// The renderer's own copy of its material, made at first use (as Unity does).
@@ -279,10 +246,6 @@ namespace UnityEngine {
 	public class ParticleRenderer : Renderer { }
 	public class LineRenderer : Renderer {
 		public bool useWorldSpace = true;
-		public void SetVertexCount(int n) { }
-		public void SetPosition(int i, Vector3 p) { }
-		public void SetWidth(float a, float b) { }
-		public void SetColors(Color a, Color b) { }
 	}
 	public class TrailRenderer : Renderer { public float time = 5, startWidth = 1, endWidth = 1; public bool autodestruct; }
 	public class MeshFilter : Component {
@@ -301,7 +264,6 @@ namespace UnityEngine {
 	public class Sprite : Object { }
 
 	// ---- cameras ----
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	[Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 	/// A pinhole camera looking down its +Z axis over the whole fixed screen.
 	public class Camera : Behaviour {
@@ -309,20 +271,14 @@ namespace UnityEngine {
 		public bool orthographic;
 		public int cullingMask = -1, eventMask = -1;
 		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public DepthTextureMode depthTextureMode;
-		public RenderTexture targetTexture;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public Rect pixelRect { get => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); set => rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
-		public float pixelWidth => pixelRect.width;
-		public float pixelHeight => pixelRect.height;
 
 		/// The first enabled camera tagged MainCamera.
 		public static Camera main { get { foreach (Camera c in allCameras) if (c.tag == "MainCamera") return c; return null; } }
 		public static Camera mainCamera => main;
 		public static Camera current => main;
 		public static Camera[] allCameras => Engine.FindLive(typeof(Camera)).ConvertAll(o => (Camera)o).FindAll(c => c.enabled).ToArray();
-		public static int allCamerasCount => allCameras.Length;
 
 		Vector3 ViewDir(Vector3 viewport) {
 			if (orthographic) return Vector3.forward;
@@ -334,8 +290,6 @@ namespace UnityEngine {
 		public Vector3 ViewportToScreenPoint(Vector3 p) { Rect r = pixelRect; return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z); }
 		public Ray ViewportPointToRay(Vector3 v) => new Ray(transform.position + transform.rotation * OrthoOffset(v), transform.rotation * ViewDir(v));
 		public Ray ScreenPointToRay(Vector3 p) => ViewportPointToRay(ScreenToViewportPoint(p));
-		public Vector3 ViewportToWorldPoint(Vector3 v) => transform.position + transform.rotation * (OrthoOffset(v) + ViewDir(v) * (orthographic ? v.z : v.z));
-		public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(ScreenToViewportPoint(p));
 		public Vector3 WorldToViewportPoint(Vector3 w) {
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (w - transform.position);
 			if (orthographic) return new Vector3((l.x / (orthographicSize * aspect) + 1) / 2, (l.y / orthographicSize + 1) / 2, l.z);
@@ -343,42 +297,19 @@ namespace UnityEngine {
 			return new Vector3((l.x / (z * h * aspect) + 1) / 2, (l.y / (z * h) + 1) / 2, l.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 w) => ViewportToScreenPoint(WorldToViewportPoint(w));
-		public void Render() { }
-		public void ResetAspect() => aspect = Screen.width / (float)Screen.height;
 	}
 	public static class Graphics {
 		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
-	}
-	public static class GL {
-		public static void PushMatrix() { }
-		public static void PopMatrix() { }
-		public static void LoadOrtho() { }
-		public static void Begin(int mode) { }
-		public static void End() { }
-		public static void Vertex3(float x, float y, float z) { }
-		public static void TexCoord2(float x, float y) { }
-		public const int QUADS = 7, LINES = 1, TRIANGLES = 4;
-	}
-	public static class Gizmos {
-		public static Color color { get; set; }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawWireSphere(Vector3 c, float r) { }
-		public static void DrawSphere(Vector3 c, float r) { }
-		public static void DrawWireCube(Vector3 c, Vector3 s) { }
-		public static void DrawCube(Vector3 c, Vector3 s) { }
-		public static void DrawIcon(Vector3 c, string name) { }
 	}
 
 	// ---- particles ----
 	public class ParticleSystem : Component {
 		public bool enableEmission = true, loop = true, playOnAwake = true;
 		public float duration = 5, startDelay, startLifetime = 5, startSpeed = 5, startSize = 1, startRotation, emissionRate = 10, playbackSpeed = 1, time;
-		public Color startColor = Color.white;
 		bool playing;
 		public bool isPlaying => playing;
 		public bool isStopped => !playing;
-		public bool isPaused => false;
 		public int particleCount => 0;
 		public void Play() => playing = true;
 		public void Play(bool withChildren) => Play();
@@ -399,7 +330,6 @@ namespace UnityEngine {
 		public int particleCount => 0;
 		public void Emit() { }
 		public void Emit(int count) { }
-		public void ClearParticles() { }
 	}
 	public class ParticleAnimator : Component { public bool autodestruct, doesAnimateColor; public Vector3 force, rndForce; public float damping = 1; }
 
@@ -425,14 +355,12 @@ namespace UnityEngine {
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other) { fontSize = other.fontSize; font = other.font; alignment = other.alignment; }
 	}
-	public class GUIContent { public string text; public Texture image; public GUIContent(string text) { this.text = text; } }
 	public class GUISkin : Object { public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(); }
 	/// Immediate-mode GUI: nothing is drawn, buttons are never pressed, text fields keep their text.
 	public static class GUI {
 		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
 		public static bool enabled = true;
 		public static int depth;
-		public static GUISkin skin = new GUISkin();
 		public static Matrix4x4 matrix = Matrix4x4.identity;
 		public static bool Button(Rect r, string text) => false;
 		public static bool Button(Rect r, string text, GUIStyle style) => false;
@@ -440,37 +368,12 @@ namespace UnityEngine {
 		public static void Label(Rect r, string text) { }
 		public static void Label(Rect r, string text, GUIStyle style) { }
 		public static void Label(Rect r, Texture image) { }
-		public static void Box(Rect r, string text) { }
-		public static void DrawTexture(Rect r, Texture t) { }
 		public static string TextField(Rect r, string text) => text;
 		public static string TextField(Rect r, string text, GUIStyle style) => text;
 		public static string TextField(Rect r, string text, int maxLength) => text;
-		public static bool Toggle(Rect r, bool value, string text) => value;
-	}
-	public static class GUILayout {
-		public static bool Button(string text, params object[] options) => false;
-		public static void Label(string text, params object[] options) { }
-		public static void BeginHorizontal(params object[] o) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params object[] o) { }
-		public static void EndVertical() { }
-		public static void BeginArea(Rect r) { }
-		public static void EndArea() { }
-		public static void Space(float p) { }
 	}
 	public enum EventType { MouseDown, MouseUp, MouseDrag, KeyDown, KeyUp, Repaint = 7, Layout = 8 }
 	public class Event { public static Event current => new Event(); public EventType type = EventType.Repaint; public KeyCode keyCode; public Vector2 mousePosition; public void Use() { } }
 
 	// ---- device ----
-	public static class SystemInfo {
-		public static string deviceUniqueIdentifier => "stand-in-device";
-		public static string deviceModel => "stand-in";
-		public static string deviceName => "stand-in";
-		public static string operatingSystem => "Android OS";
-		public static int systemMemorySize => 2048;
-		public static int graphicsMemorySize => 512;
-		public static bool supportsImageEffects => true;
-		public static bool supportsRenderTextures => true;
-	}
-	public static class Handheld { public static void Vibrate() { } public static void PlayFullScreenMovie(string path) { } }
 }

@@ -388,7 +388,6 @@ namespace UnityEngine {
 		/// Both ends included (Unity's float rule).
 		public static float Range(float min, float max) => min + (max - min) * value;
 		public static float value => (float)(rng.Next(0, (1 << 24) + 1) / (double)(1 << 24));
-		public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
 		public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
 	}
 

@@ -26,7 +26,6 @@ namespace UnityEngine {
 
 		public static void IgnoreLayerCollision(int a, int b) => IgnoreLayerCollision(a, b, true);
 		public static void IgnoreLayerCollision(int a, int b, bool ignore) { ignored[a, b] = ignore; ignored[b, a] = ignore; }
-		public static bool GetIgnoreLayerCollision(int a, int b) => ignored[a, b];
 		internal static void Reset() { Array.Clear(ignored, 0, ignored.Length); touching.Clear(); gravity = new Vector3(0, -9.81f, 0); }
 
 		static List<Collider> Live() {
@@ -53,10 +52,6 @@ namespace UnityEngine {
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out RaycastHit _, distance, layerMask);
 		public static bool Linecast(Vector3 a, Vector3 b, int layerMask = DefaultRaycastLayers) => Raycast(a, b - a, (b - a).magnitude, layerMask);
 		public static bool Linecast(Vector3 a, Vector3 b, out RaycastHit hit, int layerMask = DefaultRaycastLayers) => Raycast(a, b - a, out hit, (b - a).magnitude, layerMask);
-		public static Collider[] OverlapSphere(Vector3 p, float radius, int layerMask = AllLayers) {
-			Bounds s = new Bounds(p, Vector3.one * radius * 2);
-			return Live().FindAll(c => (layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.Intersects(s)).ToArray();
-		}
 
 		/// One fixed step: bodies move, then contacts that began or ended send their messages.
 		internal static void Simulate(float dt) {
@@ -125,7 +120,6 @@ namespace UnityEngine {
 		public Transform transform => collider.transform;
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Vector3 moveDirection { get; internal set; }
 	}
 	public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
 
@@ -156,7 +150,6 @@ namespace UnityEngine {
 			hit = new RaycastHit { point = wp, distance = dist, normal = transform.TransformDirection(n).normalized, collider = this };
 			return true;
 		}
-		public Vector3 ClosestPointOnBounds(Vector3 p) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
 	}
 	public class BoxCollider : Collider {
 		public Vector3 center, size = Vector3.one;
@@ -191,12 +184,6 @@ namespace UnityEngine {
 		public Color[] colors = new Color[0];
 		public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
 		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
-		public void RecalculateBounds() {
-			if (vertices.Length == 0) return;
-			Bounds b = new Bounds(vertices[0], Vector3.zero); foreach (Vector3 v in vertices) b.Encapsulate(v); bounds = b;
-		}
-		public void RecalculateNormals() { }
-		public void Optimize() { }
 	}
 	public class MeshCollider : Collider {
 		public Mesh sharedMesh; public bool convex;
@@ -222,20 +209,12 @@ namespace UnityEngine {
 			isGrounded = collisionFlags == CollisionFlags.Below;
 			return collisionFlags;
 		}
-		public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
 	}
 
-	public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 	public class Rigidbody : Component {
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7, sleepVelocity, sleepAngularVelocity;
 		public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
-		public RigidbodyConstraints constraints;
-		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
-		public Vector3 centerOfMass;
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 		public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 		public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
@@ -250,17 +229,8 @@ namespace UnityEngine {
 		public void AddRelativeForce(Vector3 f, ForceMode mode) => AddForce(transform.TransformDirection(f), mode);
 		public void AddForceAtPosition(Vector3 f, Vector3 p) => AddForce(f);
 		public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode mode) => AddForce(f, mode);
-		public void AddExplosionForce(float force, Vector3 p, float radius, float up = 0, ForceMode mode = ForceMode.Force) {
-			Vector3 d = transform.position - p; float m = d.magnitude;
-			if (m < radius) AddForce(d.normalized * force * (1 - m / radius) + Vector3.up * up, mode);
-		}
 		public void AddTorque(Vector3 t) { if (!isKinematic && !freezeRotation) angularVelocity += t * Time.fixedDeltaTime / mass; }
 		public void AddTorque(Vector3 t, ForceMode mode) => AddTorque(t);
-		public void MovePosition(Vector3 p) => transform.position = p;
-		public void MoveRotation(Quaternion q) => transform.rotation = q;
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public bool IsSleeping() => velocity == Vector3.zero;
 		internal void Move(float dt) {
 			if (isKinematic) return;
 			if (useGravity) velocity += Physics.gravity * dt;
@@ -271,36 +241,25 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
 
 	/// Walks straight over the ground (at its own height) toward its destination at its speed, turning (while it moves) at its angular speed.
 	public class NavMeshAgent : Behaviour {
 		public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
 		public bool updatePosition = true, updateRotation = true, autoTraverseOffMeshLink = true, autoBraking = true;
-		public int avoidancePriority = 50;
-		public ObstacleAvoidanceType obstacleAvoidanceType;
 		Vector3 dest; bool path, stopped;
 		public Vector3 velocity { get; set; }
 		public Vector3 destination { get => dest; set => SetDestination(value); }
 		public bool hasPath => path;
-		public bool pathPending => false;
-		public bool isOnOffMeshLink => false;
 		public bool isStopped { get => stopped; set => stopped = value; }
-		public float remainingDistance => path ? Flat.magnitude : 0;
 		/// The way to the destination over the ground.
 		Vector3 Flat { get { Vector3 d = dest - transform.position; d.y = 0; return d; } }
-		public Vector3 nextPosition { get => transform.position; set => transform.position = value; }
-		public Vector3 steeringTarget => dest;
 		/// No path when already there (within stoppingDistance).
 		public bool SetDestination(Vector3 target) { dest = target; path = !Arrived; return true; }
 		bool Arrived => Flat.magnitude <= Mathf.Max(stoppingDistance, 0.01f);
 		public void Stop() { stopped = true; velocity = Vector3.zero; }
 		public void Stop(bool stopUpdates) => Stop();
 		public void Resume() => stopped = false;
-		public void ResetPath() { path = false; velocity = Vector3.zero; }
-		public bool Warp(Vector3 p) { transform.position = p; return true; }
 		public void ActivateCurrentOffMeshLink(bool activated) { }
-		public void CompleteOffMeshLink() { }
 		internal void Advance(float dt) {
 			if (!path || stopped) { velocity = Vector3.zero; return; }
 			Vector3 pos = transform.position, d = Flat;

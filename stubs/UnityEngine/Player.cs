@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Application (scenes), Time, Input, Screen, PlayerPrefs, Resources, Debug,
-// AsyncOperation, WWW and the UnityEngine.SceneManagement / UnityEngine.UI namespaces.
+// AsyncOperation and the UnityEngine.SceneManagement / UnityEngine.UI namespaces.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -110,7 +110,6 @@ namespace UnityEngine {
 		internal static void Reset() { held.Clear(); EndFrame(); touchList = new Touch[0]; mousePosition = Vector3.zero; multiTouchEnabled = true; }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 	public static class Screen {
 		public static int width => 960;
 		public static int height => 640;
@@ -214,30 +213,11 @@ namespace UnityEngine {
 		public static void DrawRay(Vector3 a, Vector3 b, Color c, float d) { }
 	}
 
-	/// Offline: every request fails at once.
-	public class WWW : IDisposable {
-		public WWW(string url) { this.url = url; }
-		public WWW(string url, WWWForm form) : this(url) { }
-		public string url { get; }
-		public bool isDone => true;
-		public string error => "offline";
-		public string text => "";
-		public byte[] bytes => new byte[0];
-		public float progress => 1;
-		public void Dispose() { }
-		public static string EscapeURL(string s) => Uri.EscapeDataString(s);
-	}
-	public class WWWForm { public void AddField(string k, string v) { } public void AddField(string k, int v) { } }
 }
 
 namespace UnityEngine.SceneManagement {
-	public struct Scene { public string name { get; internal set; } public int buildIndex { get; internal set; } }
-	public static class SceneManager {
-		public static Scene GetActiveScene() => new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel };
-		public static void LoadScene(string name) => Application.LoadLevel(name);
-		public static void LoadScene(int index) => Application.LoadLevel(index);
-		public static AsyncOperation LoadSceneAsync(string name) => Application.LoadLevelAsync(name);
-	}
+	/// Only the namespace is used by the game.
+	class Namespace { }
 }
 
 namespace UnityEngine.UI {

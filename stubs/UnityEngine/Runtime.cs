@@ -65,7 +65,6 @@ namespace UnityEngine {
 			if (wait is WaitForSeconds) return Time.time >= until;
 			if (wait is Coroutine c) return c.done;
 			if (wait is AsyncOperation op) return op.isDone;
-			if (wait is WWW w) return w.isDone;
 			return true;
 		}
 
