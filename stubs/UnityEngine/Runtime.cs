@@ -7,7 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
-
 		public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine, null);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, Messages.NoArg);
 		/// By name: an argument to a parameterless coroutine is dropped.
@@ -27,7 +26,6 @@ namespace UnityEngine {
 		public void CancelInvoke(string methodName) { foreach (Invocation i in Engine.invokes) if (i.owner == (object)this && i.method == methodName) i.done = true; }
 		public bool IsInvoking() => Engine.invokes.Exists(i => i.owner == (object)this && !i.done);
 		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == (object)this && i.method == methodName && !i.done);
-
 	}
 
 	class Invocation { internal MonoBehaviour owner; internal string method; internal float at, repeat; internal bool done; }
