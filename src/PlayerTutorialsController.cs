@@ -24,7 +24,7 @@ public class PlayerTutorialsController : MonoBehaviour {
 		if(shouldLordJalranoForce && GameSetting.GetInstance().playerConfiguration.jalranoTutorialsState == 0){
 			GameSetting.GetInstance().playerConfiguration.jalranoTutorialsState = 2;
 		}
-		// The object turns itself off only if four things hold: the main state is outside 1..48,
+		// The object turns itself off here if four things hold: the main state is outside 1..48,
 		// no debug index is set, endless mode is off or scope mode is already known, and Jalrano is
 		// not active or its state is outside 1..3. For example, tutorialsState 49 with
 		// jalranoTutorialsState 0 deactivates it.
@@ -49,6 +49,9 @@ public class PlayerTutorialsController : MonoBehaviour {
 		}else if(isEndlessSniper){
 			if(!GameSetting.GetInstance().playerConfiguration.isNotNewToScopeMode){
 				loadTutorialsState(1, 0);
+			}else{
+				this.gameObject.SetActive(false);
+				return;
 			}
 		}else if(!GameSetting.GetInstance().isTutorialsOver){
 			loadTutorialsState(GameSetting.GetInstance().playerConfiguration.tutorialsState, 0);

@@ -66,6 +66,19 @@ public class EndlessTests : GameTest {
 	}
 
 	[Fact]
+	public void SeenScopeIntroLeavesTheScreenTappableMidStoryTutorial() {
+		Setting.playerConfiguration.tutorialsState = 20;
+		Setting.playerConfiguration.isNotNewToScopeMode = true;
+		Scenes.Register();
+		Application.LoadLevel("endless_sniper");
+		Engine.Step();
+		// The HUD's own camera, as the scene's interface has one.
+		new GameObject("HUD Camera", typeof(Camera), typeof(UICamera));
+		Engine.Run(0.5f);
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UICamera>(), c => c.eventReceiverMask == 0);
+	}
+
+	[Fact]
 	public void WavesGrowStrongerFollowTheKillsAndPayABestWaveEveryFifth() {
 		StartEndless();
 		int[] generators = { 0, 1, 2, 2, 3, 3 };
