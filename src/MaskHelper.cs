@@ -18,6 +18,8 @@ public class MaskHelper : MonoBehaviour {
 		{
 			anchor = GameObject.Find(anchorPath);
 			sprite = anchor.GetComponent<UISprite>();
+		}else if(anchor!=null){
+			sprite = anchor.GetComponent<UISprite>();
 		}
 		// Places it at once instead of waiting for the first Update.
 		Update();

@@ -164,6 +164,23 @@ public class SceneComponentTests : GameTest {
 	}
 
 	[Fact]
+	public void MaskLiesOverTheAnchorSetInTheInspector() {
+		// No path: the assigned anchor's sprite gives the pivot, so the mask sits over it, shifted
+		// from its top-left pivot by half its size.
+		UISprite anchor = New<UISprite>();
+		anchor.pivot = UIWidget.Pivot.TopLeft;
+		anchor.transform.position = new Vector3(10, 20, 0);
+		anchor.transform.localScale = new Vector3(100, 50, 1);
+		MaskHelper mask = New<MaskHelper>();
+		mask.anchor = anchor.gameObject;
+		Engine.Step();
+		Engine.Step();
+		Assert.Equal(new Vector3(60, -5, 0), mask.transform.position);
+		Assert.Equal(new Vector3(100, 50, 1), mask.transform.localScale);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void LevelPropsClimbAndMove() {
 		// The player walks through the ladder's trigger: climbing while inside, not after.
 		GameObject player = Go("FPS Player", null, typeof(FPSRigidBodyWalker), typeof(CapsuleCollider), typeof(Rigidbody));
