@@ -25,8 +25,15 @@ public class CountdownTimer : MonoBehaviour
     private static float frame;
 
     public static int unlockLevel = 5;
+    private static CountdownTimer instance;
 
     void Awake(){
+        // The scene loaded again brings a second copy; only the first is kept.
+        if (instance != null){
+            Destroy(gameObject);
+            return;
+        }
+        instance = this;
         DontDestroyOnLoad(gameObject);
         DoStart();
     }
