@@ -137,13 +137,13 @@ public class MissionInfoController : MonoBehaviour {
 					rewardSlotLabels[slotIndex].text = mission.reward_item_num.ToString();
 					slotIndex++;
 				}
-				// Hides every slot after the last one filled, for example slots 2 onward when only
-				// cash and gold were shown.
-				for(int i = slotIndex;i<rewardSlotObjects.Length;i++)
-				{
-					rewardSlotObjects[i].SetActive(false);
-				
-				}
+			}
+			// Hides every slot after the last one filled, for example slots 2 onward when only
+			// cash and gold were shown.
+			for(int i = slotIndex;i<rewardSlotObjects.Length;i++)
+			{
+				rewardSlotObjects[i].SetActive(false);
+			
 			}
 			
 			for(int i= 0;i<difficultySprites.Length;i++)

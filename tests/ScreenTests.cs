@@ -57,6 +57,8 @@ public class ScreenTests : GameTest {
 		Tap(map.mapButtonPanel.GetComponentsInChildren<MapButton>().First(b => b.missionIndex == 6), "OnClick");
 		MissionInfoController info = Find<MissionInfoController>();
 		Assert.Same(Game.staticMissionContent.missions[6], info.mission);
+		// Cash is its only reward: the other slots are hidden.
+		Assert.Equal(new[] { true, false, false }, info.rewardSlotObjects.Select(o => o.activeSelf));
 		Tap(info, "OnStart");
 		Assert.True(map.grenadePopup.activeSelf);
 		Tap(map, "CloseGrenadePopup");
@@ -262,6 +264,12 @@ public class ScreenTests : GameTest {
 		Tap(Find<OnlineRewardsViewController>(), "OnCollect");
 		Assert.Equal(reward, Player.resource);
 		Assert.False(CountdownTimer.IsEnd());
+		// The first scene loaded again keeps one timer, on the same step.
+		int step = CountdownTimer.StepNum();
+		Application.LoadLevel("FirstLoad");
+		Engine.Run(0.1f);
+		Assert.Equal(step, CountdownTimer.StepNum());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<CountdownTimer>());
 		Clean();
 	}
 
