@@ -41,6 +41,7 @@ public class DailyTaskViewController : MonoBehaviour {
 		PlayerConfiguration.DailyTask[] tasks = GameSetting.GetInstance().dailyTaskController.todayTask();
 		if(tasks.Length != 4){
 			Destroy(this.gameObject);
+			return;
 		} 
 		int completedMissonCount = 0;
 		foreach (Transform t in cellParent) {

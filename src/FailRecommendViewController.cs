@@ -67,7 +67,7 @@ public class FailRecommendViewController : MonoBehaviour {
 	public void OnConfirm(){
 		if(fItem.isItem){
 			//先钱 后数量
-			if(!GameSetting.GetInstance().buyItems(fItem.item, 5)){
+			if(!GameSetting.GetInstance().buyItems(fItem.item, 5) && updateGameObject!=null){
 				// When the purchase fails, the owner receives the total cost of five units for its
 				// shortage message.
 				updateGameObject.SendMessage("ShowLuckOfMoney",  fItem.item.resource*5);

@@ -118,7 +118,7 @@ public class OnlineRewardsViewController : MonoBehaviour {
 			Vector3[] path2 = {
 				fg.transform.position, 
 				topPoint1,
-				new Vector3(topBarLogic.goldLabel.transform.position.x,topBarLogic.goldLabel.transform.position.y,fc.transform.position.z)
+				new Vector3(topBarLogic.goldLabel.transform.position.x,topBarLogic.goldLabel.transform.position.y,fg.transform.position.z)
 			};			
 			iTween.MoveTo(fg, iTween.Hash("path", path2, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time",1.0f));
 

@@ -650,7 +650,7 @@ public class ScoreController : MonoBehaviour
     public void OnClickDoubleRewardBtn()
     {
         isClickDouble=true;
-        TribleRewardObj.SetActive(true);
+        TribleRewardObj.SetActive(false);
         FreeCashAndCoinObj.SetActive(false);
         
         bool oldFlag = GameSetting.GetInstance().playerConfiguration.isMusicOn;
