@@ -112,7 +112,7 @@ public class HeadShotUIController : MonoBehaviour {
         // Stopping any pending fade-out keeps an earlier headshot from hiding a newer one too
         // soon.
         StopAllCoroutines();
-        StartCoroutine("resetDelay", 1f);
+        StartCoroutine("resetDelay");
     }
 
     /// <summary>

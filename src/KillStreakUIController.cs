@@ -112,7 +112,7 @@ public class KillStreakUIController : MonoBehaviour {
         // Stopping the coroutines cancels a fade-out already waiting, so each new streak gets its
         // full hold time.
         StopAllCoroutines();
-        StartCoroutine("resetDelay", 1.0f);
+        StartCoroutine("resetDelay");
     }
 
 
