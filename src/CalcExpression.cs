@@ -1,8 +1,8 @@
 /*
  * Evaluates arithmetic formulas in two steps. GetCalcStack strips spaces and turns an infix string
- * of + - * / and parentheses into a postfix token list by the shunting-yard method. Calc walks
- * that list with an operand stack, parsing tokens that start with a digit as numbers and asking
- * the supplied function for the value of named tokens.
+ * of + - * / and parentheses into a postfix token list by the shunting-yard method, skipping any
+ * other character. Calc walks that list with an operand stack, parsing tokens that start with a
+ * digit or dot as numbers and asking the supplied function for the value of named tokens.
  */
 using System;
 using System.Collections;
@@ -23,9 +23,9 @@ public class CalcExpression
         while (exp.Length > 0)
         {
             char c = exp[0];
-            // A token starts with a letter or digit and runs on through letters, digits and dots,
-            // so both 2.5 and a name like dmg2 form one operand.
-            if (char.IsLetter(c) || char.IsNumber(c))//operent
+            // A token starts with a letter, digit or dot and runs on through letters, digits and
+            // dots, so 2.5, .5 and a name like dmg2 each form one operand.
+            if (char.IsLetter(c) || char.IsNumber(c) || c == '.')//operent
             {
 
                 int i = 0;
@@ -100,6 +100,9 @@ public class CalcExpression
 				else
 					exp = string.Empty;
                 break;
+			default://any other character, such as a tab, is skipped
+				exp = exp.Substring(1, exp.Length - 1);
+                break;
 			}
         }        
         // Remaining operators leave from the top down, so a+2*3 yields a 2 3 * +.
@@ -149,10 +152,10 @@ public class CalcExpression
             {
                 float operant;
 
-                // Tokens starting with a digit go through float.Parse and all others are resolved
-                // by func, so with a = 4 the list a 2 3 * + gives 4 + 6 = 10.
-                if (char.IsNumber(temp[0]))
-                    operant = float.Parse(temp);
+                // Tokens starting with a digit or dot are read as dotted numbers in any locale and
+                // all others are resolved by func, so with a = 4 the list a 2 3 * + gives 4 + 6 = 10.
+                if (char.IsNumber(temp[0]) || temp[0] == '.')
+                    operant = float.Parse(temp, System.Globalization.CultureInfo.InvariantCulture);
                 else
                     operant = func(temp);
                 opList.Add(operant);

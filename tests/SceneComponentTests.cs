@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,6 +60,17 @@ public class SceneComponentTests : GameTest {
 		anchor.localPosition = Vector3.zero;
 		Engine.Step();
 		Near(135, widget.localPosition.x);
+		// A tab and a leading dot are read, and dotted decimals keep their point where the locale uses a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			c.colliderHeightExpression = "w\t* .5 + 1.5";
+			c.generateStack = true;
+			Engine.Step();
+			Near(541.5f, bc.size.y);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.Empty(Engine.Errors);
 	}
 
