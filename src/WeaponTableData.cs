@@ -1,11 +1,12 @@
 /*
  * Loads the weapon table from a tab-separated text asset in Resources and turns each data line
- * into a WeaponTableDataRow. The first line is skipped as a header. Each later line is trimmed,
- * split on tabs, and its first 23 columns are read in a fixed order. Lines with fewer columns are
- * logged and dropped, and the remaining rows keep file order in rows.
+ * into a WeaponTableDataRow. The first line is skipped as a header. Each later line is trimmed of
+ * spaces and line ends, split on tabs, and its first 23 columns are read in a fixed order. Lines
+ * with fewer columns are logged and dropped, and the remaining rows keep file order in rows.
  */
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class WeaponTableData
 {
@@ -21,12 +22,12 @@ public class WeaponTableData
         TextAsset binAsset = Resources.Load(fileName, typeof(TextAsset)) as TextAsset;
 
         // Splitting on newline alone leaves a carriage return at each line end; the Trim below
-        // removes it. A trailing empty line yields a single word, so it is logged and skipped like
-        // any short row.
+        // removes it but keeps a trailing tab, so an empty last column still counts. A trailing
+        // empty line yields a single word, so it is logged and skipped like any short row.
         string[] lineArray = binAsset.text.Split("\n"[0]);
 
-        // A file of two lines or fewer returns early and leaves rows null rather than empty.
-        if (lineArray.Length <= 2)
+        // A file of one line, the header alone, returns early and leaves rows null rather than empty.
+        if (lineArray.Length < 2)
         {
             return;
         }
@@ -37,7 +38,7 @@ public class WeaponTableData
         for (int i = 1; i < lineArray.Length; i++)
         {
             WeaponTableDataRow newRow = new WeaponTableDataRow();
-            string[] wordArray = lineArray[i].Trim().Split("\t"[0]);
+            string[] wordArray = lineArray[i].Trim(' ', '\r').Split("\t"[0]);
             if (wordArray.Length < 23)
             {
                 Debug.LogError("Error words length:" + lineArray[i] + " index:" + i);
@@ -55,12 +56,13 @@ public class WeaponTableData
             newRow.showName = wordArray[k++];
 
             // Parse throws on a malformed number and nothing here catches it, so one bad cell
-            // stops the whole constructor instead of skipping that row.
+            // stops the whole constructor instead of skipping that row. Decimals are read with a
+            // dot whatever the device's locale.
             newRow.level = int.Parse(wordArray[k++]);
             newRow.damage = int.Parse(wordArray[k++]);
-            newRow.acc = double.Parse(wordArray[k++]);
-            newRow.fireRate = double.Parse(wordArray[k++]);
-            newRow.reloadRate = double.Parse(wordArray[k++]);
+            newRow.acc = double.Parse(wordArray[k++], CultureInfo.InvariantCulture);
+            newRow.fireRate = double.Parse(wordArray[k++], CultureInfo.InvariantCulture);
+            newRow.reloadRate = double.Parse(wordArray[k++], CultureInfo.InvariantCulture);
             newRow.ammo = int.Parse(wordArray[k++]);
             // Cash is read before gold, and unlockCash before unlockGold, although the row class
             // declares gold first. Only this read order matters.
@@ -69,11 +71,11 @@ public class WeaponTableData
             newRow.unlockCash = int.Parse(wordArray[k++]);
             newRow.unlockGold = int.Parse(wordArray[k++]);
             newRow.unlockLevel = int.Parse(wordArray[k++]);
-            newRow.Rdamage = double.Parse(wordArray[k++]);
-            newRow.Racc = double.Parse(wordArray[k++]);
-            newRow.RfireRate = double.Parse(wordArray[k++]);
-            newRow.RreloadRate = double.Parse(wordArray[k++]);
-            newRow.Rammo = double.Parse(wordArray[k++]);
+            newRow.Rdamage = double.Parse(wordArray[k++], CultureInfo.InvariantCulture);
+            newRow.Racc = double.Parse(wordArray[k++], CultureInfo.InvariantCulture);
+            newRow.RfireRate = double.Parse(wordArray[k++], CultureInfo.InvariantCulture);
+            newRow.RreloadRate = double.Parse(wordArray[k++], CultureInfo.InvariantCulture);
+            newRow.Rammo = double.Parse(wordArray[k++], CultureInfo.InvariantCulture);
 
             newRow.description = wordArray[k++];
 

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -79,6 +81,25 @@ public class DataTests : GameTest {
 		Assert.Equal("20001", Game.mainWeapon.id);
 		Assert.Equal("AK47", Game.secondWeapon.name);
 		Assert.Equal(0, Game.secondWeapon.level);
+
+		// Dotted decimals keep their point where the locale uses a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			RenewProfile();
+			Assert.Equal(0.6, Game.weaponWithId("20001").acc);
+			Assert.Equal(0.67, Game.weaponWithId("20001").RreloadRate);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+		// A row whose last column (feature) is empty still counts.
+		string table = Path.Combine(AppContext.BaseDirectory, "Resources", "snip_zombie_weapon.txt"), text = File.ReadAllText(table);
+		try {
+			File.WriteAllText(table, text.Remove(text.IndexOf("none"), 4));
+			Assert.Equal("", new WeaponTableData().rows[0].feature);
+		} finally {
+			File.WriteAllText(table, text);
+		}
 	}
 
 	[Fact]
