@@ -1,7 +1,7 @@
 /*
  * Covers the reference area while keeping the aspect ratio, then adds one unit to each axis. The
  * reference is the anchor's scale, or the root's fixed width by its manual height. This runs every
- * frame, in the editor too.
+ * frame, in the editor too; the aspect ratio is read once, from the unpadded scale.
  */
 using UnityEngine;
 
@@ -10,6 +10,7 @@ public class UIScaleToFillBiger : MonoBehaviour
 {
 	public Transform anchor;
 	public UIRoot root = null;
+	float ratio = 0;
 	
 	void Start(){
 		root = NGUITools.GetRoot(gameObject).GetComponent<UIRoot>();
@@ -31,7 +32,7 @@ public class UIScaleToFillBiger : MonoBehaviour
 		
 		
 	
-		float ratio = transform.localScale.x/transform.localScale.y;
+		if(ratio == 0) ratio = transform.localScale.x/transform.localScale.y;
 		Vector3 newScale = transform.localScale;
 		// The larger factor wins. For 1280x720 and a 100x100 element, 12.8 > 7.2, so the result is
 		// 1281x1281.

@@ -105,8 +105,8 @@ public class SceneComponentTests : GameTest {
 		Engine.Step();
 		Engine.Step();
 		Assert.Equal(new Vector3(1440, 720, 1), fill.localScale);
-		// One unit over on each axis; frame after frame it keeps covering.
-		Assert.True(bigger.localScale.x >= 1440 && bigger.localScale.y == 721);
+		// One unit over on each axis; frame after frame it keeps covering with its own 2:1 shape.
+		Assert.Equal(new Vector3(1441, 721, 1), bigger.localScale);
 		Assert.Equal(new Vector3(1080, 540, 1), fit.localScale);
 		Assert.Equal(new Vector3(300, 150, 1), inBox.transform.localScale);
 		// The reverse stretch crosses the axes: the screen's width goes to y.
