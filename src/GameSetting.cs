@@ -175,9 +175,8 @@ public class GameSetting {
 		
 		
 		
-		// If the pack JSON fails to parse, userPack stays null and the length log below throws.
-		// The player configuration fallback does reload the pack, but only when the player
-		// configuration itself fails.
+		// If the pack JSON fails to parse, the bundled pack is read instead, as the player
+		// configuration fallback below also does.
 		try{
 			LitJson.JsonReader userPackReader=new LitJson.JsonReader(userPackString);
 			userPackReader.SkipNonMembers=true;
@@ -185,6 +184,9 @@ public class GameSetting {
 		}catch(System.Exception e)
 		{
 			Debug.LogError("Pack error:"+e);
+			LitJson.JsonReader userPackReader=new LitJson.JsonReader((Resources.Load("pack",typeof(TextAsset))as TextAsset).text);
+			userPackReader.SkipNonMembers=true;
+			userPack=LitJson.JsonMapper.ToObject<UserPack>(userPackReader);
 		}
 		Debug.Log("userPack:" + userPack.pack.Length);
 		

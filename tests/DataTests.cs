@@ -36,6 +36,12 @@ public class DataTests : GameTest {
 		Assert.Equal(250, Player.experience);
 		Assert.Equal(0.75, Player.sensitivity);
 		Assert.Equal(14, Player.versionCode);
+
+		// A damaged saved pack gives way to the bundled one, and the profile stays.
+		PlayerPrefs.SetString("UserPackKey", "{\"pack\":[{\"id\":\"20001\",");
+		RenewProfile();
+		Assert.Equal(1234, Player.cash);
+		Assert.Equal(50, Game.getPackItemNum("20001"));
 	}
 
 	[Theory]
