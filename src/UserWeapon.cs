@@ -16,7 +16,8 @@ public class UserWeapon {
 	/// </summary>
 	public int level;
 	public UserWeapon(GameSetting setting) {
-		level = getWeaponLevel(weapon.id);
+		this.setting = setting;
+		level = -1;//no weapon yet, so nothing is owned
 	}
 
 	public UserWeapon(WeaponConfiguration.Weapon weapon, GameSetting setting) {
