@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +36,12 @@ public class DataTests : GameTest {
 		Assert.Equal(250, Player.experience);
 		Assert.Equal(0.75, Player.sensitivity);
 		Assert.Equal(14, Player.versionCode);
+
+		// A damaged saved pack gives way to the bundled one, and the profile stays.
+		PlayerPrefs.SetString("UserPackKey", "{\"pack\":[{\"id\":\"20001\",");
+		RenewProfile();
+		Assert.Equal(1234, Player.cash);
+		Assert.Equal(50, Game.getPackItemNum("20001"));
 	}
 
 	[Theory]
@@ -79,6 +87,25 @@ public class DataTests : GameTest {
 		Assert.Equal("20001", Game.mainWeapon.id);
 		Assert.Equal("AK47", Game.secondWeapon.name);
 		Assert.Equal(0, Game.secondWeapon.level);
+
+		// Dotted decimals keep their point where the locale uses a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			RenewProfile();
+			Assert.Equal(0.6, Game.weaponWithId("20001").acc);
+			Assert.Equal(0.67, Game.weaponWithId("20001").RreloadRate);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
+		// A row whose last column (feature) is empty still counts.
+		string table = Path.Combine(AppContext.BaseDirectory, "Resources", "snip_zombie_weapon.txt"), text = File.ReadAllText(table);
+		try {
+			File.WriteAllText(table, text.Remove(text.IndexOf("none"), 4));
+			Assert.Equal("", new WeaponTableData().rows[0].feature);
+		} finally {
+			File.WriteAllText(table, text);
+		}
 	}
 
 	[Fact]

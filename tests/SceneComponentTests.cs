@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,6 +60,17 @@ public class SceneComponentTests : GameTest {
 		anchor.localPosition = Vector3.zero;
 		Engine.Step();
 		Near(135, widget.localPosition.x);
+		// A tab and a leading dot are read, and dotted decimals keep their point where the locale uses a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try {
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			c.colliderHeightExpression = "w\t* .5 + 1.5";
+			c.generateStack = true;
+			Engine.Step();
+			Near(541.5f, bc.size.y);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -93,8 +105,8 @@ public class SceneComponentTests : GameTest {
 		Engine.Step();
 		Engine.Step();
 		Assert.Equal(new Vector3(1440, 720, 1), fill.localScale);
-		// One unit over on each axis; frame after frame it keeps covering.
-		Assert.True(bigger.localScale.x >= 1440 && bigger.localScale.y == 721);
+		// One unit over on each axis; frame after frame it keeps covering with its own 2:1 shape.
+		Assert.Equal(new Vector3(1441, 721, 1), bigger.localScale);
 		Assert.Equal(new Vector3(1080, 540, 1), fit.localScale);
 		Assert.Equal(new Vector3(300, 150, 1), inBox.transform.localScale);
 		// The reverse stretch crosses the axes: the screen's width goes to y.
