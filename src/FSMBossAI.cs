@@ -41,12 +41,13 @@ public class FSMBossAI : FSMZombieAI {
 		if(mission != null) {
 			this.hp *= this.mission.hp_rate;
 			this.attackPoint *= this.mission.attack_Rate;
-			// Set again to the scaled hp so the first checkBossState compares against the real
-			// starting health.
+			// Set again to the scaled hp, here and in endless, so the first checkBossState compares
+			// against the real starting health.
 			this.lastCheckedHp = this.hp;
 		} else if(endlessZombieProfile != null) {
 			this.hp *= endlessZombieProfile.hp_rate;
 			this.attackPoint *= endlessZombieProfile.attack_Rate;
+			this.lastCheckedHp = this.hp;
 		}
 		// maxHp is taken after scaling, so the 90% and 60% thresholds follow the mission or
 		// endless health.

@@ -318,15 +318,15 @@ public class ZombieAIV2 : MonoBehaviour {
                 speedPoint.z = speedPoint.z + Random.Range(-1f,1f);
                 speedPoint.x = speedPoint.x + Random.Range(-1f,1f);
                 //设定抛出时加的点
-                float y = -2f + Random.Range(-1f,1f);
+                float y = Mathf.Max(throwTransform.position.y, GetTargetObject().transform.position.y + 0.7f) + 2f + Random.Range(-1f,1f);
+                // The apex y lies 1 to 3 above the higher of the throw point and 0.7 above the target.
                 // The flight time is taken as the sum of two square-root terms, rise from the
                 // throw point and fall to 0.7 above the target; horizontal force is distance over
                 // that time, scaled by 100.
                 float x = (GetTargetObject().transform.position.x + Random.Range(-0.25f,0.25f) - throwTransform.position.x) * 100
                                 / (Mathf.Sqrt((y - (throwTransform.position.y))*0.2f)
                                     + Mathf.Sqrt((y - (GetTargetObject().transform.position.y + 0.7f))*0.2f)); //用二次函数法计算出x轴上的力
-                // Vertical force from the same y; if y falls below the throw point height the
-                // square root returns NaN.
+                // Vertical force from the same y.
                 float z = Mathf.Sqrt(20*(y - (throwTransform.position.y))) * 100; // 计算y轴上的力
                 float w = 100 * (GetTargetObject().transform.position.z + Random.Range(-0.25f,0.25f) - throwTransform.position.z)
                                 / (Mathf.Sqrt((y - (throwTransform.position.y))*0.2f)
@@ -589,7 +589,7 @@ public class ZombieAIV2 : MonoBehaviour {
     GameObject GetTargetObject(){
         // A lure target is followed only while the player is outside melee range; a nearby player
         // always takes priority.
-        if(playerPropsManager.zombieAttractTarget != null && getFollowTargetDistance() >= meleeAttackRange ){
+        if(playerPropsManager != null && playerPropsManager.zombieAttractTarget != null && getFollowTargetDistance() >= meleeAttackRange ){
             return playerPropsManager.zombieAttractTarget.gameObject;
         }else{
             return this.followTarget.gameObject;

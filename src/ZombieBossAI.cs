@@ -275,7 +275,7 @@ public class ZombieBossAI : MonoBehaviour
 				targetPos.z = targetPos.z + Random.Range (-1f, 1f);
 				targetPos.x = targetPos.x + Random.Range (-1f, 1f);
 				
-				float height = -2 + Random.Range (-1f, 1f);
+				float height = Mathf.Max (throwTransform.position.y, GetTargetObject ().transform.position.y + 0.7f) + 2 + Random.Range (-1f, 1f);
 				float targetX = GetTargetObject ().transform.position.x + Random.Range (-0.25f, 0.25f);
 				float targetY = GetTargetObject ().transform.position.y + 0.7f;
 				float targetZ = GetTargetObject ().transform.position.z + Random.Range (-0.25f, 0.25f);
@@ -284,8 +284,8 @@ public class ZombieBossAI : MonoBehaviour
 				// Horizontal velocity is distance divided by the rise time plus the fall time
 				// through an apex at height, scaled by 100 as a force.
 				float x = 100 * ((targetX - throwTransform.position.x) / (Mathf.Sqrt ((height - throwTransform.position.y) * 0.2f) + Mathf.Sqrt ((height - targetY) * 0.2f)));//水平投掷初始速度
-				// Vertical launch velocity uses g = 10. The value is NaN if height is not above
-				// the throw point.
+				// Vertical launch velocity uses g = 10; height lies 1 to 3 above the higher of
+				// the throw point and the target.
 				float y = 100 * Mathf.Sqrt (2.0f * 10 * (height - throwTransform.position.y));//竖直投掷初始速度
 				float z = 100 * ((targetZ - throwTransform.position.z) / (Mathf.Sqrt ((height - throwTransform.position.y) * 0.2f) + Mathf.Sqrt ((height - targetY) * 0.2f)));//垂直投掷初始速度
 				
@@ -469,7 +469,9 @@ public class ZombieBossAI : MonoBehaviour
 	
 	IEnumerator BodyDispear ()
 	{
-		playerPropsManager.updateZombieTargetHandle -= OnUpdateZombieTarget;
+		if (playerPropsManager != null) {
+			playerPropsManager.updateZombieTargetHandle -= OnUpdateZombieTarget;
+		}
 		agent.enabled = false;
 		Collider bc = zombieHead.gameObject.GetComponent<Collider> ();
 		if (bc != null) {
@@ -499,7 +501,7 @@ public class ZombieBossAI : MonoBehaviour
 	{
 		// The lure is chased only while the player is outside melee range. A nearby player takes
 		// priority.
-		if (playerPropsManager.zombieAttractTarget != null && getFollowTargetDistance() >= meleeAttackRange) {
+		if (playerPropsManager != null && playerPropsManager.zombieAttractTarget != null && getFollowTargetDistance() >= meleeAttackRange) {
 			return playerPropsManager.zombieAttractTarget.gameObject;
 		}
 		return followTarget.gameObject;

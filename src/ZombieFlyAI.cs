@@ -103,8 +103,8 @@ public class ZombieFlyAI : MonoBehaviour
         isLive = true; 
         zombieBody = GetComponentInChildren<ZombieBody>();
         lastModifiedTargetTime = 0;
-        // Runs after followTarget and playerPropsManager are set; GetTargetObject reads both and
-        // needs playerPropsManager non-null.
+        // Runs after followTarget and playerPropsManager are set; GetTargetObject reads both, and
+        // without a manager it targets followTarget.
         initZombieTarget();
 
         // Random extra reload of 0.5 to 1.5 seconds keeps zombies in a group from attacking in
@@ -451,7 +451,7 @@ public class ZombieFlyAI : MonoBehaviour
     /// </summary>
     private GameObject GetTargetObject()
     {
-        if (playerPropsManager.zombieAttractTarget != null)
+        if (playerPropsManager != null && playerPropsManager.zombieAttractTarget != null)
         {
             if (getFollowTargetDistance() >= meleeAttackRange)
             {
@@ -463,7 +463,7 @@ public class ZombieFlyAI : MonoBehaviour
 
     private float GetMeleeAttackRange()
     {
-        if (playerPropsManager.zombieAttractTarget != null)
+        if (playerPropsManager != null && playerPropsManager.zombieAttractTarget != null)
         {
             if (getFollowTargetDistance() >= meleeAttackRange)
             {
@@ -476,7 +476,7 @@ public class ZombieFlyAI : MonoBehaviour
 
     private bool isZombieAttractTarget()
     {
-        if (playerPropsManager.zombieAttractTarget != null)
+        if (playerPropsManager != null && playerPropsManager.zombieAttractTarget != null)
         {
             if (getFollowTargetDistance() >= meleeAttackRange)
             {

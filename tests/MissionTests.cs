@@ -120,6 +120,51 @@ public class MissionTests : GameTest {
 		Assert.Equal("walk", StateOf(fly));
 		Assert.Equal(Find<FPSPlayer>().transform.position, fly.target);
 		Assert.True(Reaches(fly, "attack", 20));
+
+		// An endless boss's first threshold compares against its scaled health: a hit taking it
+		// below 90% of that health roars.
+		FSMBossAI endlessBoss = (FSMBossAI)Spawn("police", new Vector3(6, 0, 25));
+		endlessBoss.endlessZombieProfile = new EndlessZombieProfile { hp_rate = 2, attack_Rate = 1 };
+		Engine.Step();
+		float maxHp = endlessBoss.hp;
+		endlessBoss.GetComponentInChildren<ZombieBody>().ApplyDamage(0.15f * maxHp);
+		Assert.Equal("roar", StateOf(endlessBoss));
+	}
+
+	[Fact]
+	public void ZombieScriptsWithoutThePlayerManagerChaseFlyAndThrowAtThePlayer() {
+		GameObject player = new GameObject("Player");
+		player.tag = "Player";
+		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		GameObject boss = new GameObject("boss");
+		boss.transform.position = new Vector3(0, 0, 20);
+		boss.AddComponent<Animation>();
+		boss.AddComponent<ZombieBossAI>();
+		GameObject fly = new GameObject("fly");
+		fly.transform.position = new Vector3(5, 3, 20);
+		fly.transform.rotation = Quaternion.LookRotation(Vector3.back);
+		Animation wings = fly.AddComponent<Animation>();
+		wings.AddClip(new AnimationClip(), "hit");
+		wings.AddClip(new AnimationClip(), "walk");
+		fly.AddComponent<ZombieFlyAI>();
+		Engine.Run(2);
+		Assert.True(boss.transform.position.z < 19);
+		Assert.True(fly.transform.position.z < 15);
+		Assert.DoesNotContain(Engine.Errors, e => e.StartsWith("Exception"));
+
+		// A remote zombie throws from a hand at a man's height, over an apex above it, at the player.
+		GameObject remote = new GameObject("remote");
+		remote.transform.position = new Vector3(-5, 0, 10);
+		remote.AddComponent<Animation>();
+		ZombieAIV2 thrower = remote.AddComponent<ZombieAIV2>();
+		thrower.zombieSort = ZombieAIV2.ZombieSort.remote_jiangshi;
+		thrower.throwTransform = new GameObject("hand").transform;
+		thrower.throwTransform.position = new Vector3(-5, 1.6f, 10);
+		thrower.throwObject = Engine.NewPrefab("brick");
+		Engine.Step();
+		thrower.attackTarget(ZombieAIV2.AttackDirection.unknow);
+		Vector3 v = GameObject.Find("brick(Clone)").GetComponent<Rigidbody>().velocity;
+		Assert.True(v.y > 0 && v.z < 0 && v.x > 0);
 	}
 
 	[Fact]
