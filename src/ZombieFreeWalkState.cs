@@ -82,18 +82,18 @@ public class ZombieFreeWalkState : FSMBaseState
             {
                 motionSpeed = parentState.zombieAI.iZombieEnvironment.zombieMotionSpeed;
             }
-            parentState.zombieAI.agent.speed = 1;
-            // Turn rate scales with motion speed and is halved, e.g. angularSpeed 120 at speed 1
-            // gives 60.
+            parentState.zombieAI.agent.speed = motionSpeed;
+            // Walk speed follows the motion speed; turn rate scales with it and is halved, e.g.
+            // angularSpeed 120 at speed 1 gives 60.
             parentState.zombieAI.agent.angularSpeed = parentState.zombieAI.angularSpeed * motionSpeed / 2;
         }
 
         public override void DoExecute()
         {
-            // Set every frame; once the path is gone, taken to mean arrival or no route, it goes
-            // back to idle.
+            // Set every frame; once the path is gone and none is being computed, taken to mean
+            // arrival or no route, it goes back to idle.
             parentState.zombieAI.agent.SetDestination(destination);
-            if (!parentState.zombieAI.agent.hasPath)
+            if (!parentState.zombieAI.agent.pathPending && !parentState.zombieAI.agent.hasPath)
             {
                 stateMachine.changeToNextState(parentState.states["idle"]);
             }

@@ -250,6 +250,8 @@ namespace UnityEngine {
 		public Vector3 velocity { get; set; }
 		public Vector3 destination { get => dest; set => SetDestination(value); }
 		public bool hasPath => path;
+		/// Paths are found at once, so none is ever pending.
+		public bool pathPending => false;
 		public bool isStopped { get => stopped; set => stopped = value; }
 		/// The way to the destination over the ground.
 		Vector3 Flat { get { Vector3 d = dest - transform.position; d.y = 0; return d; } }
