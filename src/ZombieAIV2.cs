@@ -237,6 +237,8 @@ public class ZombieAIV2 : MonoBehaviour {
             Debug.Log("Get into Dead:" + Time.frameCount);
             state = State.Dead;
             isLive = false;
+            // A running attack is stopped so its clip can't replace the die animation.
+            StopCoroutine("attackAction");
             if(obstacle!=null){
                 obstacle.enabled = false;  
             }
@@ -598,7 +600,11 @@ public class ZombieAIV2 : MonoBehaviour {
 
     // 沖擊波清理空target
     public void OnUpdateZombieTarget(){
-        if(this.gameObject!=null){
+        if(this.gameObject!=null && state != State.Dead){
+            // A running attack or hit stops with its action, and Update replays the state clip,
+            // so no second attack starts alongside it.
+            StopAllCoroutines();
+            currentAnimationName = null;
             this.action = Action.none;
         }
     }

@@ -214,6 +214,8 @@ public class ZombieBossAI : MonoBehaviour
 			Debug.Log ("Get into Dead:" + Time.frameCount);
 			state = State.Dead;
 			isLive = false;
+			// A running attack is stopped so its clip can't replace the die animation.
+			StopCoroutine ("attackAction");
 			if (obstacle != null) {
 				obstacle.enabled = false;
 			}
@@ -509,7 +511,11 @@ public class ZombieBossAI : MonoBehaviour
 
 	public void OnUpdateZombieTarget ()
 	{
-		if (gameObject != null) {
+		if (gameObject != null && state != State.Dead) {
+			// A running attack, hit or roar stops with its action, and Update replays the state
+			// clip, so no second attack starts alongside it.
+			StopAllCoroutines ();
+			currentAnimationName = null;
 			action = Action.none;
 		}
 	}

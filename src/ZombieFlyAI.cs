@@ -154,7 +154,7 @@ public class ZombieFlyAI : MonoBehaviour
         {
             state = State.Idle;            
         }
-        if (state == State.Idle)
+        if (state == State.Idle && followTarget != null)
         { 
             bool canMove = false;
             // A sightDistance of zero or less means the zombie starts moving at once, whatever the
@@ -178,6 +178,11 @@ public class ZombieFlyAI : MonoBehaviour
             }
         }
 
+        // Checked before the Move block, whose distance reads the target.
+        if (state == State.Move && (followTarget == null || followTarget.transform == null))
+        {
+            state = State.Idle;
+        }
         if (state == State.Move)
         {
             float distance = getDistance();
@@ -191,10 +196,6 @@ public class ZombieFlyAI : MonoBehaviour
                 action = Action.attack;
                 StartCoroutine("attackAction");
             }
-            if (followTarget == null || followTarget.transform == null)
-            {
-                state = State.Idle;
-            }
         }
         // Checked every frame, and the state guard makes the death coroutine start only once.
         if (hp <= 0 && state != State.Dead)
@@ -202,6 +203,8 @@ public class ZombieFlyAI : MonoBehaviour
             Debug.Log("Get into Dead:" + Time.frameCount);
             state = State.Dead;
             isLive = false;
+            // A running attack is stopped so its clip can't replace the die animation.
+            StopCoroutine("attackAction");
 
             StartCoroutine("BodyDispear");
         }
@@ -503,8 +506,12 @@ public class ZombieFlyAI : MonoBehaviour
 
     public void OnUpdateZombieTarget()
     {
-        if(gameObject != null)
+        if(gameObject != null && state != State.Dead)
         { 
+            // A running attack or hit stops with its action, and Update replays the state clip,
+            // so no second attack starts alongside it.
+            StopAllCoroutines();
+            currentAnimationName = null;
             action = Action.none;
         }
         target = GetTargetObject().transform.position;
