@@ -138,9 +138,8 @@ public abstract class BaseState : MonoBehaviour
 	{
 		if (animationStates.Length > 0)
 		{
-			// Random.value is scaled by the array length and truncated, so with three states a
-			// value of 0.5 gives index 1.
-			int animationStateIndex = (int) (Random.value * animationStates.Length);
+			// Integer Random.Range excludes its upper bound, so the index stays inside the array.
+			int animationStateIndex = Random.Range(0, animationStates.Length);
 			fsm.PlayAnimation(animationStates[animationStateIndex]);
 		}
 	}

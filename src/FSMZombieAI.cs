@@ -632,22 +632,22 @@ public class FSMZombieAI : MonoBehaviour
 		burnDamagePecSec=(float)damage/(float)restBurnTime;
 		
 		// add fire sound
-		if(burnAudioSource!=null){
-			// An existing burn sound is destroyed here; a new one is created only when none exists
-			// and the environment allows burn sounds.
+		bool hadBurnSound=burnAudioSource!=null;
+		if(hadBurnSound){
+			// An existing burn sound is destroyed here and replaced below; otherwise a new one is
+			// created only when the environment allows burn sounds.
 			DestroyImmediate (burnAudioSource.gameObject);
-		} else{
-			if(iZombieEnvironment.canGetBurnSound()){
-				GameObject gameObject=new GameObject("burnAudioSource");
-				// Placed halfway between the player and the zombie.
-				gameObject.transform.position=iZombieEnvironment.position+(transform.position-iZombieEnvironment.position)/2f;
-				burnAudioSource=gameObject.AddComponent<AudioSource>();
-				burnAudioSource.loop=true;
-				burnAudioSource.clip=(AudioClip)Resources.Load ("audio/burn", typeof (AudioClip));
-				if(GameSetting.GetInstance().playerConfiguration.isSoundOn){
-					burnAudioSource.Play();
-				} 
-			}
+		}
+		if(hadBurnSound || iZombieEnvironment.canGetBurnSound()){
+			GameObject gameObject=new GameObject("burnAudioSource");
+			// Placed halfway between the player and the zombie.
+			gameObject.transform.position=iZombieEnvironment.position+(transform.position-iZombieEnvironment.position)/2f;
+			burnAudioSource=gameObject.AddComponent<AudioSource>();
+			burnAudioSource.loop=true;
+			burnAudioSource.clip=(AudioClip)Resources.Load ("audio/burn", typeof (AudioClip));
+			if(GameSetting.GetInstance().playerConfiguration.isSoundOn){
+				burnAudioSource.Play();
+			} 
 		}
 		if(fireObject!=null){
 			Destroy(fireObject);

@@ -124,12 +124,13 @@ public class ZombieGroupGenerator : SZEvent {
                 StartCoroutine(changeFreeState(firstZombie,1.0f));
             }
 
-            // The second search runs before the first coroutine fires, so the same zombie is
-            // usually found again; the 1.1s delay only orders the two changes.
+            // The second search runs before the first coroutine fires, so it skips the zombie
+            // already found; the 1.1s delay only orders the two changes.
+            FSMZombieAI alertedZombie = firstZombie;
             minDistance = 100;
             //再次查找最近的一个
             foreach (FSMZombieAI z in zombies) {
-                if (z.isFree && Vector3.Distance(z.transform.position, zombie.transform.position) < minDistance) {
+                if (z.isFree && z != alertedZombie && Vector3.Distance(z.transform.position, zombie.transform.position) < minDistance) {
                     firstZombie = z;
                     minDistance = Vector3.Distance(z.transform.position, zombie.transform.position);
                 }

@@ -99,7 +99,7 @@ public class ZombieWalkState : FSMBaseState {
                 // divides by zero.
                 float progress = 1 - distance / originalDistance;
 
-                target = Vector3.Slerp(originalTarget, dstTarget, progress);
+                target = Vector3.Lerp(originalTarget, dstTarget, progress);
 
 
 
