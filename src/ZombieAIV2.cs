@@ -237,6 +237,8 @@ public class ZombieAIV2 : MonoBehaviour {
             Debug.Log("Get into Dead:" + Time.frameCount);
             state = State.Dead;
             isLive = false;
+            // A running attack is stopped so its clip can't replace the die animation.
+            StopCoroutine("attackAction");
             if(obstacle!=null){
                 obstacle.enabled = false;  
             }
@@ -318,15 +320,15 @@ public class ZombieAIV2 : MonoBehaviour {
                 speedPoint.z = speedPoint.z + Random.Range(-1f,1f);
                 speedPoint.x = speedPoint.x + Random.Range(-1f,1f);
                 //设定抛出时加的点
-                float y = -2f + Random.Range(-1f,1f);
+                float y = Mathf.Max(throwTransform.position.y, GetTargetObject().transform.position.y + 0.7f) + 2f + Random.Range(-1f,1f);
+                // The apex y lies 1 to 3 above the higher of the throw point and 0.7 above the target.
                 // The flight time is taken as the sum of two square-root terms, rise from the
                 // throw point and fall to 0.7 above the target; horizontal force is distance over
                 // that time, scaled by 100.
                 float x = (GetTargetObject().transform.position.x + Random.Range(-0.25f,0.25f) - throwTransform.position.x) * 100
                                 / (Mathf.Sqrt((y - (throwTransform.position.y))*0.2f)
                                     + Mathf.Sqrt((y - (GetTargetObject().transform.position.y + 0.7f))*0.2f)); //用二次函数法计算出x轴上的力
-                // Vertical force from the same y; if y falls below the throw point height the
-                // square root returns NaN.
+                // Vertical force from the same y.
                 float z = Mathf.Sqrt(20*(y - (throwTransform.position.y))) * 100; // 计算y轴上的力
                 float w = 100 * (GetTargetObject().transform.position.z + Random.Range(-0.25f,0.25f) - throwTransform.position.z)
                                 / (Mathf.Sqrt((y - (throwTransform.position.y))*0.2f)
@@ -589,7 +591,7 @@ public class ZombieAIV2 : MonoBehaviour {
     GameObject GetTargetObject(){
         // A lure target is followed only while the player is outside melee range; a nearby player
         // always takes priority.
-        if(playerPropsManager.zombieAttractTarget != null && getFollowTargetDistance() >= meleeAttackRange ){
+        if(playerPropsManager != null && playerPropsManager.zombieAttractTarget != null && getFollowTargetDistance() >= meleeAttackRange ){
             return playerPropsManager.zombieAttractTarget.gameObject;
         }else{
             return this.followTarget.gameObject;
@@ -598,7 +600,11 @@ public class ZombieAIV2 : MonoBehaviour {
 
     // 沖擊波清理空target
     public void OnUpdateZombieTarget(){
-        if(this.gameObject!=null){
+        if(this.gameObject!=null && state != State.Dead){
+            // A running attack or hit stops with its action, and Update replays the state clip,
+            // so no second attack starts alongside it.
+            StopAllCoroutines();
+            currentAnimationName = null;
             this.action = Action.none;
         }
     }
