@@ -49,7 +49,7 @@ public class FSMBossAI : FSMZombieAI {
 			this.attackPoint *= endlessZombieProfile.attack_Rate;
 			this.lastCheckedHp = this.hp;
 		}
-		// maxHp is taken after scaling, so the 90%, 60% and 30% thresholds follow the mission or
+		// maxHp is taken after scaling, so the 90% and 60% thresholds follow the mission or
 		// endless health.
 		this.maxHp = this.hp;
 	}
@@ -176,8 +176,7 @@ public class FSMBossAI : FSMZombieAI {
 			}
 		}
 
-		// Crossing 30% roars once more.
-		if(this.hp > 0 && this.lastCheckedHp > 0 && this.hp < this.maxHp * 0.3f && this.lastCheckedHp > this.maxHp * 0.3f) {
+		if(this.hp > 0 && this.lastCheckedHp > 0 && this.hp < this.maxHp * 0.6f && this.lastCheckedHp > this.maxHp * 0.6f) {
 			this.stateMachine.changeToNextState(this.states["roar"]);
 			if(this.dieAudio != null && GameSetting.GetInstance().playerConfiguration.isSoundOn) {
 				AudioSource.PlayClipAtPoint(this.dieAudio, this.transform.position);
