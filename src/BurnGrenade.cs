@@ -106,10 +106,10 @@ public class BurnGrenade : MonoBehaviour {
 			
 			Vector2 t1 = new Vector2(g.transform.position.x, g.transform.position.z);
 			float distance = Vector2.Distance(explodePos2, t1);
-			// Explosion damage grows with distance. With damage 50 and radius 5, a zombie at the
-			// centre takes 25, one 2.5 away takes 37.5 and one at the edge takes 50. GotBurned
+			// Explosion damage falls with distance. With damage 50 and radius 5, a zombie at the
+			// centre takes 50, one 2.5 away takes 37.5 and one at the edge takes 25. GotBurned
 			// always gets the unscaled damage.
-			g.SendMessage("OnExplode",damage * (distance / radius * 0.5f + 0.5f));
+			g.SendMessage("OnExplode",damage * (1 - distance / radius * 0.5f));
 			g.SendMessage("GotBurned",damage);
 			
 		}

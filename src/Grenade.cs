@@ -115,9 +115,9 @@ public class Grenade : MonoBehaviour
 			Vector3 temp = z.transform.position;
 			Vector2 zomLoc = new Vector2(temp.x,temp.z);
 			float amount = Vector2.Distance(grenadeLoc, zomLoc);
-			// Damage scales from half at the centre to full at the edge. With damage 50 and radius
-			// 5, a zombie 2 units away gets 50*(0.4*0.5+0.5)=35.
-			z.SendMessage("OnExplode",damage*(amount/radius * 0.5f + 0.5f));
+			// Damage scales from full at the centre to half at the edge. With damage 50 and radius
+			// 5, a zombie 2 units away gets 50*(1-0.4*0.5)=40.
+			z.SendMessage("OnExplode",damage*(1 - amount/radius * 0.5f));
 		}
 		StartCoroutine(destroySelf());
 	}

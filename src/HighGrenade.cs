@@ -87,9 +87,9 @@ public class HighGrenade : MonoBehaviour {
         foreach (GameObject item in zombieList) {
             Vector2 pos3 = new Vector2(item.transform.position.x, item.transform.position.z);
             float distance = Vector2.Distance(pos2, pos3);
-			// Damage grows with distance from half at the centre to full at the edge: with damage
-			// 50 and radius 5, a zombie 2.5 away gets 50 × (0.25 + 0.5) = 37.5.
-			item.SendMessage("OnExplode", damage * (distance / radius * 0.5f + 0.5f));
+			// Damage falls with distance from full at the centre to half at the edge: with damage
+			// 50 and radius 5, a zombie 2.5 away gets 50 × (1 - 0.25) = 37.5.
+			item.SendMessage("OnExplode", damage * (1 - distance / radius * 0.5f));
         }
         StartCoroutine(destroySelf());
     }

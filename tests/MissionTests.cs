@@ -223,6 +223,16 @@ public class MissionTests : GameTest {
 		Engine.Run(0.6f);
 		props.throwSelfDestructTarget();
 		Assert.Same(props.zombieAttractTarget.gameObject, zombie.GetTargetObject());
+
+		// A heavy grenade hurts most at its centre: full damage there, less toward the edge of its range.
+		FSMZombieAI near = Spawn("MaleZombie1", new Vector3(0, 0, 30)), far = Spawn("MaleZombie1", new Vector3(5, 0, 30));
+		Engine.Step();
+		near.hp = far.hp = 1000;
+		Object.Instantiate(Resources.Load("Prefabs/grenades_2"), near.transform.position + Vector3.up, Quaternion.identity);
+		Engine.Run(0.1f);
+		float range = (float)wc.highGrenade.range;
+		Assert.Equal(wc.highGrenade.damage, 1000 - near.hp, 5f);
+		Assert.Equal(wc.highGrenade.damage * (1 - far.transform.position.x / range * 0.5f), 1000 - far.hp, 5f);
 	}
 
 	[Fact]
