@@ -384,8 +384,7 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 			setting.GetPackItem(setting.weaponConfiguration.highGrenade.id).num --;
 			setting.save();
 			GameObject grenadeObj = (GameObject)Instantiate (Resources.Load("Prefabs/grenades_2"), transform.position + transform.rotation * (new Vector3(1,1,0)),UnityEngine.Random.rotation);
-			// Damage comes from normalGrenade's configuration, not highGrenade's.
-			grenadeObj.GetComponent<HighGrenade>().damage = setting.weaponConfiguration.normalGrenade.damage;
+			grenadeObj.GetComponent<HighGrenade>().damage = setting.weaponConfiguration.highGrenade.damage;
 			grenadeObj.SetActive(true);
 			GameObject weaponObject = GameObject.Find("FPS Weapons");
 			if(weaponObject == null) {
@@ -414,8 +413,7 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 			setting.GetPackItem(setting.weaponConfiguration.burnGrenade.id).num --;
 			setting.save();
 			GameObject grenadeObj = (GameObject)Instantiate (Resources.Load("Prefabs/grenades_3"), transform.position + transform.rotation * (new Vector3(1,1,0)),UnityEngine.Random.rotation);
-			// Damage also comes from normalGrenade's configuration.
-			grenadeObj.GetComponent<BurnGrenade>().damage = setting.weaponConfiguration.normalGrenade.damage;
+			grenadeObj.GetComponent<BurnGrenade>().damage = setting.weaponConfiguration.burnGrenade.damage;
 			grenadeObj.SetActive(true);
 			GameObject weaponObject = GameObject.Find("FPS Weapons");
 			if(weaponObject == null) {

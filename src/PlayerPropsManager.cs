@@ -170,14 +170,17 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 	}
 	
 	/// <summary>
-	/// Unlike the normal grenade, this path has no lockUserBehaviour check. Its damage is taken
-	/// from normalGrenade's configuration.
+	/// Like the normal grenade, refused while lockUserBehaviour is set. Its damage is taken from
+	/// highGrenade's configuration.
 	/// </summary>
 	public void throwHighGrenade(){
 		if (Time.time - lastUseItemTime < 0.5f ) {
 			return ;
 		}
 
+		if (lockUserBehaviour) {
+			return;
+		}
 		//判断是否有手雷
 		if (setting.GetPackItem (setting.weaponConfiguration.highGrenade.id)==null
 		    || setting.GetPackItem (setting.weaponConfiguration.highGrenade.id).num <= 0) {
@@ -190,7 +193,7 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 		setting.save ();
 		GameObject grenade = (GameObject)Instantiate (Resources.Load ("Prefabs/grenades_2"), player.transform.position + player.transform.rotation*(new Vector3 (1, 1, 0)),
 		                                              Random.rotation);
-		grenade.GetComponent<HighGrenade>().damage = setting.weaponConfiguration.normalGrenade.damage;
+		grenade.GetComponent<HighGrenade>().damage = setting.weaponConfiguration.highGrenade.damage;
 		grenade.SetActive (true);
 		GameObject weaponObject = GameObject.Find ("FPS Weapons");
 		if (weaponObject == null) {
@@ -233,14 +236,17 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 	}
 
 	/// <summary>
-	/// This path also skips the lockUserBehaviour check. The damage again comes from
-	/// normalGrenade's configuration.
+	/// This path also stops at the lockUserBehaviour check. The damage comes from burnGrenade's
+	/// configuration.
 	/// </summary>
 	public void throwBurnGrenade(){
 		if (Time.time - lastUseItemTime < 0.5f ) {
 			return ;
 		}
 
+		if (lockUserBehaviour) {
+			return;
+		}
 		//判断是否有手雷
 		if (setting.GetPackItem (setting.weaponConfiguration.burnGrenade.id)==null
 		    || setting.GetPackItem (setting.weaponConfiguration.burnGrenade.id).num <= 0) {
@@ -253,7 +259,7 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 		setting.save ();
 		GameObject grenade = (GameObject)Instantiate (Resources.Load ("Prefabs/grenades_3"), player.transform.position + player.transform.rotation*(new Vector3 (1, 1, 0)),
 		                                              Random.rotation);
-		grenade.GetComponent<BurnGrenade>().damage = setting.weaponConfiguration.normalGrenade.damage;
+		grenade.GetComponent<BurnGrenade>().damage = setting.weaponConfiguration.burnGrenade.damage;
 		grenade.SetActive (true);
 		GameObject weaponObject = GameObject.Find ("FPS Weapons");
 		if (weaponObject == null) {
