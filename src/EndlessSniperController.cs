@@ -494,9 +494,9 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 				audioSource.PlayOneShot(headLargenAudio);
 			}
 			lastUseItemTime = Time.time;
-			// A second use during the effect starts another coroutine; the earliest one to finish
-			// clears isHeadLarge.
-			StartCoroutine(recoverZombieHeadLarger());
+			// A second use during the effect restarts the timer, so it lasts its full time.
+			StopCoroutine("recoverZombieHeadLarger");
+			StartCoroutine("recoverZombieHeadLarger");
 			isHeadLarge = true;
 			setting.GetPackItem(setting.weaponConfiguration.headLargen.id).num --;
 			setting.save();

@@ -394,9 +394,9 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 			audioSource.PlayOneShot(headLargenAudio);
 		
 		lastUseItemTime = Time.time;
-		// Each use starts its own timer. A second use during the effect ends at the first timer,
-		// so the effect is not extended.
-		StartCoroutine (recoverZombieHeadLarger ());
+		// Each use restarts the timer, so a second use during the effect lasts its full time.
+		StopCoroutine ("recoverZombieHeadLarger");
+		StartCoroutine ("recoverZombieHeadLarger");
 		isHeadLarge = true;
 
 		setting.GetPackItem (setting.weaponConfiguration.headLargen.id).num--;

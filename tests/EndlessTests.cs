@@ -142,9 +142,14 @@ public class EndlessTests : GameTest {
 		Engine.Run(1);
 		player.useHeadLargen();
 		Engine.Run(2);
-		// the heads grow while the item lasts, then shrink back
+		// the heads grow while the item lasts, a second use lasts its own full time, then they shrink back
 		Assert.Equal(1.7f, player.headLargenRate);
 		Assert.Equal(1.7f, z.GetComponentInChildren<ZombieHead>().transform.localScale.x, 2);
+		Setting.rewardItems(wc.headLargen, 1);
+		Engine.Run(6);
+		player.useHeadLargen();
+		Engine.Run(4);
+		Assert.Equal(1.7f, player.headLargenRate);
 		Engine.Run(10);
 		Assert.Equal(1f, player.headLargenRate);
 		Assert.Equal(1f, player.zombieMotionSpeed);

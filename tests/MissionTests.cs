@@ -205,9 +205,13 @@ public class MissionTests : GameTest {
 		Engine.Run(props.timeFreezeDuration + 0.1f);
 		Assert.Equal(1f, zombie.getAnimation("walk").speed, 3);
 
-		// Head largen grows the zombies' heads.
+		// Head largen grows the zombies' heads; a second use while it lasts lasts its own full time.
 		props.useHeadLargen();
 		Engine.Run(1);
+		Assert.Equal(1.7f, zombie.GetComponentInChildren<ZombieHead>().transform.localScale.x, 3);
+		Engine.Run(props.headLargenTime - 3);
+		props.useHeadLargen();
+		Engine.Run(4);
 		Assert.Equal(1.7f, zombie.GetComponentInChildren<ZombieHead>().transform.localScale.x, 3);
 
 		// The lure draws the zombies, and bursts.
