@@ -48,7 +48,7 @@ public class moveThisAdvanced : MonoBehaviour
 		translationSpeedY += Time.deltaTime * forceY;
 		translationSpeedZ += Time.deltaTime * forceZ;
 
-		dampeningTime += Time.deltaTime;
+		dampeningTime = Time.deltaTime;
 		
 
 		dampeningTargetAtNextSecond = translationSpeedX * dampening;

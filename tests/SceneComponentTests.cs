@@ -116,6 +116,9 @@ public class SceneComponentTests : GameTest {
 		bar.speed = 30;
 		moveThisAdvanced fall = New<moveThisAdvanced>();
 		fall.translationSpeedY = 0;
+		moveThisAdvanced slow = New<moveThisAdvanced>();
+		slow.translationSpeedY = slow.gravity = 0;
+		slow.translationSpeedX = 10; slow.dampening = 0.5f;
 		destroyThisTimed gone = New<destroyThisTimed>();
 		SM_destroyThisTimed smGone = New<SM_destroyThisTimed>();
 		gone.destroyTime = smGone.destroyTime = 0.4f;
@@ -152,6 +155,8 @@ public class SceneComponentTests : GameTest {
 		Near(30 * t, bar.transform.eulerAngles.z, 0.1f);
 		Near(t, move.position.y);
 		Assert.True(fall.transform.position.y < -4);
+		// A damped speed eases down over the seconds, whatever the frame rate; it does not die in a moment.
+		Near((float)(10 * Math.Exp(-0.5 * t)), slow.translationSpeedX, 0.3f);
 		Assert.Equal(0f, sprite.alpha);
 		List<string> shown = new List<string>();
 		for(int i = 0; i < 30; i++) {
