@@ -14,7 +14,7 @@ public class EndlessSniperCameraKickBack : MonoBehaviour {
 		// reached. At 60 fps with returnSpeed 4, that is about 6.7% per frame.
 		this.gameObject.transform.localRotation = Quaternion.Slerp(this.gameObject.transform.localRotation, Quaternion.identity, Time.smoothDeltaTime * returnSpeed);
 		this.gameObject.transform.localPosition = Vector3.Slerp(this.gameObject.transform.localPosition, Vector3.zero, Time.smoothDeltaTime * returnPositionSpeed);
-		Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, fov, Time.smoothDeltaTime * returnPositionSpeed);
+		Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, fov, Time.smoothDeltaTime * returnFovSpeed);
 	}
 
 }

@@ -124,6 +124,11 @@ public class EndlessTests : GameTest {
 		player.OnUpdateFV(0.5f);
 		Engine.Step();
 		Assert.Equal(25f, Camera.main.fieldOfView, 1);
+		// A kicked field of view eases back at the kick-back's fov return speed.
+		EndlessSniperCameraKickBack kick = Camera.main.GetComponent<EndlessSniperCameraKickBack>();
+		Camera.main.fieldOfView = 35;
+		Engine.Run(1);
+		Assert.Equal(25 + 10 * Math.Exp(-kick.returnFovSpeed), Camera.main.fieldOfView, 0.5f);
 
 		WeaponConfiguration wc = Setting.weaponConfiguration;
 		foreach (WeaponConfiguration.ShopItem item in new WeaponConfiguration.ShopItem[] { wc.normalGrenade, wc.healthRecover, wc.timeFreeze, wc.headLargen })
