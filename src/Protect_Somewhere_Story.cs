@@ -36,6 +36,7 @@ public class Protect_Somewhere_Story : MonoBehaviour {
 	
 	public void OnNpcDie(){
 		Debug.Log("OnNpcDie");
+		if(state != StoryState.Playing) return;
 		state = StoryState.Failed;
 		StartCoroutine(returnToMainPanel());
 		// Stopping by name works only because the coroutine was started with its string name.

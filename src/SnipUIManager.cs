@@ -362,7 +362,7 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
     {
         // These keyboard shortcuts mirror the on-screen buttons. Unlike the _throwGrenade button
         // path, the M key calls throwGrenade directly.
-        if (Input.GetKeyUp(KeyCode.M))
+        if (Input.GetKeyUp(KeyCode.M) && throwGrenade != null)
         {
             throwGrenade();
         }
@@ -642,7 +642,7 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
 
     public void _throwGrenade()
     {
-        if (storyController.isOver)
+        if (storyController.isOver || throwGrenade == null)
         {
             return;
         }
