@@ -137,6 +137,11 @@ public class EndlessTests : GameTest {
 		player.OnUpdateFV(0.5f);
 		Engine.Step();
 		Assert.Equal(25f, Camera.main.fieldOfView, 1);
+		// A kicked field of view eases back at the kick-back's fov return speed.
+		EndlessSniperCameraKickBack kick = Camera.main.GetComponent<EndlessSniperCameraKickBack>();
+		Camera.main.fieldOfView = 35;
+		Engine.Run(1);
+		Assert.Equal(25 + 10 * Math.Exp(-kick.returnFovSpeed), Camera.main.fieldOfView, 0.5f);
 
 		WeaponConfiguration wc = Setting.weaponConfiguration;
 		foreach (WeaponConfiguration.ShopItem item in new WeaponConfiguration.ShopItem[] { wc.normalGrenade, wc.healthRecover, wc.timeFreeze, wc.headLargen })
@@ -155,9 +160,14 @@ public class EndlessTests : GameTest {
 		Engine.Run(1);
 		player.useHeadLargen();
 		Engine.Run(2);
-		// the heads grow while the item lasts, then shrink back
+		// the heads grow while the item lasts, a second use lasts its own full time, then they shrink back
 		Assert.Equal(1.7f, player.headLargenRate);
 		Assert.Equal(1.7f, z.GetComponentInChildren<ZombieHead>().transform.localScale.x, 2);
+		Setting.rewardItems(wc.headLargen, 1);
+		Engine.Run(6);
+		player.useHeadLargen();
+		Engine.Run(4);
+		Assert.Equal(1.7f, player.headLargenRate);
 		Engine.Run(10);
 		Assert.Equal(1f, player.headLargenRate);
 		Assert.Equal(1f, player.zombieMotionSpeed);

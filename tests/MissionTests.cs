@@ -250,9 +250,13 @@ public class MissionTests : GameTest {
 		Engine.Run(props.timeFreezeDuration + 0.1f);
 		Assert.Equal(1f, zombie.getAnimation("walk").speed, 3);
 
-		// Head largen grows the zombies' heads.
+		// Head largen grows the zombies' heads; a second use while it lasts lasts its own full time.
 		props.useHeadLargen();
 		Engine.Run(1);
+		Assert.Equal(1.7f, zombie.GetComponentInChildren<ZombieHead>().transform.localScale.x, 3);
+		Engine.Run(props.headLargenTime - 3);
+		props.useHeadLargen();
+		Engine.Run(4);
 		Assert.Equal(1.7f, zombie.GetComponentInChildren<ZombieHead>().transform.localScale.x, 3);
 
 		// The lure draws the zombies, and bursts.
@@ -268,6 +272,16 @@ public class MissionTests : GameTest {
 		Engine.Run(0.6f);
 		props.throwSelfDestructTarget();
 		Assert.Same(props.zombieAttractTarget.gameObject, zombie.GetTargetObject());
+
+		// A heavy grenade hurts most at its centre: full damage there, less toward the edge of its range.
+		FSMZombieAI near = Spawn("MaleZombie1", new Vector3(0, 0, 30)), far = Spawn("MaleZombie1", new Vector3(5, 0, 30));
+		Engine.Step();
+		near.hp = far.hp = 1000;
+		Object.Instantiate(Resources.Load("Prefabs/grenades_2"), near.transform.position + Vector3.up, Quaternion.identity);
+		Engine.Run(0.1f);
+		float range = (float)wc.highGrenade.range;
+		Assert.Equal(wc.highGrenade.damage, 1000 - near.hp, 5f);
+		Assert.Equal(wc.highGrenade.damage * (1 - far.transform.position.x / range * 0.5f), 1000 - far.hp, 5f);
 	}
 
 	[Fact]
