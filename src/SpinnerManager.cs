@@ -107,7 +107,7 @@ public class SpinnerManager : MonoBehaviour {
 
 	private void UpdateVideoBtn() {
 		for(int i=0;i<videoBtn.Length;i++) {
-			videoBtn[i].SetActive(true);
+			videoBtn[i].SetActive(PlayerPrefs.GetInt("videospin")!=1);
 		}
 	}
 	

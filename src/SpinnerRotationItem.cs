@@ -31,7 +31,7 @@ public class SpinnerRotationItem : MonoBehaviour {
 	
 	//计算减速度
 	public void calDownAccelerated() {
-		float f = this.transform.localRotation.z;
+		float f = this.transform.localRotation.eulerAngles.z;
 		lastRotation = f;
 
 		float t = maxSpeed * maxSpeed / 2 / upAccelerated;

@@ -26,6 +26,7 @@ public class SpinnerSlot : MonoBehaviour {
 		sprite.spriteName = spriteName;
 
 		if(count>0) {
+			label.gameObject.SetActive(true);
 			if(spriteName=="gold" || spriteName=="cash")
 			{
 				label.text = count.ToString();
