@@ -58,6 +58,8 @@ public class UISwitcherBg : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(initForce){
+			DestroyImmediate(meshFilter.sharedMesh);
+			DestroyImmediate(mat);
 			initalRenderer();
 			initForce = false;
 		}

@@ -27,12 +27,18 @@ public class WeaponStarFX : MonoBehaviour {
             isFirst = false;
         }
 
-        // If duration is zero or less the object never moves. Once the window ends, x keeps its
-        // last lerped value and is not snapped to targetX.
+        // If duration is zero or less the object never moves. Once the window ends, x is set to
+        // targetX.
         if (Time.time < startTime + duration)
         {
             Vector3 v = transform.localPosition;
             v.x = Mathf.Lerp(originalX, targetX, (Time.time - startTime) / duration);
+            transform.localPosition = v;
+        }
+        else if (duration > 0)
+        {
+            Vector3 v = transform.localPosition;
+            v.x = targetX;
             transform.localPosition = v;
         }
 	}

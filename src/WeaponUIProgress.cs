@@ -71,6 +71,8 @@ public class WeaponUIProgress : MonoBehaviour {
 
         if (initForce)
         { 
+            DestroyImmediate(meshFilter.sharedMesh);
+            DestroyImmediate(mat);
             initalRenderer();
             initForce = false;
         }
