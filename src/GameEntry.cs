@@ -245,6 +245,8 @@ public class GameEntry : MonoBehaviour
 					    GameSetting.GetInstance().playerConfiguration.rateShowIndex == 0)
 					{
 						Debug.Log("Show ratePopupObject 1");
+						ratePopupObject.SetActive(true);
+						GameSetting.GetInstance().playerConfiguration.rateShowIndex++;
 						GameSetting.GetInstance().hasShowedRateThisSession = true;
 						rateShowed = true;
 					hasPopup = true;
@@ -253,6 +255,8 @@ public class GameEntry : MonoBehaviour
 					         GameSetting.GetInstance().playerConfiguration.rateShowIndex == 1)
 					{
 						Debug.Log("Show ratePopupObject 2");
+						ratePopupObject.SetActive(true);
+						GameSetting.GetInstance().playerConfiguration.rateShowIndex++;
 						GameSetting.GetInstance().hasShowedRateThisSession = true;
 						rateShowed = true;
 					hasPopup = true;
