@@ -14,6 +14,7 @@ public class test : MonoBehaviour
 
    void Start()
     {
+    if (Application.isPlaying)
     DontDestroyOnLoad(gameObject);
 	}
 void Update () {
