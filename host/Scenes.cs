@@ -58,7 +58,7 @@ public static class Scenes {
 			w => "WeaponUI3D/" + w + ":WeaponUIBlink,Animation,WeaponUIFire;WeaponUI3D/" + w + "/muzzle;"));
 
 	/// A slot machine reel: cells 100 high, moving 40 a frame at first and slowing to a stop.
-	const string Reel = "{cellHeight='100|speedCurve='0 40 1 0}:UIGrid,SlotGrid;";
+	const string Reel = "{cellHeight='100|speedCurve='0 1200 1 0}:UIGrid,SlotGrid;";
 
 	/// A menu: the tutorial layer (first, so it starts before the screen: the map's step shows once, the
 	/// shop's before the shop marks it seen), the UI root and its camera, the top bar and the menu music.

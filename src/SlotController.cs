@@ -43,6 +43,8 @@ public class SlotController : MonoBehaviour {
 		{
 			Destroy(t.gameObject);
 		}
+		// Destroyed cells stay until the frame ends; detached, Reposition lays out the new ones alone.
+		grid.transform.DetachChildren();
 		
 		// Creates sprints.Length+3 cells with a wrapping index. The left reel's 5 sprites give 8
 		// cells that end with 20, 21, 22 again, so after scrolling 5 cells the view matches the

@@ -1,5 +1,5 @@
 /*
- * Scrolls one reel upward at a speed taken from speedCurve for leftTweenTime, then eases it onto
+ * Scrolls one reel upward at a speed per second taken from speedCurve for leftTweenTime, then eases it onto
  * the nearest cell. Its position also wraps so the reel cycles through childCount-3 cells without
  * end.
  */
@@ -32,7 +32,7 @@ public class SlotGrid : MonoBehaviour {
 		{
 			float speed=speedCurve.Evaluate(currentTime/leftTweenTime);
 			
-			transform.position=new Vector3(transform.position.x,transform.position.y+speed,transform.position.z);
+			transform.position=new Vector3(transform.position.x,transform.position.y+speed*Time.deltaTime,transform.position.z);
 			currentTime+=Time.deltaTime;
 		}
 		else if (currentBackTime>0)

@@ -4,7 +4,7 @@
  * the Tutorials layer, noting each one's original layer and panel. It then moves their widgets
  * into this panel and adds a click relay to the trigger object. Mask releases and trigger clicks
  * go by SendMessage to eventObject, which each step controller sets to itself. ShowMaskDisappear
- * fades the mask and undoes every recorded change, so it should run only after Init has finished.
+ * fades the mask and undoes every recorded change; run before Init, it stops Init.
  */
 using UnityEngine;
 using System.Collections;
@@ -38,7 +38,7 @@ public class TutorialsUIController : MonoBehaviour {
 	UIButtonMessage triggerButtonMessage;
 
 	void Start () {
-		StartCoroutine(Init());
+		StartCoroutine("Init");
 		if(delayShowObjects != null && delayShowObjects.Length > 0){
 			StartCoroutine(delayShow());
 		}
@@ -133,6 +133,7 @@ public class TutorialsUIController : MonoBehaviour {
 	}
 	
 	public void ShowMaskDisappear(){
+		StopCoroutine("Init");
 		if(mask != null){
 			// Fades the mask to alpha 0 over 0.35 seconds.
 			TweenAlpha.Begin(mask.gameObject,0.35f,0);
@@ -161,7 +162,7 @@ public class TutorialsUIController : MonoBehaviour {
 			Destroy(triggerButtonMessage);
 		}
 		// Re-enables every UIButtonMessage on the trigger, including the one switched off in Init.
-		if(disableOriginalMessage){
+		if(disableOriginalMessage && triggerObject != null){
 			UIButtonMessage[] messages = triggerObject.GetComponents<UIButtonMessage>();
 			foreach(UIButtonMessage m in messages){
 				m.enabled = true;

@@ -198,6 +198,23 @@ public class SceneComponentTests : GameTest {
 	}
 
 	[Fact]
+	public void TutorialStepEndedBeforeItsDelayedLiftLeavesTheScreenAsItWas() {
+		Transform root = Go("UI Root", null, typeof(UIRoot)).transform;
+		GameObject button = Go("button", root, typeof(UIButtonMessage));
+		TutorialsUIController ui = Go("ui", root, typeof(UIPanel)).AddComponent<TutorialsUIController>();
+		ui.uiPaths = new[] { "button" };
+		ui.triggerPath = "button";
+		ui.disableOriginalMessage = true;
+		ui.delayInit = 1;
+		Engine.Step();
+		ui.ShowMaskDisappear();
+		Engine.Run(2);
+		Assert.Equal(0, button.layer);
+		Assert.True(button.GetComponent<UIButtonMessage>().enabled);
+		Assert.Single(button.GetComponents<UIButtonMessage>());
+	}
+
+	[Fact]
 	public void LevelPropsClimbAndMove() {
 		// The player walks through the ladder's trigger: climbing while inside, not after.
 		GameObject player = Go("FPS Player", null, typeof(FPSRigidBodyWalker), typeof(CapsuleCollider), typeof(Rigidbody));

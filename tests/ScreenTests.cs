@@ -364,6 +364,22 @@ public class ScreenTests : GameTest {
 			Assert.True(cells >= 1);
 			Assert.Equal(Mathf.Round(cells), cells, 3);
 		}
+		// Started again over its cells, a reel lays its new cells out from the first place.
+		slot.SendMessage("Start");
+		Engine.Step();
+		Assert.Equal(0, reels[0].transform.GetChild(0).localPosition.x);
+		// A spin of the same time moves the reel as far at 60 frames a second as at 30.
+		SlotGrid left = reels[0].GetComponent<SlotGrid>();
+		float wrap = reels[0].cellHeight * 5;
+		float[] moved = new[] { 1f / 30, 1f / 60 }.Select(frame => {
+			Engine.frameTime = frame;
+			float from = left.transform.position.y;
+			left.startSlot(3.5f);
+			Engine.Run(5);
+			return ((left.transform.position.y - from) % wrap + wrap) % wrap / reels[0].cellHeight;
+		}).ToArray();
+		Engine.frameTime = 1f / 30;
+		Assert.Equal(moved[0], moved[1], 3);
 		Clean();
 	}
 

@@ -291,6 +291,7 @@ namespace UnityEngine {
 			bool now = go.activeInHierarchy && !go.IsAsset;
 			if ((was && !asset) && !now) Engine.Deactivate(go); else if (!(was && !asset) && now) Engine.Activate(go);
 		}
+		public void DetachChildren() { foreach (Transform k in kids.ToArray()) k.parent = null; }
 		public Transform root { get { Transform t = this; while (!(t.par is null)) t = t.par; return t; } }
 		public int childCount => kids.Count;
 		public int GetChildCount() => kids.Count;
