@@ -57,7 +57,7 @@ public static class Scenes {
 		+ string.Concat(Array.ConvertAll("Rifle Shotgun zuolun Sniper Katana AK47 SVD electricSaw AK47_2 Shotgun_2 zuolun_2".Split(' '),
 			w => "WeaponUI3D/" + w + ":WeaponUIBlink,Animation,WeaponUIFire;WeaponUI3D/" + w + "/muzzle;"));
 
-	/// A slot machine reel: cells 100 high, moving 40 a frame at first and slowing to a stop.
+	/// A slot machine reel: cells 100 high, moving 1200 a second at first and slowing to a stop.
 	const string Reel = "{cellHeight='100|speedCurve='0 1200 1 0}:UIGrid,SlotGrid;";
 
 	/// A menu: the tutorial layer (first, so it starts before the screen: the map's step shows once, the

@@ -1,6 +1,6 @@
 /*
- * Scrolls one reel upward at a speed per second taken from speedCurve for leftTweenTime, then eases it onto
- * the nearest cell. Its position also wraps so the reel cycles through childCount-3 cells without
+ * Scrolls one reel upward at a speed per second taken from speedCurve for leftTweenTime, then
+ * eases it onto the nearest cell. Its position also wraps so the reel cycles through childCount-3 cells without
  * end.
  */
 using UnityEngine;
