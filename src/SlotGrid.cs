@@ -1,7 +1,7 @@
 /*
  * Scrolls one reel upward at a speed per second taken from speedCurve for leftTweenTime, then
- * eases it onto the nearest cell. Its position also wraps so the reel cycles through childCount-3 cells without
- * end.
+ * eases it onto the nearest cell. Its position also wraps so the reel cycles through
+ * childCount-3 cells without end.
  */
 using UnityEngine;
 
