@@ -370,7 +370,7 @@ public class ScreenTests : GameTest {
 		Assert.Equal(0, reels[0].transform.GetChild(0).localPosition.x);
 		// A spin of the same time moves the reel as far at 60 frames a second as at 30.
 		SlotGrid left = reels[0].GetComponent<SlotGrid>();
-		float wrap = reels[0].cellHeight * 5;
+		float wrap = reels[0].cellHeight * (reels[0].transform.childCount - 3);
 		float[] moved = new[] { 1f / 30, 1f / 60 }.Select(frame => {
 			Engine.frameTime = frame;
 			float from = left.transform.position.y;
