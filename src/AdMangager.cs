@@ -44,25 +44,25 @@ public class AdMangager : MonoBehaviour
     public int[] TwoSum(int[] nums, int target)
     {
         int size = nums.Length;
-        int[] List = new int[2];
-        bool bCanBool = false;
+        int[] indices = new int[2];
+        bool found = false;
         for (int i = 0; i < size; i++)
         {
             for (int j = i + 1; j < size; j++)
             {
                 if (nums[i] + nums[j] == target)
                 {
-                    List[0] = i;
-                    List[1] = j;
-                    bCanBool = true;
+                    indices[0] = i;
+                    indices[1] = j;
+                    found = true;
                     break;
                 }
             }
 
-            if (bCanBool)
+            if (found)
                 break;
         }
 
-        return List;
+        return indices;
     }
 }
