@@ -33,7 +33,7 @@ public class FrameCounter : MonoBehaviour {
 		if( timeLeft <= 0.0 )  
 		{  
 			//计算帧率
-			float fps = (float)(accum / frames);  
+			float fps = accum / frames;  
 			this.text = "TPF: " + (1000f / fps).ToString("f2") + "ms\n";
 			this.text = this.text + "FPS: " + fps.ToString("f2");
 
