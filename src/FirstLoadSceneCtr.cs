@@ -37,8 +37,6 @@ public class FirstLoadSceneCtr : MonoBehaviour {
 
 		// Holding activation keeps the current scene on screen until the wait and the player flags
 		// below are done.
-		float startTime = Time.realtimeSinceStartup;
-
 		async = Application.LoadLevelAsync ("Equip");
 		async.allowSceneActivation = false;
 

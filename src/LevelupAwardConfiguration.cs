@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using System;
 
 public class LevelupAwardConfiguration  {
 	public class LevelupAward{
@@ -23,9 +22,9 @@ public class LevelupAwardConfiguration  {
 	public LevelupAwardConfiguration ()
 	{
 		
-		TextAsset a = Resources.Load(fileName,typeof(TextAsset)) as TextAsset;
+		TextAsset awardsFile = Resources.Load(fileName,typeof(TextAsset)) as TextAsset;
 		
-		string[] lineArray = a.text.Split ('\n');
+		string[] lineArray = awardsFile.text.Split ('\n');
 
 		Debug.Log("lineArray:"+lineArray.Length);
 		// At least three lines are needed, so a header plus one row with no trailing newline
@@ -35,8 +34,6 @@ public class LevelupAwardConfiguration  {
 			List<LevelupAwardConfiguration.LevelupAward> workingList = new List<LevelupAwardConfiguration.LevelupAward>();
 			for(int i=1;i<lineArray.Length;i++)
 			{
-				String awardString = lineArray[i];
-				
 				string[] cells = lineArray[i].Split ('\t');
 				// Rows with fewer than four cells, such as a blank last line, are skipped; a
 				// non-numeric count, cash or gold cell makes int.Parse throw.
@@ -54,19 +51,19 @@ public class LevelupAwardConfiguration  {
 					int gold = int.Parse(cells[j++]);
 
 				
-					LevelupAwardConfiguration.LevelupAward moment = new LevelupAwardConfiguration.LevelupAward();
+					LevelupAwardConfiguration.LevelupAward award = new LevelupAwardConfiguration.LevelupAward();
 				
 				
-					moment.item = GameSetting.GetInstance().GetItemWithId(item);
-					moment.itemNum = itemNum;
+					award.item = GameSetting.GetInstance().GetItemWithId(item);
+					award.itemNum = itemNum;
 
 				
-					moment.cash = cash;
-					moment.gold = gold;
+					award.cash = cash;
+					award.gold = gold;
 
 						
 					
-					workingList.Add(moment);
+					workingList.Add(award);
 				}
 			}
 			

@@ -14,8 +14,6 @@ public class TestMission : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if(test){
-            string str = (1999).ToString();
-
             GameSetting.GetInstance().reset();
             test = false;
         }
