@@ -42,8 +42,8 @@ public class AdVedioCallBack : MonoBehaviour
 
         if (!string.IsNullOrEmpty(result))
         {
-            int isbool = int.Parse(result);
-            if (isbool == 1)
+            int resultCode = int.Parse(result);
+            if (resultCode == 1)
             {
                 Debug.Log("+++AdVedioCallBack");
                 if (callback != null)

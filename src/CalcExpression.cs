@@ -147,17 +147,17 @@ public class CalcExpression
 
         for (int i = 0; i < expList.Count; i++)
         {
-            string temp = (string)expList[i];
-            if (!isMathOpertion(temp[0]))
+            string token = (string)expList[i];
+            if (!isMathOpertion(token[0]))
             {
                 float operant;
 
                 // Tokens starting with a digit or dot are read as dotted numbers in any locale and
                 // all others are resolved by func, so with a = 4 the list a 2 3 * + gives 4 + 6 = 10.
-                if (char.IsNumber(temp[0]) || temp[0] == '.')
-                    operant = float.Parse(temp, System.Globalization.CultureInfo.InvariantCulture);
+                if (char.IsNumber(token[0]) || token[0] == '.')
+                    operant = float.Parse(token, System.Globalization.CultureInfo.InvariantCulture);
                 else
-                    operant = func(temp);
+                    operant = func(token);
                 opList.Add(operant);
             }
             else
@@ -179,17 +179,16 @@ public class CalcExpression
                 opList.RemoveAt(opList.Count - 2);
                 opList.RemoveAt(opList.Count - 1);
 
-                float temp2 = calculate(operant1, operant2, temp);
-                opList.Add(temp2);
+                opList.Add(calculate(operant1, operant2, token));
             }
         }
 
         return (float)opList[0];
     }
 
-    static float calculate(float operand1, float operand2, String operator2)
+    static float calculate(float operand1, float operand2, String op)
     {
-        switch (operator2)
+        switch (op)
         {
             case "*":
                 operand1 *= operand2;
