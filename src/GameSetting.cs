@@ -290,11 +290,11 @@ public class GameSetting {
 		}
 		weapons=new UserWeapon[ids.Count];
 		for (int i = 0; i < ids.Count; i++) {
-			string id2=ids[i];
+			string weaponId=ids[i];
 			WeaponConfiguration.Weapon weapon=new WeaponConfiguration.Weapon();
 			List<WeaponTableData.WeaponTableDataRow> tableWeapons=new List<WeaponTableData.WeaponTableDataRow>();
 			for (int j = 0; j < weaponTable.rows.Length; j++) {
-				if(weaponTable.rows[j].id==id2)
+				if(weaponTable.rows[j].id==weaponId)
 				{
 					tableWeapons.Add(weaponTable.rows[j]);
 				}
@@ -525,24 +525,24 @@ public class GameSetting {
 		// This wipes every PlayerPrefs key, including firstOpenDate and isNotification, and not
 		// just the two profile keys.
 		PlayerPrefs.DeleteAll();
-		TextAsset WeaponConfigurationFile=Resources.Load("player",typeof(TextAsset))as TextAsset;
-		if(WeaponConfigurationFile==null)
+		TextAsset PlayerConfigurationFile=Resources.Load("player",typeof(TextAsset))as TextAsset;
+		if(PlayerConfigurationFile==null)
 		{
 			Debug.LogError("weapon configuration not exists");
 		}
-		string playerConfigurationString=WeaponConfigurationFile.text;
+		string playerConfigurationString=PlayerConfigurationFile.text;
 		PlayerPrefs.SetString(PlayerConfigurationKey,playerConfigurationString);
 		LitJson.JsonReader playerConfigurationReader=new LitJson.JsonReader(playerConfigurationString);
 		playerConfigurationReader.SkipNonMembers=true;
 		
 		playerConfiguration=LitJson.JsonMapper.ToObject<PlayerConfiguration>(playerConfigurationReader);
 		
-		TextAsset PlayerConfigurationFile=Resources.Load("pack",typeof(TextAsset))as TextAsset;
-		if(PlayerConfigurationFile==null)
+		TextAsset UserPackFile=Resources.Load("pack",typeof(TextAsset))as TextAsset;
+		if(UserPackFile==null)
 		{
 			Debug.LogError("pack not exists");
 		}
-		string userPackString=PlayerConfigurationFile.text;
+		string userPackString=UserPackFile.text;
 		PlayerPrefs.SetString(UserPackKey,userPackString);
 		LitJson.JsonReader userPackReader=new LitJson.JsonReader(userPackString);
 		userPackReader.SkipNonMembers=true;
@@ -568,22 +568,22 @@ public class GameSetting {
 		playerConfiguration.missionPrecess[0]=false;
 		playerConfiguration.missionPrecess[1]=false;
 		
-		TextAsset WeaponConfigurationFile=Resources.Load("player",typeof(TextAsset))as TextAsset;
-		if(WeaponConfigurationFile==null)
+		TextAsset PlayerConfigurationFile=Resources.Load("player",typeof(TextAsset))as TextAsset;
+		if(PlayerConfigurationFile==null)
 		{
 			Debug.LogError("weapon configuration not exists");
 		}
-		LitJson.JsonReader playerConfigurationReader=new LitJson.JsonReader(WeaponConfigurationFile.text);
+		LitJson.JsonReader playerConfigurationReader=new LitJson.JsonReader(PlayerConfigurationFile.text);
 		playerConfigurationReader.SkipNonMembers=true;
 		PlayerConfiguration pc=LitJson.JsonMapper.ToObject<PlayerConfiguration>(playerConfigurationReader);
 		playerConfiguration.versionCode=pc.versionCode;
 		
-		TextAsset PlayerConfigurationFile=Resources.Load("pack15",typeof(TextAsset))as TextAsset;
-		if(PlayerConfigurationFile==null)
+		TextAsset UserPackFile=Resources.Load("pack15",typeof(TextAsset))as TextAsset;
+		if(UserPackFile==null)
 		{
 			Debug.LogError("pack not exists");
 		}
-		string userPackString=PlayerConfigurationFile.text;
+		string userPackString=UserPackFile.text;
 		PlayerPrefs.SetString(UserPackKey,userPackString);
 		LitJson.JsonReader userPackReader=new LitJson.JsonReader(userPackString);
 		userPackReader.SkipNonMembers=true;
@@ -604,22 +604,22 @@ public class GameSetting {
 		playerConfiguration.missionPrecess[0]=true;
 		playerConfiguration.missionPrecess[1]=false;
 		
-		TextAsset WeaponConfigurationFile=Resources.Load("player",typeof(TextAsset))as TextAsset;
-		if(WeaponConfigurationFile==null)
+		TextAsset PlayerConfigurationFile=Resources.Load("player",typeof(TextAsset))as TextAsset;
+		if(PlayerConfigurationFile==null)
 		{
 			Debug.LogError("weapon configuration not exists");
 		}
-		LitJson.JsonReader playerConfigurationReader=new LitJson.JsonReader(WeaponConfigurationFile.text);
+		LitJson.JsonReader playerConfigurationReader=new LitJson.JsonReader(PlayerConfigurationFile.text);
 		playerConfigurationReader.SkipNonMembers=true;
 		PlayerConfiguration pc=LitJson.JsonMapper.ToObject<PlayerConfiguration>(playerConfigurationReader);
 		playerConfiguration.versionCode=pc.versionCode;
 		
-		TextAsset PlayerConfigurationFile=Resources.Load("pack28",typeof(TextAsset))as TextAsset;
-		if(PlayerConfigurationFile==null)
+		TextAsset UserPackFile=Resources.Load("pack28",typeof(TextAsset))as TextAsset;
+		if(UserPackFile==null)
 		{
 			Debug.LogError("pack not exists");
 		}
-		string userPackString=PlayerConfigurationFile.text;
+		string userPackString=UserPackFile.text;
 		PlayerPrefs.SetString(UserPackKey,userPackString);
 		LitJson.JsonReader userPackReader=new LitJson.JsonReader(userPackString);
 		userPackReader.SkipNonMembers=true;
@@ -636,11 +636,11 @@ public class GameSetting {
 	
 	public UserPack.PackItem GetPackItem(string id)
 	{
-		foreach(UserPack.PackItem i in userPack.pack)
+		foreach(UserPack.PackItem packItem in userPack.pack)
 		{
-			if(i.id==id)
+			if(packItem.id==id)
 			{
-				return i;
+				return packItem;
 			}
 		}
 		return null;
@@ -650,20 +650,20 @@ public class GameSetting {
 	{
 		// Pack items are kept in a plain array, so each add copies the whole array and saves at
 		// once.
-		ArrayList a=new ArrayList((ICollection)userPack.pack);
-		a.Add(item);
-		userPack.pack=(UserPack.PackItem[])a.ToArray(typeof(UserPack.PackItem));
+		ArrayList packItems=new ArrayList(userPack.pack);
+		packItems.Add(item);
+		userPack.pack=(UserPack.PackItem[])packItems.ToArray(typeof(UserPack.PackItem));
 		Debug.Log("addPackItem:"+userPack.pack.Length+" item:"+item.id);
 		save();
 	}
 	
 	public int getPackItemNum(string id)
 	{
-		foreach(UserPack.PackItem i in userPack.pack)
+		foreach(UserPack.PackItem packItem in userPack.pack)
 		{
-			if(i.id==id)
+			if(packItem.id==id)
 			{
-				return i.num;
+				return packItem.num;
 			}
 		}
 		return 0;
@@ -1032,7 +1032,7 @@ public class GameSetting {
 		// A new calendar day passes at local midnight, not 24 hours after the last spin. This
 		// throws if the stored value is not a number.
 		long lastTime= long.Parse(playerConfiguration.lastUpdateSpinTime)/10000000/60/60/24;
-		long today=(long)System.DateTime.Now.ToLocalTime().Ticks/10000000/60/60/24;
+		long today=System.DateTime.Now.ToLocalTime().Ticks/10000000/60/60/24;
 		if(today>lastTime)
 		{
 			Debug.Log("today:"+today);
@@ -1071,7 +1071,7 @@ public class GameSetting {
 	public void checkVungleTime()
 	{
 		long lastTime= long.Parse(playerConfiguration.lastVungleTime)/10000000/60/60/24;
-		long today=(long)System.DateTime.Now.ToLocalTime().Ticks/10000000/60/60/24;
+		long today=System.DateTime.Now.ToLocalTime().Ticks/10000000/60/60/24;
 		if(today<=lastTime)
 		{
 			return;
