@@ -84,7 +84,7 @@ public class GameEntry : MonoBehaviour
 	void Awake()
 	{
 		// Schedules the table-screen ad after the delay set in AdMangager.
-		this.StartCoroutine(AdTool.ShowAdAndVideoDelay(AdTool.AdShowType.TableScreenAd01,(float)AdMangager.Instance.selectMissondelaytime));
+		this.StartCoroutine(AdTool.ShowAdAndVideoDelay(AdTool.AdShowType.TableScreenAd01,AdMangager.Instance.selectMissondelaytime));
 		
 		//大礼包显示
 		if (!GameSetting.GetInstance().weapons[5].hasWeapon())
@@ -150,7 +150,7 @@ public class GameEntry : MonoBehaviour
 		if (GameSetting.GetInstance().playerConfiguration.tutorialsState > 48)
 		{
 			GenerateStory();
-			if (GameSetting.GetInstance().playerConfiguration.completeMissionsCount >= 10)
+			if (GameSetting.GetInstance().playerConfiguration.completeMissionsCount >= GameSetting.specialOffShowedAfterMissionCount)
 			{
 				specialOffBtn.SetActive(true);
 			}
@@ -188,31 +188,29 @@ public class GameEntry : MonoBehaviour
 		{
 			Debug.Log("addddddddddddddd++++++++++++++++++++++++++++++++++++++++___");
 			needShowInterstitial = false;
-			GameObject go = null;
-			go = (GameObject)GameObject.Instantiate(killAllMapButton);
+			GameObject go = (GameObject)GameObject.Instantiate(killAllMapButton);
 
 			go.name = "Tutorials_Story_0";
 			go.transform.parent = mapButtonPanel;
 			go.transform.localScale = new Vector3(1f, 1f, 1f);
 			go.transform.localRotation = Quaternion.identity;
 			go.transform.localPosition = new Vector3(0, 0, -1);
-			MapButton b = go.GetComponent<MapButton>();
-			b.missionIndex = 0;
+			MapButton button = go.GetComponent<MapButton>();
+			button.missionIndex = 0;
 			
 		}
 		else
 		{
 			needShowInterstitial = false;
-			GameObject go = null;
-			go = (GameObject)GameObject.Instantiate(killAllMapButton);
+			GameObject go = (GameObject)GameObject.Instantiate(killAllMapButton);
 			
 			go.name = "Tutorials_Story_1";
 			go.transform.parent = mapButtonPanel;
 			go.transform.localScale = new Vector3(1f, 1f, 1f);
 			go.transform.localRotation = Quaternion.identity;
 			go.transform.localPosition = new Vector3(0, 0, -1);
-			MapButton b = go.GetComponent<MapButton>();
-			b.missionIndex = 1;
+			MapButton button = go.GetComponent<MapButton>();
+			button.missionIndex = 1;
 		}
 		
 		// A weapon handed over from the previous scene takes priority over every other popup. It
@@ -422,14 +420,12 @@ public class GameEntry : MonoBehaviour
 		
 		for (int i = 0;i < missionArray.Length;i++)
 		{
-			int index                = i;
-			StaticMissionContent.Mission mission  = missionArray[index];
 			// Debug layout: even indices go to x = -100 and odd ones to x = 100, with rows 30
 			// units apart. For example, index 5 gives (100, 30, -1). UIGrid.Reposition below then
 			// rearranges the buttons anyway.
-			Vector3    offSet                = new Vector3((float)((index % 2 * 2 - 1) * 100),(0.0f - (index / 2 - 3)) * 30f,-1f);
+			Vector3    offSet                = new Vector3((float)((i % 2 * 2 - 1) * 100),(0.0f - (i / 2 - 3)) * 30f,-1f);
 			GameObject go                    = (GameObject)GameObject.Instantiate(mapButton);
-			go.GetComponent<DebugMapButton>().missionIndex = index;
+			go.GetComponent<DebugMapButton>().missionIndex = i;
 			go.transform.parent         = debugMapButtonPanel;
 			go.transform.localPosition  = offSet;
 			go.transform.localScale     = new Vector3(1f, 1f, 1f);
@@ -498,20 +494,19 @@ public class GameEntry : MonoBehaviour
 				// slot, so the last such entry in missionInfoList wins. The check skips index 0,
 				// so a saved index of 0 counts as free.
 				bool isExistInNewMission = false;
-				PlayerConfiguration.MissionInfo[] ss = GameSetting.GetInstance().playerConfiguration.missionInfoList;
-				foreach (PlayerConfiguration.MissionInfo s in ss)
+				foreach (PlayerConfiguration.MissionInfo info in GameSetting.GetInstance().playerConfiguration.missionInfoList)
 				{
 					bool isExist = true;
 					for (int j = 0;j < count;j++)
 					{
-						if (missionIndex[j] == s.index && missionIndex[j] > 0)
+						if (missionIndex[j] == info.index && missionIndex[j] > 0)
 						{
 							isExist = false;
 						}
 					}
 					if (isExist)
 					{
-						missionIndex[i] = s.index;
+						missionIndex[i] = info.index;
 						isExistInNewMission = true;
 					}
 				}
@@ -562,8 +557,8 @@ public class GameEntry : MonoBehaviour
 					{
 						if (i != j)
 						{
-							Vector2 pos1 = this.GetMissionPosition(missionIndex[j]);
-							if (pos1.x != 0)
+							Vector2 otherPos = this.GetMissionPosition(missionIndex[j]);
+							if (otherPos.x != 0)
 							{
 								float distance = Vector2.Distance(pos, this.GetMissionPosition(missionIndex[j]));
 								if (distance <= 150f)
@@ -574,35 +569,35 @@ public class GameEntry : MonoBehaviour
 							}
 						}
 					}
-					float distance1 = Vector2.Distance(pos, this.spinnerBtn.transform.localPosition);
-					if (distance1 <= 150f)
+					float buttonDistance = Vector2.Distance(pos, this.spinnerBtn.transform.localPosition);
+					if (buttonDistance <= 150f)
 					{
 						isGoodPosition = false;
 					}
-					distance1 = Vector2.Distance(pos, this.bankBtn.transform.localPosition);
-					if (distance1 <= 150f)
+					buttonDistance = Vector2.Distance(pos, this.bankBtn.transform.localPosition);
+					if (buttonDistance <= 150f)
 					{
 						isGoodPosition = false;
 					}
-					distance1 = Vector2.Distance(pos, this.tvBtn.transform.localPosition);
-					if (distance1 <= 150f)
+					buttonDistance = Vector2.Distance(pos, this.tvBtn.transform.localPosition);
+					if (buttonDistance <= 150f)
 					{
 						isGoodPosition = false;
 					}
-					distance1 = Vector2.Distance(pos, this.goldenBarBtn.transform.localPosition);
-					if (distance1 <= 150f)
-					{
-						isGoodPosition = false;
-					}
-
-					distance1 = Vector2.Distance(pos, this.endlessSniperMissionGameObject.transform.localPosition);
-					if (distance1 <= 150f)
+					buttonDistance = Vector2.Distance(pos, this.goldenBarBtn.transform.localPosition);
+					if (buttonDistance <= 150f)
 					{
 						isGoodPosition = false;
 					}
 
-					distance1 = Vector2.Distance(pos, this.jalranoObject.transform.localPosition);
-					if (distance1 <= 150f)
+					buttonDistance = Vector2.Distance(pos, this.endlessSniperMissionGameObject.transform.localPosition);
+					if (buttonDistance <= 150f)
+					{
+						isGoodPosition = false;
+					}
+
+					buttonDistance = Vector2.Distance(pos, this.jalranoObject.transform.localPosition);
+					if (buttonDistance <= 150f)
 					{
 						isGoodPosition = false;
 					}
@@ -685,8 +680,7 @@ public class GameEntry : MonoBehaviour
 		{
 			GameSetting.GetInstance().playerConfiguration.missionInfoList = new PlayerConfiguration.MissionInfo[0];
 		}
-		PlayerConfiguration.MissionInfo[] array = GameSetting.GetInstance().playerConfiguration.missionInfoList;
-		foreach (PlayerConfiguration.MissionInfo missionInfo in array)
+		foreach (PlayerConfiguration.MissionInfo missionInfo in GameSetting.GetInstance().playerConfiguration.missionInfoList)
 		{
 			if (missionInfo.index == index)
 			{
@@ -703,13 +697,13 @@ public class GameEntry : MonoBehaviour
 	private void AddMissionPosition(int index, Vector2 position)
 	{
 		Debug.Log("AddMissionPosition :" + index);
-		List<PlayerConfiguration.MissionInfo> array = new List<PlayerConfiguration.MissionInfo>(GameSetting.GetInstance().playerConfiguration.missionInfoList);
-		PlayerConfiguration.MissionInfo t           = new PlayerConfiguration.MissionInfo();
-		t.index = index;
-		t.x     = position.x;
-		t.y     = position.y;
-		array.Add(t);
-		GameSetting.GetInstance().playerConfiguration.missionInfoList = array.ToArray();
+		List<PlayerConfiguration.MissionInfo> list = new List<PlayerConfiguration.MissionInfo>(GameSetting.GetInstance().playerConfiguration.missionInfoList);
+		PlayerConfiguration.MissionInfo info        = new PlayerConfiguration.MissionInfo();
+		info.index = index;
+		info.x     = position.x;
+		info.y     = position.y;
+		list.Add(info);
+		GameSetting.GetInstance().playerConfiguration.missionInfoList = list.ToArray();
 	}
 
 	private void RefreshMissionPosition()
@@ -944,13 +938,13 @@ public class GameEntry : MonoBehaviour
 	public void OnSpecialOff()
 	{
 		GameSetting.GetInstance().needPopupSpecialOff = false;
-		GameObject obj = (GameObject)GameObject.Instantiate(specialOffObject);
-		obj.transform.parent         = specialOffParent;
-		obj.transform.localPosition  = new Vector3(0f, 0f, -140f);
-		obj.transform.localScale     = new Vector3(1f, 1f, 1f);
-		obj.GetComponent<SpecialOffPopupController>().gameEntry = this;
-		obj.GetComponent<SpecialOffPopupController>().updateData();
-		obj.SetActive(true);
+		GameObject popup = (GameObject)GameObject.Instantiate(specialOffObject);
+		popup.transform.parent         = specialOffParent;
+		popup.transform.localPosition  = new Vector3(0f, 0f, -140f);
+		popup.transform.localScale     = new Vector3(1f, 1f, 1f);
+		popup.GetComponent<SpecialOffPopupController>().gameEntry = this;
+		popup.GetComponent<SpecialOffPopupController>().updateData();
+		popup.SetActive(true);
 	}
 
 	public void OnPaySuccess()
@@ -971,25 +965,25 @@ public class GameEntry : MonoBehaviour
 
 	public void OnDailyTasks()
 	{
-		GameObject obj = (GameObject)GameObject.Instantiate(dailyTaskObject);
-		obj.transform.parent         = specialOffParent;
-		obj.transform.localPosition  = new Vector3(0f, 0f, -140f);
-		obj.transform.localScale     = new Vector3(1f, 1f, 1f);
-		obj.GetComponent<DailyTaskViewController>().gameEntry = this;
-		obj.GetComponent<DailyTaskViewController>().updateData();
-		obj.SetActive(true);
+		GameObject popup = (GameObject)GameObject.Instantiate(dailyTaskObject);
+		popup.transform.parent         = specialOffParent;
+		popup.transform.localPosition  = new Vector3(0f, 0f, -140f);
+		popup.transform.localScale     = new Vector3(1f, 1f, 1f);
+		popup.GetComponent<DailyTaskViewController>().gameEntry = this;
+		popup.GetComponent<DailyTaskViewController>().updateData();
+		popup.SetActive(true);
 	}
 	
 	public void OnOnlineRewards()
 	{
-		GameObject obj = (GameObject)GameObject.Instantiate(onlineRewardObject);
-		obj.transform.parent         = specialOffParent;
-		obj.transform.localPosition  = new Vector3(0f,0f,-140f);
-		obj.transform.localScale     = new Vector3(1f,1f,1f);
-		obj.GetComponent<OnlineRewardsViewController>().topBarLogic = topBarLogic;
-		obj.GetComponent<OnlineRewardsViewController>().gameEntry  = this;
-		obj.GetComponent<OnlineRewardsViewController>().updateData();
-		obj.SetActive(true);
+		GameObject popup = (GameObject)GameObject.Instantiate(onlineRewardObject);
+		popup.transform.parent         = specialOffParent;
+		popup.transform.localPosition  = new Vector3(0f,0f,-140f);
+		popup.transform.localScale     = new Vector3(1f,1f,1f);
+		popup.GetComponent<OnlineRewardsViewController>().topBarLogic = topBarLogic;
+		popup.GetComponent<OnlineRewardsViewController>().gameEntry  = this;
+		popup.GetComponent<OnlineRewardsViewController>().updateData();
+		popup.SetActive(true);
 	}
 
 	public void updateData()
@@ -1006,7 +1000,7 @@ public class GameEntry : MonoBehaviour
 		
 		if (GameSetting.GetInstance().playerConfiguration.tutorialsState > 48)
 		{
-			if (GameSetting.GetInstance().playerConfiguration.completeMissionsCount >= 10)
+			if (GameSetting.GetInstance().playerConfiguration.completeMissionsCount >= GameSetting.specialOffShowedAfterMissionCount)
 			{
 				specialOffBtn.SetActive(true);
 			}
@@ -1056,13 +1050,13 @@ public class GameEntry : MonoBehaviour
 
 	public void ShowLuckOfMoney(Resource r)
 	{
-		GameObject obj = (GameObject)GameObject.Instantiate(this.luckOfMoneyGameObject);
-		obj.transform.parent         = specialOffParent;
-		obj.transform.localPosition  = new Vector3(0f,0f,-140f);
-		obj.transform.localScale     = new Vector3(1f,1f,1f);
-		obj.GetComponent<LuckOfMoneyController>().pushNotificationObject = this.gameObject;
-		obj.GetComponent<LuckOfMoneyController>().resource  = r;
-		obj.GetComponent<LuckOfMoneyController>().updateData();
+		GameObject popup = (GameObject)GameObject.Instantiate(this.luckOfMoneyGameObject);
+		popup.transform.parent         = specialOffParent;
+		popup.transform.localPosition  = new Vector3(0f,0f,-140f);
+		popup.transform.localScale     = new Vector3(1f,1f,1f);
+		popup.GetComponent<LuckOfMoneyController>().pushNotificationObject = this.gameObject;
+		popup.GetComponent<LuckOfMoneyController>().resource  = r;
+		popup.GetComponent<LuckOfMoneyController>().updateData();
 	}
 
 	/// <summary>
@@ -1074,18 +1068,18 @@ public class GameEntry : MonoBehaviour
 	{
 		if (GameSetting.GetInstance().failTimes >= 2)
 		{
-			GameObject obj = (GameObject)GameObject.Instantiate(failRecommendObject);
-			obj.transform.parent         = specialOffParent;
-			obj.transform.localPosition  = new Vector3(0f,0f,-140f);
-			obj.transform.localScale     = new Vector3(1f,1f,1f);
-			obj.GetComponent<FailRecommendViewController>().fItem      = GameSetting.GetInstance().weaponConfiguration.failRecommendItems[Random.Range(0,GameSetting.GetInstance().weaponConfiguration.failRecommendItems.Length)];
-			if (GameSetting.GetInstance().getPackItemNum(obj.GetComponent<FailRecommendViewController>().fItem.item.id) > 0 && !obj.GetComponent<FailRecommendViewController>().fItem.isItem)
+			GameObject popup = (GameObject)GameObject.Instantiate(failRecommendObject);
+			popup.transform.parent         = specialOffParent;
+			popup.transform.localPosition  = new Vector3(0f,0f,-140f);
+			popup.transform.localScale     = new Vector3(1f,1f,1f);
+			popup.GetComponent<FailRecommendViewController>().fItem      = GameSetting.GetInstance().weaponConfiguration.failRecommendItems[Random.Range(0,GameSetting.GetInstance().weaponConfiguration.failRecommendItems.Length)];
+			if (GameSetting.GetInstance().getPackItemNum(popup.GetComponent<FailRecommendViewController>().fItem.item.id) > 0 && !popup.GetComponent<FailRecommendViewController>().fItem.isItem)
 			{
-				obj.GetComponent<FailRecommendViewController>().fItem      = GameSetting.GetInstance().weaponConfiguration.failRecommendItems[Random.Range(0,4)];
+				popup.GetComponent<FailRecommendViewController>().fItem      = GameSetting.GetInstance().weaponConfiguration.failRecommendItems[Random.Range(0,4)];
 			}
-			obj.GetComponent<FailRecommendViewController>().updateGameObject  = gameObject;
-			obj.GetComponent<FailRecommendViewController>().updateData();
-			obj.SetActive(true);
+			popup.GetComponent<FailRecommendViewController>().updateGameObject  = gameObject;
+			popup.GetComponent<FailRecommendViewController>().updateData();
+			popup.SetActive(true);
 			GameSetting.GetInstance().failTimes = 0;
 			return true;
 		}
@@ -1120,12 +1114,12 @@ public class GameEntry : MonoBehaviour
 	public void OnEndlessSniper()
 	{
 		Debug.Log("OnEndlessSniper");
-		GameObject obj = (GameObject)GameObject.Instantiate(endlessSniperMissionGameObject);
-		obj.transform.parent         = missionInfoParent;
-		obj.transform.localPosition  = new Vector3(0f, 0f, -140f);
-		obj.transform.localScale     = new Vector3(1f, 1f, 1f);
-		obj.GetComponent<EndlessSniperMissionViewController>().gameEntry = this;
-		obj.GetComponent<EndlessSniperMissionViewController>().updateData();
+		GameObject popup = (GameObject)GameObject.Instantiate(endlessSniperMissionGameObject);
+		popup.transform.parent         = missionInfoParent;
+		popup.transform.localPosition  = new Vector3(0f, 0f, -140f);
+		popup.transform.localScale     = new Vector3(1f, 1f, 1f);
+		popup.GetComponent<EndlessSniperMissionViewController>().gameEntry = this;
+		popup.GetComponent<EndlessSniperMissionViewController>().updateData();
 
 	}
 	public void showVideo()
@@ -1150,12 +1144,12 @@ public class GameEntry : MonoBehaviour
 
 	public void ShowSpecialGift()
 	{
-		GameObject obj = (GameObject)GameObject.Instantiate(specialGiftObj);
-		obj.transform.parent         = specialOffParent;
-		obj.transform.localPosition  = new Vector3(0f, 0f, -140f);
-		obj.transform.localScale     = new Vector3(1f, 1f, 1f);
-		obj.SetActive(true);
-		obj.GetComponent<SpecialGiftPopupController>().gameEntry = this;
+		GameObject popup = (GameObject)GameObject.Instantiate(specialGiftObj);
+		popup.transform.parent         = specialOffParent;
+		popup.transform.localPosition  = new Vector3(0f, 0f, -140f);
+		popup.transform.localScale     = new Vector3(1f, 1f, 1f);
+		popup.SetActive(true);
+		popup.GetComponent<SpecialGiftPopupController>().gameEntry = this;
 	}
 
 	public void OnClickAk47BigGift()
@@ -1239,7 +1233,7 @@ public class GameEntry : MonoBehaviour
 	{
 		// The music setting is captured before the ad. If it was on, it is set back on in both
 		// callbacks.
-		bool oldFlag = GameSetting.GetInstance().playerConfiguration.isMusicOn;
+		bool wasMusicOn = GameSetting.GetInstance().playerConfiguration.isMusicOn;
 
 		AdTool.ShowAdAndVideo(AdTool.AdShowType.VideoAd05, () => 				
 		{
@@ -1251,7 +1245,7 @@ public class GameEntry : MonoBehaviour
 				description = "id700001",
 			}, 3);
 
-			if (oldFlag)
+			if (wasMusicOn)
 			{
 				GameSetting.GetInstance().playerConfiguration.isMusicOn = true;
 			}
@@ -1264,7 +1258,7 @@ public class GameEntry : MonoBehaviour
 			topBarLogic.showLoading(false);
 		}, () =>
 		{
-			if (oldFlag)
+			if (wasMusicOn)
 			{
 				GameSetting.GetInstance().playerConfiguration.isMusicOn = true;
 			}
