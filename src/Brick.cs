@@ -23,7 +23,7 @@ public class Brick : MonoBehaviour {
 		Rigidbody r = GetComponent<Rigidbody>();
 		r.freezeRotation = true;
 		r.isKinematic = true;
-		(GetComponent<MeshRenderer>() as Renderer).enabled = false;
+		GetComponent<MeshRenderer>().enabled = false;
 		GetComponent<Collider>().enabled = false;
 		StartCoroutine(destoryBody());
 		BrickCount.count++;
@@ -36,7 +36,7 @@ public class Brick : MonoBehaviour {
 
 	void OnCollisionEnter(Collision c){
 		Debug.Log("Brick:" + c.gameObject.name);
-		c.gameObject.SendMessage("ApplyDamage",new Damage((float)4,this),SendMessageOptions.DontRequireReceiver);
+		c.gameObject.SendMessage("ApplyDamage",new Damage(4f,this),SendMessageOptions.DontRequireReceiver);
 		StartCoroutine(destoryBody());
 	}
 }

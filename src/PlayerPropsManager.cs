@@ -157,7 +157,7 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 			// sqrt(0.09 + 20*6)/10, which is about 1.13. force.x is then about -44, a small
 			// leftward bias applied in the weapon's frame.
 			float a = force.y * 0.001f;
-			float y = Mathf.Pow(0.01f * (float)force.y, 2);
+			float y = Mathf.Pow(0.01f * force.y, 2);
 			Vector3 weaponPosition = weaponObject.transform.position;
 			float V = a + Mathf.Sqrt(y + THROW_ZOMBIE_TARGET_ANGLE* (5+weaponPosition.y)) / 10.0f;
 			force.x = -1 / V / 0.02f;
@@ -224,7 +224,7 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 				maxForceY,
 				maxForceZ);
 			float a = force.y * 0.001f;
-			float y = Mathf.Pow(0.01f * (float)force.y, 2);
+			float y = Mathf.Pow(0.01f * force.y, 2);
 			Vector3 weaponPosition = weaponObject.transform.position;
 			float V = a + Mathf.Sqrt(y + THROW_ZOMBIE_TARGET_ANGLE* (5+weaponPosition.y)) / 10.0f;
 			force.x = -1 / V / 0.02f;
@@ -286,7 +286,7 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 				maxForceY,
 				maxForceZ);
 			float a = force.y * 0.001f;
-			float y = Mathf.Pow(0.01f * (float)force.y, 2);
+			float y = Mathf.Pow(0.01f * force.y, 2);
 			Vector3 weaponPosition = weaponObject.transform.position;
 			float V = a + Mathf.Sqrt(y + THROW_ZOMBIE_TARGET_ANGLE* (5+weaponPosition.y)) / 10.0f;
 			force.x = -1 / V / 0.02f;

@@ -35,7 +35,7 @@ public class Raycast : MonoBehaviour {
 			moveThis.transform.position = hit.point;
 			if (Input.GetMouseButton (0)) {
 				if (!(cooldown > 0)) {
-					UnityEngine.Object.Instantiate (createThis[System.Convert.ToInt32 (selected)], moveThis.transform.position, moveThis.transform.rotation);
+					UnityEngine.Object.Instantiate (createThis[selected], moveThis.transform.position, moveThis.transform.rotation);
 					cooldown = 0.1F;
 				}
 

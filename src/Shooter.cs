@@ -14,7 +14,7 @@ public class Shooter : MonoBehaviour {
 			Vector2 screenPoint = new Vector2(Screen.width*0.5f, Screen.height*0.5f);
 			Ray ray = mainCamera.ScreenPointToRay(screenPoint);
 			
-			GameObject projectal = (GameObject)GameObject.CreatePrimitive(PrimitiveType.Sphere);
+			GameObject projectal = GameObject.CreatePrimitive(PrimitiveType.Sphere);
 			Transform projectalTransform = projectal.transform;
 			
 			Rigidbody rigidbody = projectal.AddComponent<Rigidbody>();

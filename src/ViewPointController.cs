@@ -55,7 +55,7 @@ public class ViewPointController : SZEvent {
 
 
 		if(path!=null && time>0){
-			Vector3[] vec3Arr = iTweenPath.GetPath(path.pathName) as Vector3[];
+			Vector3[] vec3Arr = iTweenPath.GetPath(path.pathName);
 
 			Debug.Log ("CheckPath:"+vec3Arr[vec3Arr.Length-1]);
 			//important to use global or will move in their parents
