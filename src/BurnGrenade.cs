@@ -56,8 +56,8 @@ public class BurnGrenade : MonoBehaviour {
 		}
 		  
 		Camera.main.gameObject.SendMessage("grenadeBoom");
-		GameObject t = Instantiate(particleObject, transform.position, Quaternion.identity) as GameObject;
-		Destroy(t,3);
+		GameObject particle = Instantiate(particleObject, transform.position, Quaternion.identity) as GameObject;
+		Destroy(particle,3);
 		MeshRenderer mr = GetComponent<MeshRenderer>();
 		mr.enabled = false;
 		GameObject[] allBombedZombies = GameObject.FindGameObjectsWithTag("Zombie");
@@ -87,8 +87,8 @@ public class BurnGrenade : MonoBehaviour {
 		//select zombies in the cylinder range.in the rectangle range
 		Vector2 explodePos2 = new Vector2(transform.position.x, transform.position.z);
 		foreach(GameObject g in toBeBombedZombies){
-			Vector2 t1 = new Vector2(g.transform.position.x, g.transform.position.z);
-			float distance = Vector2.Distance(explodePos2, t1);
+			Vector2 zombiePos = new Vector2(g.transform.position.x, g.transform.position.z);
+			float distance = Vector2.Distance(explodePos2, zombiePos);
 			if(distance > radius){
 				tempList.Add(g);
 			}
@@ -104,8 +104,8 @@ public class BurnGrenade : MonoBehaviour {
 		//send message in the range.
 		foreach(GameObject g in toBeBombedZombies){
 			
-			Vector2 t1 = new Vector2(g.transform.position.x, g.transform.position.z);
-			float distance = Vector2.Distance(explodePos2, t1);
+			Vector2 zombiePos = new Vector2(g.transform.position.x, g.transform.position.z);
+			float distance = Vector2.Distance(explodePos2, zombiePos);
 			// Explosion damage falls with distance. With damage 50 and radius 5, a zombie at the
 			// centre takes 50, one 2.5 away takes 37.5 and one at the edge takes 25. GotBurned
 			// always gets the unscaled damage.

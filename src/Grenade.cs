@@ -72,52 +72,52 @@ public class Grenade : MonoBehaviour
 		List<GameObject> zomNotInBox = new List<GameObject>();
 		
 		/// set rectangle
-		Vector3 zPos =this.transform.position;
+		Vector3 grenadePos =this.transform.position;
 		/// check zombie in rectangle
 		foreach(GameObject zom in zomList)
 		{
-			Vector3 temp =zom.transform.position;
+			Vector3 zomPos =zom.transform.position;
 			// A cheap square pre-filter on x and z. The exact circle test follows below, and
 			// height is ignored throughout.
-			if(Mathf.Abs(temp.x - zPos.x)>radius)
+			if(Mathf.Abs(zomPos.x - grenadePos.x)>radius)
 				zomNotInBox.Add(zom);
-			else if(Mathf.Abs(temp.z - zPos.z)>radius)
+			else if(Mathf.Abs(zomPos.z - grenadePos.z)>radius)
 				zomNotInBox.Add(zom);
 		}
 		/// remove zombie out of rect
-		foreach (GameObject n in zomNotInBox)
+		foreach (GameObject zom in zomNotInBox)
 		{
-			zomList.Remove(n);
+			zomList.Remove(zom);
 		}
 		
 		Vector2 grenadeLoc = new Vector2(this.transform.position.x,this.transform.position.z);
 		foreach(GameObject z in zomList)
 		{
-			Vector3 temp = z.transform.position;
-			Vector2 zomLoc = new Vector2(temp.x,temp.z);
-			float amount = Vector2.Distance(grenadeLoc, zomLoc);
+			Vector3 zomPos = z.transform.position;
+			Vector2 zomLoc = new Vector2(zomPos.x,zomPos.z);
+			float distance = Vector2.Distance(grenadeLoc, zomLoc);
 			
-			if(amount > radius)
+			if(distance > radius)
 			{
 				zomNotInBox.Add(z);
 			}
 		}
 		
-		foreach (GameObject n in zomNotInBox)
+		foreach (GameObject zom in zomNotInBox)
 		{
 			// zomNotInBox still holds the square rejects, which are already gone from zomList;
 			// Remove simply doesn't find them.
-			zomList.Remove(n);
+			zomList.Remove(zom);
 		}
 		
 		foreach(GameObject z in zomList)
 		{
-			Vector3 temp = z.transform.position;
-			Vector2 zomLoc = new Vector2(temp.x,temp.z);
-			float amount = Vector2.Distance(grenadeLoc, zomLoc);
+			Vector3 zomPos = z.transform.position;
+			Vector2 zomLoc = new Vector2(zomPos.x,zomPos.z);
+			float distance = Vector2.Distance(grenadeLoc, zomLoc);
 			// Damage scales from full at the centre to half at the edge. With damage 50 and radius
 			// 5, a zombie 2 units away gets 50*(1-0.4*0.5)=40.
-			z.SendMessage("OnExplode",damage*(1 - amount/radius * 0.5f));
+			z.SendMessage("OnExplode",damage*(1 - distance/radius * 0.5f));
 		}
 		StartCoroutine(destroySelf());
 	}

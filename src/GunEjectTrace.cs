@@ -73,46 +73,46 @@ public class GunEjectTrace : MonoBehaviour
 		List<GameObject> zomList = new List<GameObject>(zomArray);
 		List<GameObject> zomNotInBox = new List<GameObject>();
 		/// make rect
-		Vector3 zPos =position;
+		Vector3 burstPos =position;
 		/// check zombie in rectangle
 		foreach(GameObject zom in zomList)
 		{
-			Vector3 temp =zom.transform.position;
-			if(Mathf.Abs(temp.x - zPos.x) > thumpBurstRadius)
+			Vector3 zomPos =zom.transform.position;
+			if(Mathf.Abs(zomPos.x - burstPos.x) > thumpBurstRadius)
 				zomNotInBox.Add(zom);
-			else if(Mathf.Abs(temp.z - zPos.z) > thumpBurstRadius)
+			else if(Mathf.Abs(zomPos.z - burstPos.z) > thumpBurstRadius)
 				zomNotInBox.Add(zom);
 		}
 		/// remove zombie out of rect
-		foreach (GameObject n in zomNotInBox)
+		foreach (GameObject zom in zomNotInBox)
 		{
-			zomList.Remove(n);
+			zomList.Remove(zom);
 		}
 		
-		Vector2 grenadeLoc = new Vector2(zPos.x,zPos.z);
+		Vector2 grenadeLoc = new Vector2(burstPos.x,burstPos.z);
 		foreach(GameObject z in zomList)
 		{
-			Vector3 temp = z.transform.position;
-			Vector2 zomLoc = new Vector2(temp.x,temp.z);
-			float amount = Vector2.Distance(grenadeLoc, zomLoc);
+			Vector3 zomPos = z.transform.position;
+			Vector2 zomLoc = new Vector2(zomPos.x,zomPos.z);
+			float distance = Vector2.Distance(grenadeLoc, zomLoc);
 			
-			if(amount > thumpBurstRadius)
+			if(distance > thumpBurstRadius)
 			{
 				zomNotInBox.Add(z);
 			}
 		}
-		foreach (GameObject n in zomNotInBox)
+		foreach (GameObject zom in zomNotInBox)
 		{
-			zomList.Remove(n);
+			zomList.Remove(zom);
 		}
 		
 		foreach(GameObject z in zomList)
 		{
-			Vector3 temp = z.transform.position;
-			Vector2 zomLoc = new Vector2(temp.x,temp.z);
-			float amount = Vector2.Distance(grenadeLoc, zomLoc);
+			Vector3 zomPos = z.transform.position;
+			Vector2 zomLoc = new Vector2(zomPos.x,zomPos.z);
+			float distance = Vector2.Distance(grenadeLoc, zomLoc);
 			// With damage 20 and radius 4, a zombie 1 unit away gets 20*(0.25*0.5+0.5)=12.5.
-			z.SendMessage("OnBodyAttacked",damage*(amount/thumpBurstRadius * 0.5f + 0.5f));
+			z.SendMessage("OnBodyAttacked",damage*(distance/thumpBurstRadius * 0.5f + 0.5f));
 		}
 	}
 }

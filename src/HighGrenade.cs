@@ -72,11 +72,11 @@ public class HighGrenade : MonoBehaviour {
         foreach (GameObject item in removeList) {
             zombieList.Remove(item);
         }
-        Vector2 pos2 = new Vector2(transform.position.x, transform.position.z);
+        Vector2 flatPos = new Vector2(transform.position.x, transform.position.z);
         // removeList still holds the first pass's items, and removing them again finds nothing.
         foreach (GameObject item in zombieList) {
-            Vector2 pos3 = new Vector2(item.transform.position.x, item.transform.position.z);
-            float distance = Vector2.Distance(pos2, pos3);
+            Vector2 zombieFlatPos = new Vector2(item.transform.position.x, item.transform.position.z);
+            float distance = Vector2.Distance(flatPos, zombieFlatPos);
             if(distance > radius)
                 removeList.Add(item);
         }
@@ -85,8 +85,8 @@ public class HighGrenade : MonoBehaviour {
         }
 
         foreach (GameObject item in zombieList) {
-            Vector2 pos3 = new Vector2(item.transform.position.x, item.transform.position.z);
-            float distance = Vector2.Distance(pos2, pos3);
+            Vector2 zombieFlatPos = new Vector2(item.transform.position.x, item.transform.position.z);
+            float distance = Vector2.Distance(flatPos, zombieFlatPos);
 			// Damage falls with distance from full at the centre to half at the edge: with damage
 			// 50 and radius 5, a zombie 2.5 away gets 50 × (1 - 0.25) = 37.5.
 			item.SendMessage("OnExplode", damage * (1 - distance / radius * 0.5f));
