@@ -25,11 +25,11 @@ public class Brick : MonoBehaviour {
 		r.isKinematic = true;
 		GetComponent<MeshRenderer>().enabled = false;
 		GetComponent<Collider>().enabled = false;
-		StartCoroutine(destoryBody());
+		StartCoroutine(destroyBody());
 		BrickCount.count++;
 	}
 
-	IEnumerator destoryBody() {
+	IEnumerator destroyBody() {
 		yield return new WaitForSeconds(0.5f);
 		Destroy(this.gameObject);
 	}
@@ -37,6 +37,6 @@ public class Brick : MonoBehaviour {
 	void OnCollisionEnter(Collision c){
 		Debug.Log("Brick:" + c.gameObject.name);
 		c.gameObject.SendMessage("ApplyDamage",new Damage(4f,this),SendMessageOptions.DontRequireReceiver);
-		StartCoroutine(destoryBody());
+		StartCoroutine(destroyBody());
 	}
 }

@@ -640,9 +640,9 @@ public class FPSPlayer : MonoBehaviour {
 	}
 	
 	private IEnumerator playDieAnime(){
-	    CameraKick _cameraKickScript = Camera.main.GetComponent<CameraKick>();
-	    _cameraKickScript.enabled = true;
-	    _cameraKickScript.endPainKick();
+	    CameraKick cameraKickScript = Camera.main.GetComponent<CameraKick>();
+	    cameraKickScript.enabled = true;
+	    cameraKickScript.endPainKick();
 	    int painKickUpAmt = UnityEngine.Random.Range(100, -100);
 			
 			if (painKickUpAmt < 50 && painKickUpAmt > 0) {
@@ -665,14 +665,14 @@ public class FPSPlayer : MonoBehaviour {
 			
 			// pain screen kick
 			Quaternion painKickRotation = Quaternion.Euler(Camera.main.transform.localRotation.eulerAngles - new Vector3(painKickUpAmt, painKickSideAmt, 0));
-			_cameraKickScript.StartPainKick(Quaternion.Slerp(Camera.main.transform.localRotation, painKickRotation, 0.36f), Quaternion.Slerp(Camera.main.transform.localRotation, painKickRotation, 0.58f));
+			cameraKickScript.StartPainKick(Quaternion.Slerp(Camera.main.transform.localRotation, painKickRotation, 0.36f), Quaternion.Slerp(Camera.main.transform.localRotation, painKickRotation, 0.58f));
 			// The kick plays for 0.5 s before CameraKick and mouse look are disabled, so they
 			// cannot override the iTween fall.
 			yield return new WaitForSeconds(0.5f);
 			
-			_cameraKickScript.enabled = false;
-			SmoothMouseLook sMoothMouseLookScript = Camera.main.transform.parent.GetComponent<SmoothMouseLook>();
-			sMoothMouseLookScript.enabled = false;
+			cameraKickScript.enabled = false;
+			SmoothMouseLook smoothMouseLookScript = Camera.main.transform.parent.GetComponent<SmoothMouseLook>();
+			smoothMouseLookScript.enabled = false;
 			// fall to a random side
 			float fallSide = UnityEngine.Random.Range(0, 2) != 0 ? 1f : -1f;
 			iTween.MoveTo(Camera.main.gameObject, iTween.Hash("position", Camera.main.transform.position + new Vector3(0,-1.5f,1.5f * fallSide), "time", 1.5f, "easetype", iTween.EaseType.easeInQuad));

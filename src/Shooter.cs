@@ -14,19 +14,19 @@ public class Shooter : MonoBehaviour {
 			Vector2 screenPoint = new Vector2(Screen.width*0.5f, Screen.height*0.5f);
 			Ray ray = mainCamera.ScreenPointToRay(screenPoint);
 			
-			GameObject projectal = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-			Transform projectalTransform = projectal.transform;
+			GameObject projectile = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+			Transform projectileTransform = projectile.transform;
 			
-			Rigidbody rigidbody = projectal.AddComponent<Rigidbody>();
-			projectal.renderer.useLightProbes = true;
-			projectal.AddComponent<ProjectileCollider>();
+			Rigidbody rigidbody = projectile.AddComponent<Rigidbody>();
+			projectile.renderer.useLightProbes = true;
+			projectile.AddComponent<ProjectileCollider>();
 			
-			projectalTransform.position = ray.origin + ray.direction * 0.5f;
+			projectileTransform.position = ray.origin + ray.direction * 0.5f;
 			
-			projectalTransform.localScale *= 0.25f;
+			projectileTransform.localScale *= 0.25f;
 			
 			rigidbody.AddForce(ray.direction * 1500f);
-			projectal.tag = "Respawn";
+			projectile.tag = "Respawn";
 		}
 	}
 }

@@ -50,11 +50,11 @@ public class SmoothMouseLook : MonoBehaviour
     Quaternion originalRotation;
 
     Transform myTransform;
-    Quaternion lastLookAtRatition;
+    Quaternion lastLookAtRotation;
 
     PlayerPropsManager mPlayerPropsManager;
 
-    bool isMovoing = false;
+    bool isMoving = false;
 
     public bool isInTutorials = false;
     
@@ -200,14 +200,14 @@ public class SmoothMouseLook : MonoBehaviour
 
             if (ignoreCamera != null)
             {
-                foreach (Touch fenger in Input.touches)
+                foreach (Touch finger in Input.touches)
                 {
-                    Ray ray = ignoreCamera.ScreenPointToRay(fenger.position);
+                    Ray ray = ignoreCamera.ScreenPointToRay(finger.position);
                     RaycastHit hitInfo;
                     bool isCollider = Physics.Raycast(ray, out hitInfo, 1000, 1 << ignoreCamera.gameObject.layer);
                     if (isCollider)
                     {
-                        touches.Remove(fenger);
+                        touches.Remove(finger);
                     }
                 }
             }
@@ -217,11 +217,11 @@ public class SmoothMouseLook : MonoBehaviour
             {
                 // The leftmost remaining finger drives the look; other fingers are ignored.
                 Touch baseFinger = (Touch)touches[0];
-                foreach (Touch fenger in touches)
+                foreach (Touch finger in touches)
                 {
-                    if (baseFinger.position.x > fenger.position.x)
+                    if (baseFinger.position.x > finger.position.x)
                     {
-                        baseFinger = fenger;
+                        baseFinger = finger;
                     }
                 }
 
@@ -374,19 +374,19 @@ public class SmoothMouseLook : MonoBehaviour
 
         if (Mathf.Abs(mouseMoveX) + Mathf.Abs(mouseMoveY) > 0.0003f)
         {
-            if (!isMovoing && mPlayerPropsManager.snipUIManager.crossHairManager.gameObject.activeSelf)
+            if (!isMoving && mPlayerPropsManager.snipUIManager.crossHairManager.gameObject.activeSelf)
             {
                 mPlayerPropsManager.snipUIManager.crossHairManager.StartMove((Mathf.Abs(mouseMoveX) + Mathf.Abs(mouseMoveY)) * 10f);
             }
-            isMovoing = true;
+            isMoving = true;
         }
         else
         {
-            if (isMovoing && mPlayerPropsManager.snipUIManager.crossHairManager.gameObject.activeSelf)
+            if (isMoving && mPlayerPropsManager.snipUIManager.crossHairManager.gameObject.activeSelf)
             {
                 mPlayerPropsManager.snipUIManager.crossHairManager.EndMove();
             }
-            isMovoing = false;
+            isMoving = false;
         }
 
         // Needs lookAtTarget set even when useLookAtTarget is false.
