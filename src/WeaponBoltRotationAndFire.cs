@@ -20,11 +20,11 @@ public class WeaponBoltRotationAndFire : MonoBehaviour {
     }
 
     private class RotationState:FSMBaseState {
-        private WeaponBoltRotationAndFire weaponUIRotationAndFire;
+        private WeaponBoltRotationAndFire weaponBoltRotationAndFire;
         private float endTime;
 
-        public RotationState(FSMStateMachine stateMachine, WeaponBoltRotationAndFire weaponUIRotationAndFire):base(stateMachine) {
-            this.weaponUIRotationAndFire = weaponUIRotationAndFire;
+        public RotationState(FSMStateMachine stateMachine, WeaponBoltRotationAndFire weaponBoltRotationAndFire):base(stateMachine) {
+            this.weaponBoltRotationAndFire = weaponBoltRotationAndFire;
         }
 
         public override void DoEnter() {
@@ -33,11 +33,11 @@ public class WeaponBoltRotationAndFire : MonoBehaviour {
         }
 
         public override void DoExecute() {
-            Vector3 localEulerAngle = weaponUIRotationAndFire.rotationItem.transform.localRotation.eulerAngles;
-            localEulerAngle.y -= weaponUIRotationAndFire.speed*Time.deltaTime;
-            weaponUIRotationAndFire.rotationItem.transform.localRotation = Quaternion.Euler(localEulerAngle);
+            Vector3 localEulerAngle = weaponBoltRotationAndFire.rotationItem.transform.localRotation.eulerAngles;
+            localEulerAngle.y -= weaponBoltRotationAndFire.speed*Time.deltaTime;
+            weaponBoltRotationAndFire.rotationItem.transform.localRotation = Quaternion.Euler(localEulerAngle);
             if(Time.time>endTime) {
-                weaponUIRotationAndFire.changeToRandomState();
+                weaponBoltRotationAndFire.changeToRandomState();
             }
         }
 
@@ -47,35 +47,34 @@ public class WeaponBoltRotationAndFire : MonoBehaviour {
     }
 
     private class FireState:FSMBaseState {
-        private WeaponBoltRotationAndFire weaponUIRotationAndFire;
+        private WeaponBoltRotationAndFire weaponBoltRotationAndFire;
         private float endTime;
         private float lastFireTime;
 
-        public FireState(FSMStateMachine stateMachine, WeaponBoltRotationAndFire weaponUIRotationAndFire):base(stateMachine) {
-            this.weaponUIRotationAndFire = weaponUIRotationAndFire;
+        public FireState(FSMStateMachine stateMachine, WeaponBoltRotationAndFire weaponBoltRotationAndFire):base(stateMachine) {
+            this.weaponBoltRotationAndFire = weaponBoltRotationAndFire;
         }
 
         public override void DoEnter() {
-            // The names are swapped: maxTime is the lower bound and minTime the upper. Example:
-            // fireSpeed 0.2 gives 0.4 and 2, so the burst lasts 0.4 to 2 seconds. Both are capped,
-            // at 1 and 3.
-            float maxTime = weaponUIRotationAndFire.fireSpeed*2;
-            float minTime = weaponUIRotationAndFire.fireSpeed*10;
-            if(maxTime>1) {
-                maxTime = 1;
+            // Example: fireSpeed 0.2 gives 0.4 and 2, so the burst lasts 0.4 to 2 seconds. Both
+            // are capped, at 1 and 3.
+            float minTime = weaponBoltRotationAndFire.fireSpeed*2;
+            float maxTime = weaponBoltRotationAndFire.fireSpeed*10;
+            if(minTime>1) {
+                minTime = 1;
             }
-            if(minTime>3) {
-                minTime = 3;
+            if(maxTime>3) {
+                maxTime = 3;
             }
-            endTime = Time.time+Random.Range(maxTime,minTime);
+            endTime = Time.time+Random.Range(minTime,maxTime);
             // A value of -1 makes the first Execute fire at once, since Time.time is never
             // negative.
             lastFireTime = -1;
         }
 
         public override void DoExecute() {
-            if(Time.time>lastFireTime+weaponUIRotationAndFire.fireSpeed) {
-                weaponUIRotationAndFire.Fire();
+            if(Time.time>lastFireTime+weaponBoltRotationAndFire.fireSpeed) {
+                weaponBoltRotationAndFire.Fire();
                 lastFireTime = Time.time;
             }
         }
@@ -152,20 +151,20 @@ public class WeaponBoltRotationAndFire : MonoBehaviour {
     private void Fire() {
         // The first active child with a "Fire" clip is used, so with several models under this
         // object only the visible one plays.
-        Animation[] ambs = transform.GetComponentsInChildren<Animation>();
-        Animation targetAmb = null;
-        foreach(Animation amb in ambs) {
-            if(amb.gameObject.activeSelf&&amb["Fire"]!=null) {
-                targetAmb = amb;
+        Animation[] anims = transform.GetComponentsInChildren<Animation>();
+        Animation targetAnim = null;
+        foreach(Animation anim in anims) {
+            if(anim.gameObject.activeSelf&&anim["Fire"]!=null) {
+                targetAnim = anim;
                 break;
             }
         }
 
-        if(targetAmb!=null) {
+        if(targetAnim!=null) {
             // Rewinding first makes each shot restart the clip even if the previous shot is still
             // playing.
-            targetAmb["Fire"].normalizedTime = 0;
-            targetAmb.Play("Fire");
+            targetAnim["Fire"].normalizedTime = 0;
+            targetAnim.Play("Fire");
             if(GameSetting.GetInstance().playerConfiguration.isSoundOn) {
                 AudioSource.PlayClipAtPoint(fireSnd,Camera.main.transform.position);
             }
