@@ -444,9 +444,7 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 		Debug.Log ("Find throwZombieAttracTarget:" + position.x + " " + position.y);
 
 
-		Vector3 direction = position;
-
-		Ray r = new Ray (direction, new Vector3 (0, -1, 0));
+		Ray r = new Ray (position, new Vector3 (0, -1, 0));
 		RaycastHit hit;
 
 		// The decoy is dropped onto World Collision ground, 0.1 units above the hit point. If no
@@ -459,12 +457,12 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 
 		Object zombieTargetPrefab = Resources.Load ("Prefabs/ZombieAttractTarget");
 		// The decoy is rotated so that it faces back toward the player on the horizontal plane.
-		GameObject obj = (GameObject)Object.Instantiate (zombieTargetPrefab,
+		GameObject attractTarget = (GameObject)Object.Instantiate (zombieTargetPrefab,
 		                                                 position, Quaternion.LookRotation (new Vector3 (-position.x + this.transform.position.x , 0,  -position.z + this.transform.position.z)));
 		
 		
-		obj.SetActive (true);
-		this.zombieAttractTarget = obj.GetComponent<ZombieAttractTarget> ();
+		attractTarget.SetActive (true);
+		this.zombieAttractTarget = attractTarget.GetComponent<ZombieAttractTarget> ();
 		this.zombieAttractTarget.mPlayerPropsManager = this;
 		if (updateZombieTargetHandle != null) {
 			updateZombieTargetHandle ();
@@ -498,15 +496,15 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 		Debug.Log ("Find SelfDestructTarget:" + position.x + " " + position.y);
 		
 		
-		Vector3 direction = new Vector3 (position.x, this.transform.position.y - 0.3f, position.z);
+		Vector3 spawnPosition = new Vector3 (position.x, this.transform.position.y - 0.3f, position.z);
 		
 		Object zombieTargetPrefab = Resources.Load ("Prefabs/SelfDestructTarget");
-		GameObject obj = (GameObject)Object.Instantiate (zombieTargetPrefab,
-		                                                 direction, Quaternion.LookRotation (new Vector3 (-direction.x + this.transform.position.x , 0,  -direction.z + this.transform.position.z)));
+		GameObject selfDestructTarget = (GameObject)Object.Instantiate (zombieTargetPrefab,
+		                                                 spawnPosition, Quaternion.LookRotation (new Vector3 (-spawnPosition.x + this.transform.position.x , 0,  -spawnPosition.z + this.transform.position.z)));
 		
 		
-		obj.SetActive (true);
-		this.zombieAttractTarget = obj.GetComponent<ZombieAttractTarget> ();
+		selfDestructTarget.SetActive (true);
+		this.zombieAttractTarget = selfDestructTarget.GetComponent<ZombieAttractTarget> ();
 		this.zombieAttractTarget.mPlayerPropsManager = this;
 		if (updateZombieTargetHandle != null) {
 			updateZombieTargetHandle ();
@@ -568,27 +566,27 @@ public class PlayerPropsManager : MonoBehaviour,IPlayerState
 	private bool isPositionInZombieRange (Vector2 position)
 	{
 		
-		float gameWitdh = 0.5f;
+		float halfWidth = 0.5f;
 		
 		GameObject[] zombies = GameObject.FindGameObjectsWithTag ("Zombie");
 		Debug.Log("Checking zombies:"+zombies.Length);
 		List<GameObject> zombieList = new List<GameObject> (zombies);
-		List<GameObject> unnecessaryTank = new List<GameObject> ();
+		List<GameObject> zombiesOutOfRange = new List<GameObject> ();
 		
 		foreach (GameObject zombie in  zombieList) {
-			if(Mathf.Abs(zombie.transform.position.x - position.x) <= gameWitdh
-			   && Mathf.Abs(zombie.transform.position.z - position.y) <= gameWitdh )
+			if(Mathf.Abs(zombie.transform.position.x - position.x) <= halfWidth
+			   && Mathf.Abs(zombie.transform.position.z - position.y) <= halfWidth )
 			{
 				continue;
 			}
 			
 			
-			unnecessaryTank.Add(zombie);
+			zombiesOutOfRange.Add(zombie);
 		}
 		
 		
-		foreach (GameObject tank in unnecessaryTank) {
-			zombieList.Remove(tank);
+		foreach (GameObject zombie in zombiesOutOfRange) {
+			zombieList.Remove(zombie);
 		}
 		
 		if (zombieList.Count > 0) {
