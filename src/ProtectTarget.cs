@@ -9,14 +9,14 @@ public class ProtectTarget : MonoBehaviour {
 			
 	public float hp = 100;
 	private float maxHp;
-	private StoryController sc;
+	private StoryController storyController;
 	public NumGroupSign numGroupSign;
 
 	// Use this for initialization
 	void Start () {
-		sc = GameObject.Find("StoryController").GetComponent<StoryController>();
+		storyController = GameObject.Find("StoryController").GetComponent<StoryController>();
 		maxHp = hp;
-		sc.OnNPCUpdateHp(hp/maxHp);
+		storyController.OnNPCUpdateHp(hp/maxHp);
 	}
 	
 	// Update is called once per frame
@@ -33,29 +33,29 @@ public class ProtectTarget : MonoBehaviour {
 	}	
 
 	public void ApplyDamage(Damage d){
-		float dh = d.damage;
+		float damage = d.damage;
 		// Damage is ignored entirely unless the story is in protect mode.
-		if(sc.isProtectMode){
+		if(storyController.isProtectMode){
 			if(hp > 0){
-				hp -= dh;
+				hp -= damage;
 				
-				// A living target never shows 0: with maxHp 100 and hp 0.4, num is 0 and becomes
-				// 1. A 0 is shown only on hits after death.
-				int num = (int)((hp / maxHp) * 100);
-				if(num < 0)
-					num = 0;
-				if(num == 0)
-					num = 1;
-				numGroupSign.setNum(num);
+				// A living target never shows 0: with maxHp 100 and hp 0.4, percent is 0 and
+				// becomes 1. A 0 is shown only on hits after death.
+				int percent = (int)((hp / maxHp) * 100);
+				if(percent < 0)
+					percent = 0;
+				if(percent == 0)
+					percent = 1;
+				numGroupSign.setNum(percent);
 				if(hp <= 0){
 					hp = 0;
 					StartCoroutine(die());
 				}
 			}else{
-				if(sc.isProtectMode)
+				if(storyController.isProtectMode)
 					numGroupSign.setNum(0);
 			}
-			sc.OnNPCUpdateHp(hp/maxHp);
+			storyController.OnNPCUpdateHp(hp/maxHp);
 		}
 	}
 	

@@ -215,7 +215,7 @@ public class StoryController : MonoBehaviour, IStoryController
 			// the state machine's own array is changed in place.
 			if(zTypeInSFSM[i].Contains("Run")){
 				string str = zTypeInSFSM[i];
-				str = zTypeInSFSM[i] = str.Remove(str.IndexOf("Run"),3);
+				zTypeInSFSM[i] = str.Remove(str.IndexOf("Run"),3);
 			}
 		}
 		
@@ -234,12 +234,12 @@ public class StoryController : MonoBehaviour, IStoryController
 		List<string> newZombieTypes = new List<string>();
 		// Used as a set: its keys become the union of the types in this story and those already
 		// seen.
-		Dictionary<string, bool> conTain = new Dictionary<string, bool>();
+		Dictionary<string, bool> allTypes = new Dictionary<string, bool>();
 		//get different types
 		if(meetZombieTypes != null && meetZombieTypes.Length > 0){
 			for(int i=0; i<zTypeInSFSM.Length; i++){
 				bool meet = false;
-				conTain[ zTypeInSFSM[i] ] = true;
+				allTypes[ zTypeInSFSM[i] ] = true;
 				for(int j=0; j<meetZombieTypes.Length; j++){
 					if(zTypeInSFSM[i] == meetZombieTypes[j]){
 						meet = true;
@@ -250,11 +250,11 @@ public class StoryController : MonoBehaviour, IStoryController
 				}
 			}
 			for(int j=0; j<meetZombieTypes.Length; j++){
-				conTain[ meetZombieTypes[j] ] = true;
+				allTypes[ meetZombieTypes[j] ] = true;
 			}
 			int count =0;
-			string[] newMeetZombieTypes = new string[conTain.Count];
-			foreach(string key in conTain.Keys){
+			string[] newMeetZombieTypes = new string[allTypes.Count];
+			foreach(string key in allTypes.Keys){
 				newMeetZombieTypes[count++] = key;
 			}
 			
