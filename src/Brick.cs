@@ -20,9 +20,9 @@ public class Brick : MonoBehaviour {
 	public void ApplyDamage(float damage){
 		ParticleSystem ps = GetComponent<ParticleSystem>();
 		ps.Play();
-		Rigidbody r = GetComponent<Rigidbody>();
-		r.freezeRotation = true;
-		r.isKinematic = true;
+		Rigidbody body = GetComponent<Rigidbody>();
+		body.freezeRotation = true;
+		body.isKinematic = true;
 		GetComponent<MeshRenderer>().enabled = false;
 		GetComponent<Collider>().enabled = false;
 		StartCoroutine(destroyBody());
