@@ -20,23 +20,23 @@ public class Brick : MonoBehaviour {
 	public void ApplyDamage(float damage){
 		ParticleSystem ps = GetComponent<ParticleSystem>();
 		ps.Play();
-		Rigidbody r = GetComponent<Rigidbody>();
-		r.freezeRotation = true;
-		r.isKinematic = true;
-		(GetComponent<MeshRenderer>() as Renderer).enabled = false;
+		Rigidbody body = GetComponent<Rigidbody>();
+		body.freezeRotation = true;
+		body.isKinematic = true;
+		GetComponent<MeshRenderer>().enabled = false;
 		GetComponent<Collider>().enabled = false;
-		StartCoroutine(destoryBody());
+		StartCoroutine(destroyBody());
 		BrickCount.count++;
 	}
 
-	IEnumerator destoryBody() {
+	IEnumerator destroyBody() {
 		yield return new WaitForSeconds(0.5f);
 		Destroy(this.gameObject);
 	}
 
 	void OnCollisionEnter(Collision c){
 		Debug.Log("Brick:" + c.gameObject.name);
-		c.gameObject.SendMessage("ApplyDamage",new Damage((float)4,this),SendMessageOptions.DontRequireReceiver);
-		StartCoroutine(destoryBody());
+		c.gameObject.SendMessage("ApplyDamage",new Damage(4f,this),SendMessageOptions.DontRequireReceiver);
+		StartCoroutine(destroyBody());
 	}
 }
