@@ -248,7 +248,6 @@ public class EndlessSniperSFSM : MonoBehaviour
 	public void OnEventDone(SZEvent ev)
 	{
 		Debug.Log ("SFSM OnEvent Done :" + ev._fkInstanceID);
-		State state = this.state;
 		bool isDone = true;
 		foreach(GameObject go in state.eventList)
 		{
@@ -383,7 +382,7 @@ public class EndlessSniperSFSM : MonoBehaviour
 		yield return null;
 	}
 
-	public void addKills(int sexp)
+	public void addKills(int exp)
     {
 	    this.killZombieNum++;
 		currentWaveKill ++;
@@ -428,7 +427,6 @@ public class EndlessSniperSFSM : MonoBehaviour
 
 	public void addCash(int cash)
     {
-	    cash = cash;
 	    this.cashRewards += cash;
 	    GameSetting.GetInstance().addCash(cash);
     }
