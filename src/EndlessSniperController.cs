@@ -527,10 +527,10 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 		
 		float distance = THROW_ZOMBIE_TARGET_START_DISTANCE;
 		FPSPlayer player = transform.GetComponentInChildren<FPSPlayer>();
-		Vector3 orignalV = player.transform.rotation * new Vector3(0,0,1);
-		orignalV.y = 0;
-		Debug.Log("director:" + orignalV);
-		Ray ray = new Ray(player.transform.position, orignalV);
+		Vector3 forward = player.transform.rotation * new Vector3(0,0,1);
+		forward.y = 0;
+		Debug.Log("director:" + forward);
+		Ray ray = new Ray(player.transform.position, forward);
 		RaycastHit hit;
 		
 		Vector3 result;
@@ -538,7 +538,7 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 			result = hit.point;
 			Debug.Log("HERE11111");
 		} else {
-			result = player.transform.position + orignalV * THROW_ZOMBIE_TARGET_START_DISTANCE;
+			result = player.transform.position + forward * THROW_ZOMBIE_TARGET_START_DISTANCE;
 			Debug.Log("HERE22222");
 		}
 		return result;
@@ -552,9 +552,9 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 		float threshold = 0.5f;
 		GameObject[] zombies = GameObject.FindGameObjectsWithTag("Zombie");
 		Debug.Log("Checking zombies:" + zombies.Length);
-		List<GameObject> zeroList = new List<GameObject>(zombies);
+		List<GameObject> zombieList = new List<GameObject>(zombies);
 		List<GameObject> removeList = new List<GameObject>();
-		foreach(GameObject zombie in zeroList) {
+		foreach(GameObject zombie in zombieList) {
 			if(Mathf.Abs(zombie.transform.position.x - position.x) <= threshold 
 				&& Mathf.Abs(zombie.transform.position.z - position.y) <= threshold) {
 				
@@ -563,9 +563,9 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 			}
 		}
 		foreach(GameObject removeObj in removeList) {
-			zeroList.Remove(removeObj);
+			zombieList.Remove(removeObj);
 		}
-		if(zeroList.Count > 0) {
+		if(zombieList.Count > 0) {
 			return true;
 		}
 		return false;
@@ -855,11 +855,11 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 		
 		GameObject.Find("Story").SendMessage("OnMissionFailed");
 		
-		Component[] componentArray = transform.gameObject.GetComponentsInChildren<MonoBehaviour>();
-		foreach (Component component in componentArray)
+		Component[] behaviours = transform.gameObject.GetComponentsInChildren<MonoBehaviour>();
+		foreach (Component behaviour in behaviours)
 		{
-			MonoBehaviour mc = component as MonoBehaviour;
-			if(mc && !(component is iTween)) { 
+			MonoBehaviour mc = behaviour as MonoBehaviour;
+			if(mc && !(behaviour is iTween)) { 
 				mc.enabled = false;
 			}
 		}
@@ -963,8 +963,7 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 	public int getDamageReceiveRate() {
 		// Percentage of total health plus starting armor that has been lost. For example, 150
 		// damage against 100 health and 50 armor gives 100; the value can go above 100.
-		int result = (int)((damageHasReceived / (maximumHitPoints + currentMaxmumProofPoints)) * 100);
-		return result;
+		return (int)((damageHasReceived / (maximumHitPoints + currentMaxmumProofPoints)) * 100);
 	}
 	
 	public void ShowFailEffect() {
@@ -978,17 +977,17 @@ public class EndlessSniperController : MonoBehaviour,IPlayerState,IStoryControll
 		// degrees of yaw; otherwise returns yaw-sorted angles to zombies out of view. Throws for a
 		// Zombie-tagged object without FSMZombieAI.
 		GameObject[] zombies = GameObject.FindGameObjectsWithTag("Zombie");
-		List<GameObject> zeroList = new List<GameObject>(zombies);
+		List<GameObject> zombieList = new List<GameObject>(zombies);
 		List<Vector3> outFovlist = new List<Vector3>();
-		foreach(GameObject zombie in zeroList) {
+		foreach(GameObject zombie in zombieList) {
 			if(!zombie.GetComponent<FSMZombieAI>().isLive) {
 				continue;
 			}
-			Quaternion quartio = Quaternion.FromToRotation(zombie.transform.position - Camera.main.transform.position,Camera.main.transform.rotation * new Vector3(0,0,1) );
-			if(quartio.eulerAngles.y < Camera.main.fieldOfView - 5 || quartio.eulerAngles.y > 360 - Camera.main.fieldOfView + 5) {
+			Quaternion rotation = Quaternion.FromToRotation(zombie.transform.position - Camera.main.transform.position,Camera.main.transform.rotation * new Vector3(0,0,1) );
+			if(rotation.eulerAngles.y < Camera.main.fieldOfView - 5 || rotation.eulerAngles.y > 360 - Camera.main.fieldOfView + 5) {
 				return null;
 			}
-			outFovlist.Add(quartio.eulerAngles);
+			outFovlist.Add(rotation.eulerAngles);
 		}
 		outFovlist.Sort(compareVector3);
 		return outFovlist.ToArray();
