@@ -43,7 +43,7 @@ public class EndlessScoreViewController : MonoBehaviour {
     /// <summary>
     /// The round's results, assigned in Start and non-null from then on.
     /// </summary>
-    private MissionReward m;
+    private MissionReward missionReward;
     /// <summary>
     /// Designed world positions of the rows, captured in startInit before the rows are moved
     /// off-screen and used as the tween targets that bring them back.
@@ -87,17 +87,17 @@ public class EndlessScoreViewController : MonoBehaviour {
         Time.timeScale = 1f;
         // The cast yields null when nothing of this type was passed, and a test reward is then
         // built from the inspector values.
-        this.m = LevelController.GetInstance().transmitObject as MissionReward;
-        if (m == null)
+        this.missionReward = LevelController.GetInstance().transmitObject as MissionReward;
+        if (missionReward == null)
         {
-            m = new MissionReward();
-            m.time = this.testMissionTime;
-            m.kills = this.testKills;
-            m.headshots = this.testHeadshots;
-            m.exp = this.testExp;
-            m.isSuccess = true;
-            m.lostHP = 0;
-            m.endlessResource = new Resource(999, 999);
+            missionReward = new MissionReward();
+            missionReward.time = this.testMissionTime;
+            missionReward.kills = this.testKills;
+            missionReward.headshots = this.testHeadshots;
+            missionReward.exp = this.testExp;
+            missionReward.isSuccess = true;
+            missionReward.lostHP = 0;
+            missionReward.endlessResource = new Resource(999, 999);
         }
         // startInit must run before the coroutines, because it captures the target positions and
         // moves the rows off-screen before they are tweened back.
@@ -132,11 +132,11 @@ public class EndlessScoreViewController : MonoBehaviour {
         // Rank by wave: up to 5 gives C, 6 to 20 gives B, 21 to 40 gives A, and above 40 gives S.
         // For example, wave 21 gives A.
         MissionReward.Rank rank;
-        if (m.wave > 5)
+        if (missionReward.wave > 5)
         {
-            if (m.wave > 20)
+            if (missionReward.wave > 20)
             {
-                if (m.wave > 40)
+                if (missionReward.wave > 40)
                 {
                     rank = MissionReward.Rank.S;
                 }
@@ -156,15 +156,14 @@ public class EndlessScoreViewController : MonoBehaviour {
         }
         // Only the endless resource is added to the player here. The kill and headshot shares are
         // summed into totalResource, which the gold and cash counters count up to.
-        Resource missionResouce = m.endlessResource;
+        Resource missionResouce = missionReward.endlessResource;
         // Records a new best wave; the save call further down persists it.
-        if (m.wave > GameSetting.GetInstance().playerConfiguration.maxEndlessSniperWave)
-            GameSetting.GetInstance().playerConfiguration.maxEndlessSniperWave = m.wave;
-        this.zombieKillAddResource = m.resource;
-        this.headshotAddResource = new Resource(0,m.headshotCash);
+        if (missionReward.wave > GameSetting.GetInstance().playerConfiguration.maxEndlessSniperWave)
+            GameSetting.GetInstance().playerConfiguration.maxEndlessSniperWave = missionReward.wave;
+        this.zombieKillAddResource = missionReward.resource;
+        this.headshotAddResource = new Resource(0,missionReward.headshotCash);
         this.totalResource = missionResouce + this.zombieKillAddResource + this.headshotAddResource;
-        PlayerConfiguration playerCfg = GameSetting.GetInstance().playerConfiguration;
-        playerCfg.resource += missionResouce;
+        GameSetting.GetInstance().playerConfiguration.resource += missionResouce;
         Debug.Log("missionResouce:" + missionResouce.gold + "head:" + totalResource.gold + " zombieKillAddResource:" + this.zombieKillAddResource.gold);
         // A slot is shown only when its total is positive. Its counter starts at the endless
         // share, and downAnimation later counts it up to the total.
@@ -189,7 +188,7 @@ public class EndlessScoreViewController : MonoBehaviour {
         slotGrid.Reposition();
         itemSlot.gameObject.SetActive(false);
 
-        waveLabel.text = "wave " + m.wave;
+        waveLabel.text = "wave " + missionReward.wave;
 
         rankSprite.spriteName = "score_" + rank.ToString();
 
@@ -197,14 +196,14 @@ public class EndlessScoreViewController : MonoBehaviour {
         // higher level afterwards marks a level-up.
         this.originalXPRate = GameSetting.GetInstance().playerConfiguration.GetLevelRate();
         this.originalLevel = GameSetting.GetInstance().playerConfiguration.GetLevel();
-        GameSetting.GetInstance().playerConfiguration.experience += m.exp;
+        GameSetting.GetInstance().playerConfiguration.experience += missionReward.exp;
         XPRate = GameSetting.GetInstance().playerConfiguration.GetLevelRate();
         this.level = GameSetting.GetInstance().playerConfiguration.GetLevel();
         if (originalLevel < this.level)
         {
             
             // transmitObject now holds the result of checkNewWeapon in place of the reward already
-            // read into m.
+            // read into missionReward.
             LevelController.GetInstance().transmitObject = GameSetting.GetInstance().checkNewWeapon(originalLevel, level);
             hasLevelup = true;
         }
@@ -242,9 +241,9 @@ public class EndlessScoreViewController : MonoBehaviour {
 
         // Counters target the round's figures, and each one starts when its row coroutine sets
         // startAnimation.
-        missionTime.GetComponent<WordCountAnimation>().endNum = (m.time);
-        kills.GetComponent<WordCountAnimation>().endNum = (m.kills);
-        headshots.GetComponent<WordCountAnimation>().endNum = (m.headshots);
+        missionTime.GetComponent<WordCountAnimation>().endNum = (missionReward.time);
+        kills.GetComponent<WordCountAnimation>().endNum = (missionReward.kills);
+        headshots.GetComponent<WordCountAnimation>().endNum = (missionReward.headshots);
     }
 
     /// <summary>
@@ -331,16 +330,16 @@ public class EndlessScoreViewController : MonoBehaviour {
 
         // The badge sprite is picked by the equipped glove's id; an id other than the three listed
         // keeps the sprite's current name.
-        WeaponConfiguration.Glove g = GameSetting.GetInstance().gloveWithId(GameSetting.GetInstance ().playerConfiguration.glove.itemId);
-        if (g != null)
+        WeaponConfiguration.Glove glove = GameSetting.GetInstance().gloveWithId(GameSetting.GetInstance ().playerConfiguration.glove.itemId);
+        if (glove != null)
         {
             gloveSignObject.SetActive(true);
 
-            if (g.id == "400001")
+            if (glove.id == "400001")
                 gloveSignObject.GetComponent<UISprite>().spriteName = "glove30";
-            if (g.id == "400002")
+            if (glove.id == "400002")
                 gloveSignObject.GetComponent<UISprite>().spriteName = "glove50";
-            if (g.id == "400003")
+            if (glove.id == "400003")
                 gloveSignObject.GetComponent<UISprite>().spriteName = "glove100";
         }
         else
@@ -361,12 +360,12 @@ public class EndlessScoreViewController : MonoBehaviour {
             // last entry. For example, old level 1 uses entry 0, and an old level past the table's
             // end uses the last award. Only one award is given even when several levels were
             // gained.
-            int tLevel = originalLevel - 1;
-            if (tLevel < 0)
-                tLevel = 0;
-            if (GameSetting.GetInstance().levelupAwardConfiguration.levelupAwards.Length > tLevel)
+            int awardIndex = originalLevel - 1;
+            if (awardIndex < 0)
+                awardIndex = 0;
+            if (GameSetting.GetInstance().levelupAwardConfiguration.levelupAwards.Length > awardIndex)
             {
-                levelUpNotificationObject.GetComponent<LevelupController>().award = GameSetting.GetInstance().levelupAwardConfiguration.levelupAwards[tLevel];
+                levelUpNotificationObject.GetComponent<LevelupController>().award = GameSetting.GetInstance().levelupAwardConfiguration.levelupAwards[awardIndex];
             }
             else
             {
