@@ -203,8 +203,8 @@ public class EndlessSniperMissionViewController : MonoBehaviour
 		Destroy (gameObject);
 	}
 
-	public UnityEngine.GameObject startBtn;
-	public UnityEngine.GameObject startBtnLabel;
+	public GameObject startBtn;
+	public GameObject startBtnLabel;
 	public UIWeaponStarController ws1;
 	public UIWeaponStarController ws2;
 	public UISprite leftWeaponInfoSprite;

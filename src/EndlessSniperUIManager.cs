@@ -88,8 +88,8 @@ public class EndlessSniperUIManager : MonoBehaviour {
 	}
 
 	public void hideEndlessSniper() {
-		foreach(GameObject obj in hideUIs) {
-			obj.SetActive(false);
+		foreach(GameObject ui in hideUIs) {
+			ui.SetActive(false);
 		}
 	}
 
@@ -123,14 +123,14 @@ public class EndlessSniperUIManager : MonoBehaviour {
 	/// <summary>
 	/// Opens the reward popup and pauses the game until it is closed.
 	/// </summary>
-	public void ShowBestWave(int wave, Resource r, int exp) {
+	public void ShowBestWave(int wave, Resource resource, int exp) {
 		EndlessSniperBestWaveViewController bestWave = Instantiate(bestWaveOriginal) as EndlessSniperBestWaveViewController;
 		bestWave.transform.parent = bestWaveOriginal.transform.parent;
 		bestWave.transform.localPosition = new Vector3(0f, 0f, 0f);
 		bestWave.transform.localScale = new Vector3(1f, 1f, 1f);
 		bestWave.endlessSniperUIManager = this;
 		bestWave.wave = wave;
-		bestWave.resource = r;
+		bestWave.resource = resource;
 		bestWave.exp = exp;
 		bestWave.gameObject.SetActive(true);
 		bestWave.updateData();

@@ -100,12 +100,12 @@ public class EndlessSniperWeaponBehavior : MonoBehaviour {
 	}
 
 	private void loadClip() {
-		int n = weapon.ammo - ammo;
+		int loaded = weapon.ammo - ammo;
 		if(!hasGoldenClip) {
-			n = Mathf.Min(n, weapon.restAmmo);
-			weapon.restAmmo -= n;
+			loaded = Mathf.Min(loaded, weapon.restAmmo);
+			weapon.restAmmo -= loaded;
 		}
-		ammo += n;
+		ammo += loaded;
 	}
 
 	/// <summary>
