@@ -77,28 +77,28 @@ public class EquipManagerLogic : MonoBehaviour {
 		weapons=all.ToArray();
 		
 		// One ArrayList is cleared and reused to build each typed ShopItem array.
-		ArrayList array = new ArrayList();
-		array.AddRange(GameSetting.GetInstance().weaponConfiguration.bulletProofs);
-		bulletProofList=(WeaponConfiguration.ShopItem[])array.ToArray(typeof(WeaponConfiguration.ShopItem)) ;
+		ArrayList shopItems = new ArrayList();
+		shopItems.AddRange(GameSetting.GetInstance().weaponConfiguration.bulletProofs);
+		bulletProofList=(WeaponConfiguration.ShopItem[])shopItems.ToArray(typeof(WeaponConfiguration.ShopItem)) ;
 		
-		array.Clear();
-		array.AddRange(GameSetting.GetInstance().weaponConfiguration.gloves);
-		gloveList=(WeaponConfiguration.ShopItem[])array.ToArray(typeof(WeaponConfiguration.ShopItem));
+		shopItems.Clear();
+		shopItems.AddRange(GameSetting.GetInstance().weaponConfiguration.gloves);
+		gloveList=(WeaponConfiguration.ShopItem[])shopItems.ToArray(typeof(WeaponConfiguration.ShopItem));
 		
-		array.Clear();
+		shopItems.Clear();
 		// The order of Add calls here is the display order of cells in the table.
-		array.Add(GameSetting.GetInstance().weaponConfiguration.normalGrenade);
-		array.Add(GameSetting.GetInstance().weaponConfiguration.highGrenade);
-		array.Add(GameSetting.GetInstance().weaponConfiguration.burnGrenade);
-		grenadeList=(WeaponConfiguration.ShopItem[])array.ToArray(typeof(WeaponConfiguration.ShopItem));
+		shopItems.Add(GameSetting.GetInstance().weaponConfiguration.normalGrenade);
+		shopItems.Add(GameSetting.GetInstance().weaponConfiguration.highGrenade);
+		shopItems.Add(GameSetting.GetInstance().weaponConfiguration.burnGrenade);
+		grenadeList=(WeaponConfiguration.ShopItem[])shopItems.ToArray(typeof(WeaponConfiguration.ShopItem));
 		
-		array.Clear();
-		array.Add(GameSetting.GetInstance().weaponConfiguration.healthRecover);
-		array.Add(GameSetting.GetInstance().weaponConfiguration.timeFreeze);
-		array.Add(GameSetting.GetInstance().weaponConfiguration.headLargen);
-		array.Add(GameSetting.GetInstance().weaponConfiguration.zombieAttractTarget);
-		itemList=(WeaponConfiguration.ShopItem[])array.ToArray(typeof(WeaponConfiguration.ShopItem));
-		array.Clear();
+		shopItems.Clear();
+		shopItems.Add(GameSetting.GetInstance().weaponConfiguration.healthRecover);
+		shopItems.Add(GameSetting.GetInstance().weaponConfiguration.timeFreeze);
+		shopItems.Add(GameSetting.GetInstance().weaponConfiguration.headLargen);
+		shopItems.Add(GameSetting.GetInstance().weaponConfiguration.zombieAttractTarget);
+		itemList=(WeaponConfiguration.ShopItem[])shopItems.ToArray(typeof(WeaponConfiguration.ShopItem));
+		shopItems.Clear();
 		
 		// lastForceSlotName starts as null, so this first call never hits the same-slot early
 		// return and always builds the table.
@@ -149,13 +149,13 @@ public class EquipManagerLogic : MonoBehaviour {
 				return;
 			}
 		}
-		Transform obj = Instantiate(buyConfirmObject) as Transform;
-		obj.gameObject.name=buyConfirmObject.gameObject.name+"_C";
-		obj.parent = CameraObject;
-		obj.localPosition = new Vector3(0,0,-100);
-		obj.localScale = new Vector3(1,1,1);
-		obj.gameObject.GetComponent<BuyConfirmLogic>().setWeaponInfo(w);
-		obj.gameObject.GetComponent<BuyConfirmLogic>().equipManagerLogic=this;
+		Transform confirm = Instantiate(buyConfirmObject) as Transform;
+		confirm.gameObject.name=buyConfirmObject.gameObject.name+"_C";
+		confirm.parent = CameraObject;
+		confirm.localPosition = new Vector3(0,0,-100);
+		confirm.localScale = new Vector3(1,1,1);
+		confirm.gameObject.GetComponent<BuyConfirmLogic>().setWeaponInfo(w);
+		confirm.gameObject.GetComponent<BuyConfirmLogic>().equipManagerLogic=this;
 	}
 	
 	/// <summary>
@@ -672,24 +672,24 @@ public class EquipManagerLogic : MonoBehaviour {
 		}else{
 			left = GameSetting.GetInstance().secondWeapon;
 		}
-		GameObject obj = Instantiate(compareGameObject) as GameObject;
-		obj.transform.parent=CameraObject;
-		obj.transform.localScale = new Vector3(1,1,1);
-		obj.transform.localPosition = new Vector3(0,0,-3);
-		obj.GetComponent<EquipWeaponCompareManager>().leftWeapon=left;
-		obj.GetComponent<EquipWeaponCompareManager>().rightWeapon=weapon;
-		obj.GetComponent<EquipWeaponCompareManager>().UpdateData();
+		GameObject compare = Instantiate(compareGameObject) as GameObject;
+		compare.transform.parent=CameraObject;
+		compare.transform.localScale = new Vector3(1,1,1);
+		compare.transform.localPosition = new Vector3(0,0,-3);
+		compare.GetComponent<EquipWeaponCompareManager>().leftWeapon=left;
+		compare.GetComponent<EquipWeaponCompareManager>().rightWeapon=weapon;
+		compare.GetComponent<EquipWeaponCompareManager>().UpdateData();
 	}
 	
 	public void ShowLuckOfMoney(Resource r){
-		GameObject obj = Instantiate(luckOfMoneyGameObject) as GameObject;
-		obj.transform.parent = CameraObject;
-		obj.transform.localPosition = new Vector3(0,0,-10);
-		obj.transform.localScale = new Vector3(1,1,1);
+		GameObject popup = Instantiate(luckOfMoneyGameObject) as GameObject;
+		popup.transform.parent = CameraObject;
+		popup.transform.localPosition = new Vector3(0,0,-10);
+		popup.transform.localScale = new Vector3(1,1,1);
 		
-		obj.GetComponent<LuckOfMoneyController>().pushNotificationObject=gameObject;
-		obj.GetComponent<LuckOfMoneyController>().resource=r;
-		obj.GetComponent<LuckOfMoneyController>().updateData();
+		popup.GetComponent<LuckOfMoneyController>().pushNotificationObject=gameObject;
+		popup.GetComponent<LuckOfMoneyController>().resource=r;
+		popup.GetComponent<LuckOfMoneyController>().updateData();
 		
 	}
 	public void OnPushToBankLuckOfMoney(){
