@@ -33,7 +33,7 @@ public class ScoreController : MonoBehaviour
 		
 		public UISprite missionSuccessOrFailSprite;
 		
-		private MissionReward m;
+		private MissionReward missionReward;
 		
 		public int	 testExp = 200,
 		testMissionTime = 100,
@@ -94,27 +94,27 @@ public class ScoreController : MonoBehaviour
     void Start ()
 	{
         isClickDouble=false;
-        m = LevelController.GetInstance ().transmitObject as MissionReward;		
+        missionReward = LevelController.GetInstance ().transmitObject as MissionReward;		
 		
 		// Without a transmitted MissionReward (scene opened directly), the test fields and
 		// missions[3] stand in so the screen can still run.
-		if (m == null) {
-				m = new MissionReward ();
-				m.time = testMissionTime;
-				m.kills = testKills;
-				m.headshots = testHeadshots;	
-				m.exp = testExp;
-				m.isSuccess = true;
-				m.lostHP = 0;
-				m.mission = GameSetting.GetInstance ().staticMissionContent.missions [3];
+		if (missionReward == null) {
+				missionReward = new MissionReward ();
+				missionReward.time = testMissionTime;
+				missionReward.kills = testKills;
+				missionReward.headshots = testHeadshots;	
+				missionReward.exp = testExp;
+				missionReward.isSuccess = true;
+				missionReward.lostHP = 0;
+				missionReward.mission = GameSetting.GetInstance ().staticMissionContent.missions [3];
 		}
 
         //计算chris奖励
-        if (m.isSuccess && GameSetting.GetInstance().isJalrano)
+        if (missionReward.isSuccess && GameSetting.GetInstance().isJalrano)
         {
             // Boss missions always grant exactly one of gingerbread, snow or tree (award_num 1),
             // each 1 to 3, and may also grant a hat with 1 in 2 odds.
-            if (m.mission.type == "boss")
+            if (missionReward.mission.type == "boss")
             {
                 jalranoResource = new JalranoResource(0, 0, 0, Random.Range(0, 2));
                 int award_num = 1;
@@ -239,62 +239,62 @@ public class ScoreController : MonoBehaviour
 	/// </summary>
 	void startInit ()
 	{
-		m.exp = m.mission.exp;
+		missionReward.exp = missionReward.mission.exp;
 		
-		if (m.rank == MissionReward.Rank.D) {
+		if (missionReward.rank == MissionReward.Rank.D) {
 			// Rank D gives no experience and counts one more failure.
-			m.exp = (int)(m.mission.exp * 0f);
+			missionReward.exp = (int)(missionReward.mission.exp * 0f);
 			GameSetting.GetInstance ().failTimes += 1; 
 		}
 		
-		Debug.Log ("ThirdPartUtil.CountlyEvent:" + m.mission.missionName + " " + m.rank);
+		Debug.Log ("ThirdPartUtil.CountlyEvent:" + missionReward.mission.missionName + " " + missionReward.rank);
 		
-		Resource missionResouce= new Resource(m.mission.gold,m.mission.cash);
-		if (m.rank == MissionReward.Rank.S)
+		Resource missionResouce= new Resource(missionReward.mission.gold,missionReward.mission.cash);
+		if (missionReward.rank == MissionReward.Rank.S)
 		{
 			// The multiplier scales gold and cash; for example 200 cash at rank S becomes 300.
 			missionResouce *= 1.5f;
 			GameSetting.GetInstance().dailyTaskController.addTaskRecord(DailyTaskController.Type.GETS);
 		}
-		else if (m.rank == MissionReward.Rank.A)
+		else if (missionReward.rank == MissionReward.Rank.A)
 		{
 			missionResouce *= 1.2f;
 		}
-		else if (m.rank == MissionReward.Rank.B)
+		else if (missionReward.rank == MissionReward.Rank.B)
 		{
 			missionResouce *= 1.1f;
-		}else if (m.rank == MissionReward.Rank.C)
+		}else if (missionReward.rank == MissionReward.Rank.C)
 		{
 			missionResouce *=1.0f ;
 		}
-		else if (m.rank == MissionReward.Rank.D)
+		else if (missionReward.rank == MissionReward.Rank.D)
 		{
 			missionResouce *=0.0f ;
 		}
 		
-		if (m.isSuccess && m.mission.type == "protect")
+		if (missionReward.isSuccess && missionReward.mission.type == "protect")
 		{
 			GameSetting.GetInstance().dailyTaskController.addTaskRecord(DailyTaskController.Type.COMPELETE_PROTECT_MISSION);	
 		}
 		
 		// Gold is reset to the base mission gold for every rank but D, so only cash gets the rank
 		// bonus.
-		if (m.rank != MissionReward.Rank.D) {
-			missionResouce.gold = m.mission.gold;
+		if (missionReward.rank != MissionReward.Rank.D) {
+			missionResouce.gold = missionReward.mission.gold;
 		}
 		
 		// This log runs before headshotAddResource and zombieKillAddResource are set below, so it
 		// reads their earlier values.
 		Debug.Log ("missionResouce:"+missionResouce.gold + "head:" + headshotAddResource.gold + " zombieKillAddResource:" + zombieKillAddResource.gold);
 		
-		if (m.isSuccess)
-			GameSetting.GetInstance ().completeMission (m.mission);
+		if (missionReward.isSuccess)
+			GameSetting.GetInstance ().completeMission (missionReward.mission);
 		
 		
 		// Kill and headshot rewards count in the displayed total, but only missionResouce is added
 		// to the player here.
-		zombieKillAddResource = m.resource;
-		headshotAddResource = new Resource (0,m.headshotCash);
+		zombieKillAddResource = missionReward.resource;
+		headshotAddResource = new Resource (0,missionReward.headshotCash);
 		
 		totalResource = missionResouce + zombieKillAddResource + headshotAddResource;
 		
@@ -320,14 +320,14 @@ public class ScoreController : MonoBehaviour
 		// Hidden slots leave gaps until the grid is laid out again.
 		slotGrid.Reposition();
 		
-		if (m.mission.reward_item_num > 0 && m.rank != MissionReward.Rank.D) {
-			itemSlot.label.text = m.mission.reward_item_num.ToString ();
-			WeaponConfiguration.ShopItem item = GameSetting.GetInstance ().GetItemWithId (m.mission.reward_item_id);
+		if (missionReward.mission.reward_item_num > 0 && missionReward.rank != MissionReward.Rank.D) {
+			itemSlot.label.text = missionReward.mission.reward_item_num.ToString ();
+			WeaponConfiguration.ShopItem item = GameSetting.GetInstance ().GetItemWithId (missionReward.mission.reward_item_id);
 			itemSlot.sprite.spriteName = item.altasName;
 			itemSlot.sprite.MakePixelPerfect ();
-			itemSlot.label.text = m.mission.reward_item_num.ToString ();
+			itemSlot.label.text = missionReward.mission.reward_item_num.ToString ();
 			
-			GameSetting.GetInstance ().rewardItems (item, m.mission.reward_item_num);
+			GameSetting.GetInstance ().rewardItems (item, missionReward.mission.reward_item_num);
 		} else {
 			itemSlot.gameObject.SetActive(false);
 		}
@@ -358,7 +358,7 @@ public class ScoreController : MonoBehaviour
 		for (int i = jalranoShowCnt;i < jalranoSlot.Length;i++){
 			jalranoSlot[i].gameObject.SetActive(false);
 		}
-		if(m.isSuccess)
+		if(missionReward.isSuccess)
 		{
 			missionSuccessOrFailSprite.spriteName = "score_mission_success";
 		}
@@ -370,7 +370,7 @@ public class ScoreController : MonoBehaviour
 		
 		slotGrid.Reposition();
 		
-		rankSprite.spriteName = "score_" + m.rank.ToString();
+		rankSprite.spriteName = "score_" + missionReward.rank.ToString();
 		missionSuccessOrFailSprite.MakePixelPerfect();
         
 		// Level and rate are read before and after adding XP, so the bar can animate from the old
@@ -378,7 +378,7 @@ public class ScoreController : MonoBehaviour
 		originalXPRate = GameSetting.GetInstance ().playerConfiguration.GetLevelRate ();
 		originalLevel = GameSetting.GetInstance ().playerConfiguration.GetLevel ();
 		
-		GameSetting.GetInstance ().playerConfiguration.experience += m.exp;
+		GameSetting.GetInstance ().playerConfiguration.experience += missionReward.exp;
 		XPRate = GameSetting.GetInstance ().playerConfiguration.GetLevelRate ();
 		level = GameSetting.GetInstance ().playerConfiguration.GetLevel ();
 		
@@ -422,9 +422,9 @@ public class ScoreController : MonoBehaviour
 		headshotsGameObject.transform.localPosition = new Vector3 (fixedwidth,  headshotsGameObject.transform.localPosition.y, headshotsGameObject.transform.localPosition.z);
 		xpGameObject.transform.localPosition = new Vector3	(	fixedwidth ,xpGameObject.transform.localPosition.y,xpGameObject.transform.localPosition.z     );
 		
-		missionTime.gameObject.GetComponent<WordCountAnimation> ().endNum = m.time;
-		kills.gameObject.GetComponent<WordCountAnimation> ().endNum = m.kills;
-		headshots.gameObject.GetComponent<WordCountAnimation> ().endNum = m.headshots;
+		missionTime.gameObject.GetComponent<WordCountAnimation> ().endNum = missionReward.time;
+		kills.gameObject.GetComponent<WordCountAnimation> ().endNum = missionReward.kills;
+		headshots.gameObject.GetComponent<WordCountAnimation> ().endNum = missionReward.headshots;
 
         PaiObj.SetActive(false);
 
@@ -436,7 +436,7 @@ public class ScoreController : MonoBehaviour
     {
         // Offers the triple reward on half of successful missions, but not on completed-mission
         // count 11, when the bundle shows, and not after the double reward was chosen.
-        if(Random.Range(0, 2) == 1 && GameSetting.GetInstance().playerConfiguration.completeMissionsCount != 11 && m.isSuccess&&!isClickDouble)
+        if(Random.Range(0, 2) == 1 && GameSetting.GetInstance().playerConfiguration.completeMissionsCount != 11 && missionReward.isSuccess&&!isClickDouble)
         {
             TribleRewardObj.SetActive(true);
         }
@@ -552,15 +552,15 @@ public class ScoreController : MonoBehaviour
 			
 			// The award is chosen by originalLevel - 1 (not below 0); past the table's end the
 			// last entry is used. Only one award is given even when several levels are gained.
-			int tLevel = originalLevel - 1;
+			int awardIndex = originalLevel - 1;
 			
-			if (tLevel < 0)
-				tLevel = 0;
+			if (awardIndex < 0)
+				awardIndex = 0;
 			
-			if (GameSetting.GetInstance().levelupAwardConfiguration.levelupAwards.Length > tLevel)
+			if (GameSetting.GetInstance().levelupAwardConfiguration.levelupAwards.Length > awardIndex)
 			{
 				levelUpNotificationObject.GetComponent<LevelupController>().award = 
-					GameSetting.GetInstance().levelupAwardConfiguration.levelupAwards[tLevel];
+					GameSetting.GetInstance().levelupAwardConfiguration.levelupAwards[awardIndex];
 			}
 			else
 			{
@@ -701,7 +701,7 @@ public class ScoreController : MonoBehaviour
 		    && (GameSetting.GetInstance().completeMissionThisSession - 2)%3 == 0 
 		    && GameSetting.GetInstance().completeMissionThisSession >= 2 
 		    && GameSetting.GetInstance().playerConfiguration.completeMissionsCount > 6 
-		    && m.isSuccess)
+		    && missionReward.isSuccess)
 		{
 
 			Debug.Log("Show KIIP");
