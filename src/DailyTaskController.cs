@@ -45,7 +45,7 @@ public class DailyTaskController  {
 		// Progress counts only after the tutorials and more than one completed mission. It counts
 		// only for a flagged slot still below its goal. The listener still fires when nothing was
 		// added.
-		if(gameSetting.isTutorialsOver &&((int)gameSetting.playerConfiguration.completeMissionsCount)>1){
+		if(gameSetting.isTutorialsOver &&gameSetting.playerConfiguration.completeMissionsCount>1){
 		if(gameSetting.playerConfiguration.dailyTasks != null && gameSetting.playerConfiguration.dailyTasks.Length > 9){ 
 			if(((int)type) <= 10 && gameSetting.playerConfiguration.dailyTasks[(int)type].process < gameSetting.playerConfiguration.dailyTasks[(int)type].goalProcess &&
 			   gameSetting.playerConfiguration.dailyTasks[(int)type].isDailyTask){

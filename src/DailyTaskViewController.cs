@@ -24,7 +24,7 @@ public class DailyTaskViewController : MonoBehaviour {
 	public GameObject goldObject;
 	public GameObject cashObject;
 
-	private GameObject fg,fc;
+	private GameObject goldCopy,cashCopy;
 	private bool isAnimation = false;
 	// Use this for initialization
 	void Start () {
@@ -60,7 +60,7 @@ public class DailyTaskViewController : MonoBehaviour {
 			if(GameSetting.GetInstance().dailyTaskController.isTaskCompleted(tasks[i]))
 				completedMissonCount ++;
 		}
-		((UIGrid)cellParent.GetComponent<UIGrid>()).Reposition();
+		cellParent.GetComponent<UIGrid>().Reposition();
 		finishAllTaskLabel.text = "Finish all tasks "+completedMissonCount+"/2";
 
 		// Index 3 holds the final reward. Once it is collected, the button stays gray even with
@@ -101,25 +101,25 @@ public class DailyTaskViewController : MonoBehaviour {
 			tasks[3].process= tasks[3].goalProcess;
 			GameSetting.GetInstance().dailyTaskController.getReward(tasks[3]);
 
-			fg = Instantiate(goldObject) as GameObject ;
-			fc = Instantiate(cashObject) as GameObject ;
-			fg.transform.parent = goldObject.transform.parent;
-			fg.transform.localScale = goldObject.transform.localScale;
-			fg.transform.localPosition = goldObject.transform.localPosition;
-			fc.transform.parent = cashObject.transform.parent;
-			fc.transform.localScale = cashObject.transform.localScale;
-			fc.transform.localPosition = cashObject.transform.localPosition;
+			goldCopy = Instantiate(goldObject) as GameObject ;
+			cashCopy = Instantiate(cashObject) as GameObject ;
+			goldCopy.transform.parent = goldObject.transform.parent;
+			goldCopy.transform.localScale = goldObject.transform.localScale;
+			goldCopy.transform.localPosition = goldObject.transform.localPosition;
+			cashCopy.transform.parent = cashObject.transform.parent;
+			cashCopy.transform.localScale = cashObject.transform.localScale;
+			cashCopy.transform.localPosition = cashObject.transform.localPosition;
 			// For the control point, x mirrors the label's x about the start (start 0 and label 1
 			// give -1) and y is halfway. The icon therefore swings away before curving in to the
 			// label.
-			Vector3 pos1 = new Vector3(2*fc.transform.position.x - gameEntry.topBarLogic.cashLabel.transform.position.x, (fc.transform.position.y+gameEntry.topBarLogic.cashLabel.transform.position.y)/2 , fc.transform.position.z);
-			Vector3[] path1 = new Vector3[]{fc.transform.position,pos1,new Vector3(gameEntry.topBarLogic.cashLabel.transform.position.x, gameEntry.topBarLogic.cashLabel.transform.position.y, fc.transform.position.z)};
-			iTween.MoveTo(fc,iTween.Hash("path",path1,"islocal", false
+			Vector3 pos1 = new Vector3(2*cashCopy.transform.position.x - gameEntry.topBarLogic.cashLabel.transform.position.x, (cashCopy.transform.position.y+gameEntry.topBarLogic.cashLabel.transform.position.y)/2 , cashCopy.transform.position.z);
+			Vector3[] path1 = new Vector3[]{cashCopy.transform.position,pos1,new Vector3(gameEntry.topBarLogic.cashLabel.transform.position.x, gameEntry.topBarLogic.cashLabel.transform.position.y, cashCopy.transform.position.z)};
+			iTween.MoveTo(cashCopy,iTween.Hash("path",path1,"islocal", false
 			                              ,"easetype",iTween.EaseType.easeInQuad
 			                               ,"time",1f));
-			Vector3 pos2 = new Vector3(2*fg.transform.position.x - gameEntry.topBarLogic.goldLabel.transform.position.x, (fg.transform.position.y+gameEntry.topBarLogic.goldLabel.transform.position.y)/2 , fg.transform.position.z);
-			Vector3[] path2 = new Vector3[]{fg.transform.position,pos2,new Vector3(gameEntry.topBarLogic.goldLabel.transform.position.x, gameEntry.topBarLogic.goldLabel.transform.position.y, fc.transform.position.z)};
-			iTween.MoveTo(fg,iTween.Hash("path",path2,"islocal", false
+			Vector3 pos2 = new Vector3(2*goldCopy.transform.position.x - gameEntry.topBarLogic.goldLabel.transform.position.x, (goldCopy.transform.position.y+gameEntry.topBarLogic.goldLabel.transform.position.y)/2 , goldCopy.transform.position.z);
+			Vector3[] path2 = new Vector3[]{goldCopy.transform.position,pos2,new Vector3(gameEntry.topBarLogic.goldLabel.transform.position.x, gameEntry.topBarLogic.goldLabel.transform.position.y, cashCopy.transform.position.z)};
+			iTween.MoveTo(goldCopy,iTween.Hash("path",path2,"islocal", false
 			                             ,"easetype",iTween.EaseType.easeInQuad
 			                             ,"time",1f));
 
@@ -135,8 +135,8 @@ public class DailyTaskViewController : MonoBehaviour {
 		
 		// Waits for the one-second tweens to finish before removing both clones.
 		yield return new WaitForSeconds(1f);
-		Destroy(fc);
-		Destroy(fg);
+		Destroy(cashCopy);
+		Destroy(goldCopy);
 		if(hasGold)
 		{
 			gameEntry.topBarGoldObject.GetComponent<TweenScale>().enabled = true ;

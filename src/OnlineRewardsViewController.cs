@@ -15,12 +15,12 @@ public class OnlineRewardsViewController : MonoBehaviour {
 	public UILabel goldLabel;
 	public UILabel timeLabel;
 
-	public UnityEngine.GameObject goldObject;
+	public GameObject goldObject;
 	public GameEntry gameEntry;
 
 	public UISprite collectBg;
 
-	public UnityEngine.GameObject cashObject;
+	public GameObject cashObject;
 	public TopBarLogic topBarLogic;
 
 	/// <summary>
@@ -29,11 +29,11 @@ public class OnlineRewardsViewController : MonoBehaviour {
 	/// </summary>
 	private bool canReward;
 	private bool isAnimation;
-	private UnityEngine.GameObject fg;
-	private UnityEngine.GameObject fc;
+	private GameObject goldCopy;
+	private GameObject cashCopy;
 
-	public UnityEngine.GameObject unlockWord;
-	public UnityEngine.GameObject rewardParent;
+	public GameObject unlockWord;
+	public GameObject rewardParent;
 	// Use this for initialization
 	void Start () {
 	
@@ -83,44 +83,44 @@ public class OnlineRewardsViewController : MonoBehaviour {
 			isAnimation = true;
 
 			// Copies fly instead of the originals, which stay in place for the next reward.
-			fg = Instantiate(goldObject) as UnityEngine.GameObject;
-			fc = Instantiate(cashObject) as UnityEngine.GameObject;
+			goldCopy = Instantiate(goldObject) as GameObject;
+			cashCopy = Instantiate(cashObject) as GameObject;
 
-			fg.transform.parent = goldObject.transform.parent;
-			fg.transform.localScale = goldObject.transform.localScale;
-			fg.transform.localPosition = goldObject.transform.localPosition;
+			goldCopy.transform.parent = goldObject.transform.parent;
+			goldCopy.transform.localScale = goldObject.transform.localScale;
+			goldCopy.transform.localPosition = goldObject.transform.localPosition;
 
-			fc.transform.parent = cashObject.transform.parent;
-			fc.transform.localScale = cashObject.transform.localScale;
-			fc.transform.localPosition = cashObject.transform.localPosition;
+			cashCopy.transform.parent = cashObject.transform.parent;
+			cashCopy.transform.localScale = cashObject.transform.localScale;
+			cashCopy.transform.localPosition = cashObject.transform.localPosition;
 
-			Vector3 position = fc.transform.position;
+			Vector3 position = cashCopy.transform.position;
 			// The middle path point mirrors the target's x across the start and sits halfway up:
 			// going from x 0 toward x 1, it lands at x -1, so the icon swings away before arcing
 			// in.
 			float x = 2 * position.x - topBarLogic.cashLabel.transform.position.x;
-			float y = (fc.transform.position.y + topBarLogic.cashLabel.transform.position.y)/2;
-			Vector3 topPoint = new Vector3(x, y, fc.transform.position.z);
+			float y = (cashCopy.transform.position.y + topBarLogic.cashLabel.transform.position.y)/2;
+			Vector3 topPoint = new Vector3(x, y, cashCopy.transform.position.z);
 
 			Vector3[] path1 = {
-				fc.transform.position, 
+				cashCopy.transform.position, 
 				topPoint,
-				new Vector3(topBarLogic.cashLabel.transform.position.x,topBarLogic.cashLabel.transform.position.y,fc.transform.position.z)
+				new Vector3(topBarLogic.cashLabel.transform.position.x,topBarLogic.cashLabel.transform.position.y,cashCopy.transform.position.z)
 			};
-			iTween.MoveTo(fc, iTween.Hash("path", path1, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time",1.0f));
+			iTween.MoveTo(cashCopy, iTween.Hash("path", path1, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time",1.0f));
 
 
-			Vector3 position1 = fg.transform.position;
+			Vector3 position1 = goldCopy.transform.position;
 			float x1 = 2 * position1.x - topBarLogic.goldLabel.transform.position.x;
-			float y1 = (fg.transform.position.y + topBarLogic.goldLabel.transform.position.y)/2;
-			Vector3 topPoint1 = new Vector3(x1, y1, fg.transform.position.z);
+			float y1 = (goldCopy.transform.position.y + topBarLogic.goldLabel.transform.position.y)/2;
+			Vector3 topPoint1 = new Vector3(x1, y1, goldCopy.transform.position.z);
 			
 			Vector3[] path2 = {
-				fg.transform.position, 
+				goldCopy.transform.position, 
 				topPoint1,
-				new Vector3(topBarLogic.goldLabel.transform.position.x,topBarLogic.goldLabel.transform.position.y,fg.transform.position.z)
+				new Vector3(topBarLogic.goldLabel.transform.position.x,topBarLogic.goldLabel.transform.position.y,goldCopy.transform.position.z)
 			};			
-			iTween.MoveTo(fg, iTween.Hash("path", path2, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time",1.0f));
+			iTween.MoveTo(goldCopy, iTween.Hash("path", path2, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time",1.0f));
 
 			// The reward is read before DoStart restarts the timer, and whether there is gold is
 			// captured now for the coroutine.
@@ -140,8 +140,8 @@ public class OnlineRewardsViewController : MonoBehaviour {
 		yield return new WaitForSeconds(1f);
 
 		isAnimation = false;
-		Destroy(fc);
-		Destroy(fg);
+		Destroy(cashCopy);
+		Destroy(goldCopy);
 		if(hasGold){
 			gameEntry.topBarGoldObject.GetComponent<TweenScale>().enabled = true;
 			gameEntry.topBarGoldObject.GetComponent<TweenScale>().Reset();
