@@ -145,12 +145,13 @@ public class JalranoShopViewController : MonoBehaviour {
 
         if (!hasReward) {
             JalranoResource r = new JalranoResource(0, 0, 0, 0);
-            // t is 2 or 3, the number of distinct resource kinds in the box. Each pass sets a
-            // random kind to 1 to 3, and hitting a kind already set just rerolls its amount, so
-            // the loop ends only once t kinds are nonzero. Example: with t = 2, picks 0, 0, 2 give
-            // gingerbread (its amount from the second pick) and tree, with snow left at 0.
-            int t = Random.Range(2, 4);
-            while ((r.gingerbread > 0 ? 1 : 0) + (r.snow > 0 ? 1 : 0) + (r.tree > 0 ? 1 : 0) < t) {
+            // kindCount is 2 or 3, the number of distinct resource kinds in the box. Each pass
+            // sets a random kind to 1 to 3, and hitting a kind already set just rerolls its
+            // amount, so the loop ends only once kindCount kinds are nonzero. Example: with
+            // kindCount = 2, picks 0, 0, 2 give gingerbread (its amount from the second pick) and
+            // tree, with snow left at 0.
+            int kindCount = Random.Range(2, 4);
+            while ((r.gingerbread > 0 ? 1 : 0) + (r.snow > 0 ? 1 : 0) + (r.tree > 0 ? 1 : 0) < kindCount) {
                 switch (Random.Range(0, 3)) {
                     case 0:
                         r.gingerbread = Random.Range(1, 4);
@@ -181,13 +182,13 @@ public class JalranoShopViewController : MonoBehaviour {
             }
             // The box is cloned like the other popups and gets this controller before showGift
             // receives the rolled resources.
-            GameObject b = Instantiate(gbox) as GameObject;
-            b.transform.parent = gbox.transform.parent;
-            b.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-            b.transform.localPosition = gbox.transform.localPosition;
-            b.SetActive(true);
-            b.GetComponent<JalranoGiftBoxViewController>().jalranoShopViewController = this;
-            b.GetComponent<JalranoGiftBoxViewController>().showGift(r);
+            GameObject box = Instantiate(gbox) as GameObject;
+            box.transform.parent = gbox.transform.parent;
+            box.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+            box.transform.localPosition = gbox.transform.localPosition;
+            box.SetActive(true);
+            box.GetComponent<JalranoGiftBoxViewController>().jalranoShopViewController = this;
+            box.GetComponent<JalranoGiftBoxViewController>().showGift(r);
         }
         // Runs on both paths, so the free label turns to gold after the first gift and the charge
         // or flag is saved.

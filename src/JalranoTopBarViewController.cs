@@ -41,28 +41,24 @@ public class JalranoTopBarViewController : MonoBehaviour {
     /// </summary>
     public bool canGoBack(){
         Camera cam = NGUITools.FindCameraForLayer(gameObject.layer);
-        Vector3 po = backBtn.localPosition;
-        Vector3 po2 = backBtn.GetComponent<BoxCollider>().center;
-        po = po + new Vector3(po2.x, 0f - po2.y, 0.0f);
-        float posX = (po.x / (NGUITools.GetRoot(this.gameObject).GetComponent<UIRoot>().GetFixedWidth()) + 0.5f) * Screen.width;
-        float posY = (1.0f - po.y / (NGUITools.GetRoot(this.gameObject).GetComponent<UIRoot>().manualHeight)) * Screen.height;
+        Vector3 backPos = backBtn.localPosition;
+        Vector3 colliderCenter = backBtn.GetComponent<BoxCollider>().center;
+        backPos = backPos + new Vector3(colliderCenter.x, 0f - colliderCenter.y, 0.0f);
+        float posX = (backPos.x / (NGUITools.GetRoot(this.gameObject).GetComponent<UIRoot>().GetFixedWidth()) + 0.5f) * Screen.width;
+        float posY = (1.0f - backPos.y / (NGUITools.GetRoot(this.gameObject).GetComponent<UIRoot>().manualHeight)) * Screen.height;
 
         Ray ray = cam.ScreenPointToRay(new Vector3(posX, posY, 0.0f));
-        RaycastHit hit;
-        hit = new RaycastHit();
+        RaycastHit hit = new RaycastHit();
         RaycastHit[] hits = Physics.RaycastAll(ray, 5.0f, 1 << gameObject.layer | (1 << LayerMask.NameToLayer("NGUIPopup")));
         if (hits.Length > 1) {
             System.Array.Sort(hits, delegate (RaycastHit r1, RaycastHit r2) {
                 return r1.distance.CompareTo(r2.distance);
             });
-            int i2 = 0;
-            int num3 = hits.Length;
-            while (i2 < num3) {
-                if (UICamera.IsVisible(ref hits[i2])) {
-                    hit = hits[i2];
+            for (int i = 0, imax = hits.Length; i < imax; i++) {
+                if (UICamera.IsVisible(ref hits[i])) {
+                    hit = hits[i];
                     break;
                 }
-                i2++;
             }
         }
         else if (hits.Length == 1) {

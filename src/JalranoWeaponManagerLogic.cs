@@ -17,14 +17,14 @@ public class JalranoWeaponManagerLogic : WeaponManagerLogic {
     /// selection is used only once.
     /// </summary>
     public override void Start() {
-        int n = 0;
+        int weaponIndex = 0;
         this.currentSelectedWeapon = GameSetting.GetInstance().weaponWithName("AK47_2");
         if (LevelController.GetInstance().transmitObject != null && LevelController.GetInstance().transmitObject is UserWeapon) {
             this.currentSelectedWeapon = (UserWeapon) LevelController.GetInstance().transmitObject;
             if (this.currentSelectedWeapon.name == "Shotgun_2") {
-                n = 1;
+                weaponIndex = 1;
             } else if (this.currentSelectedWeapon.name == "zuolun_2") {
-                n = 2;
+                weaponIndex = 2;
             }
             LevelController.GetInstance().transmitObject = null;
         }
@@ -79,8 +79,8 @@ public class JalranoWeaponManagerLogic : WeaponManagerLogic {
     /// </summary>
     protected override IEnumerator updateWeaponInfo(bool isUpgrade) {
         if (!this.currentSelectedWeapon.hasWeapon()) {
-            foreach (JalranoWeaponResourceItem cwri in jalranoWeaponResourceItem) {
-                cwri.gameObject.SetActive(true);
+            foreach (JalranoWeaponResourceItem resourceItem in jalranoWeaponResourceItem) {
+                resourceItem.gameObject.SetActive(true);
             }
             // Slots 0 to 2 are filled, so jalranoWeaponResourceItem needs at least three entries;
             // the first slot always shows hats.
@@ -104,8 +104,8 @@ public class JalranoWeaponManagerLogic : WeaponManagerLogic {
             // when the plain label returns.
             this.upgradeBuyBtnLabel.transform.localPosition = new Vector3(-76f, 6f, 0f);
         } else {
-            foreach (JalranoWeaponResourceItem cwri in jalranoWeaponResourceItem) {
-                cwri.gameObject.SetActive(false);
+            foreach (JalranoWeaponResourceItem resourceItem in jalranoWeaponResourceItem) {
+                resourceItem.gameObject.SetActive(false);
             }
             this.weaponResourceLabel.gameObject.SetActive(true);
             this.upgradeBuyBtnLabel.transform.localPosition = new Vector3(-76f, -9.3f, 0f);
