@@ -34,19 +34,19 @@ public class FailRecommendViewController : MonoBehaviour {
 			title.text = GameSetting.GetInstance().wordManager.GetWord (fItem.name);
 			description.text = GameSetting.GetInstance().wordManager.GetWord (fItem.description);
 
-			int num = 5;
+			int units = 5;
 			if(!fItem.isItem){
-				num = 1;
+				units = 1;
 			}
 				
 			// Any cash cost shows a cash price, otherwise a gold price; an item costing 2 cash
 			// shows 10, because the cost is scaled by five.
 			if(fItem.item.resource.cash>0){
 				priceSprite.spriteName = "cash";
-				priceLabel.text = (fItem.item.resource*num).cash.ToString();
+				priceLabel.text = (fItem.item.resource*units).cash.ToString();
 			}else{
 				priceSprite.spriteName = "gold";
-				priceLabel.text = (fItem.item.resource*num).gold.ToString();
+				priceLabel.text = (fItem.item.resource*units).gold.ToString();
 			}
 			
 			priceSprite.MakePixelPerfect();

@@ -50,9 +50,9 @@ public class ShopBankBuyConfirm : MonoBehaviour {
 		itemSprite.spriteName = payment.altasName;
 		itemSprite.MakePixelPerfect ();
 		
-		int temp = payment.dollar % 100;
-		if (temp > 0) {
-			buyMoneyLabel.text = "" + payment.dollar/100 + "." + temp.ToString("00");
+		int cents = payment.dollar % 100;
+		if (cents > 0) {
+			buyMoneyLabel.text = "" + payment.dollar/100 + "." + cents.ToString("00");
 		} else {
 			buyMoneyLabel.text = "" + payment.dollar/100 + "";
 		}

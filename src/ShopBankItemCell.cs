@@ -99,20 +99,20 @@ public class ShopBankItemCell : MonoBehaviour {
 	{
 		int num = 0;
 		
-		string realName = "";
+		string numText = "";
 		if(payment.resource.gold > 0)
 		{
 			sprite.spriteName = "gold";
 			num = payment.resource.gold;
 			
-			label.text = ("*")+realName;
+			label.text = ("*")+numText;
 		}
 		else
 		{
 			sprite.spriteName = "cash";
 			num = payment.resource.cash;
 			
-			label.text = ("*")+realName;
+			label.text = ("*")+numText;
 		}
 		
 		if(GameSetting.GetInstance().isCutOff)
@@ -121,15 +121,15 @@ public class ShopBankItemCell : MonoBehaviour {
 			numOriginal = addComma(numOriginal);
 			
 			num =(int) (num * (1.0 + payment.cutOffRate));
-			realName = num+"";
-			realName = addComma(realName);
+			numText = num+"";
+			numText = addComma(numText);
 			
 			label.gameObject.SetActive(false);
 			
 			cutOffLine.gameObject.SetActive(true);
 			cutOffNowLabel.gameObject.SetActive(true);
 			cutOffOriginalLabel.gameObject.SetActive(true);
-			cutOffNowLabel.text = "*"+realName;
+			cutOffNowLabel.text = "*"+numText;
 			cutOffOriginalLabel.text = "*"+numOriginal;
 			
 			cutOffLine.transform.localScale = new Vector3(cutOffOriginalLabel.relativeSize.x*cutOffOriginalLabel.transform.localScale.x+15,4,1);
@@ -146,15 +146,15 @@ public class ShopBankItemCell : MonoBehaviour {
 		}
 		else
 		{
-			realName = num+"";
-			realName = addComma(realName);
+			numText = num+"";
+			numText = addComma(numText);
 
 			label.gameObject.SetActive(true);
 			cutOffLine.gameObject.SetActive(false);
 			cutOffNowLabel.gameObject.SetActive(false);
 			cutOffOriginalLabel.gameObject.SetActive(false);
 			
-			label.text = ("*")+realName;
+			label.text = ("*")+numText;
 		
 			
 			if(payment.buffUp > 0) 
@@ -171,9 +171,9 @@ public class ShopBankItemCell : MonoBehaviour {
 		sprite.spriteName = payment.altasName;
 		sprite.MakePixelPerfect ();
 		
-		int temp = payment.dollar % 100;
-		if (temp > 0) {
-			buyMoneyLabel.text = "" + payment.dollar/100 + "." + temp.ToString("00");
+		int cents = payment.dollar % 100;
+		if (cents > 0) {
+			buyMoneyLabel.text = "" + payment.dollar/100 + "." + cents.ToString("00");
 		} else {
 			buyMoneyLabel.text = "" + payment.dollar/100 + "";
 		}
