@@ -17,9 +17,7 @@ public class SlotController : MonoBehaviour {
 		initSpinItems(midGrid,midSpinItems);
 		initSpinItems(rightGrid,rightSpinItems);
 		
-		Vector3 v3=leftGrid.transform.position;
-		
-		zeroSpinGridY=v3.y;
+		zeroSpinGridY=leftGrid.transform.position.y;
 	}
 	
 	void Update () {
@@ -37,7 +35,7 @@ public class SlotController : MonoBehaviour {
 	private	string[]		midSpinItems={"newslots_item_25","newslots_item_26","newslots_item_27","newslots_item_28","newslots_item_29","newslots_item_30","newslots_item_31","newslots_item_32","newslots_item_33"};
 	private	string[]		rightSpinItems={"newslots_item_25","newslots_item_26","newslots_item_27","newslots_item_28","newslots_item_29","newslots_item_30","newslots_item_31","newslots_item_32","newslots_item_33"};
 	
-	private	void	initSpinItems(UIGrid grid, string[] sprints)
+	private	void	initSpinItems(UIGrid grid, string[] spriteNames)
 	{
 		foreach (Transform t in grid.transform)
 		{
@@ -46,44 +44,44 @@ public class SlotController : MonoBehaviour {
 		// Destroyed cells stay until the frame ends; detached, Reposition lays out the new ones alone.
 		grid.transform.DetachChildren();
 		
-		// Creates sprints.Length+3 cells with a wrapping index. The left reel's 5 sprites give 8
+		// Creates spriteNames.Length+3 cells with a wrapping index. The left reel's 5 sprites give 8
 		// cells that end with 20, 21, 22 again, so after scrolling 5 cells the view matches the
 		// start.
-		for (int i=0;i<sprints.Length+3;i++)
+		for (int i=0;i<spriteNames.Length+3;i++)
 		{
-			int index=(i)%sprints.Length;
+			int index=i%spriteNames.Length;
 			GameObject go=GameObject.Instantiate(spinItem) as GameObject;
 			go.transform.parent=grid.transform;
 			go.transform.localScale=spinItem.transform.localScale;
 			UISprite sprite=go.GetComponent<UISprite>();
-			sprite.spriteName=sprints[index];
+			sprite.spriteName=spriteNames[index];
 		}
 		
 		grid.Reposition();
 	}
 	public void OnSpinLeft()
 	{
-		SlotGrid script=leftGrid.gameObject.GetComponent<SlotGrid>();
+		SlotGrid slotGrid=leftGrid.gameObject.GetComponent<SlotGrid>();
 		
 		// Each reel spins for 3.5 to 4 seconds, so the reels stop at different moments and at
 		// random positions.
-		script.startSlot(3.0f+Random.Range(0.5f,1.0f));
+		slotGrid.startSlot(3.0f+Random.Range(0.5f,1.0f));
 	}
 	
 	public	void OnSpinMid()
 	{
 		Debug.Log("MID:"+midGrid.transform.position.x+" "+midGrid.transform.position.y);
 		
-		SlotGrid script=midGrid.gameObject.GetComponent<SlotGrid>();
+		SlotGrid slotGrid=midGrid.gameObject.GetComponent<SlotGrid>();
 		
-		script.startSlot(3.0f+Random.Range(0.5f,1.0f));
+		slotGrid.startSlot(3.0f+Random.Range(0.5f,1.0f));
 	}
 	
 	public	void OnSpinRight()
 	{
-		SlotGrid script=rightGrid.gameObject.GetComponent<SlotGrid>();
+		SlotGrid slotGrid=rightGrid.gameObject.GetComponent<SlotGrid>();
 		
-		script.startSlot(3.0f+Random.Range(0.5f,1.0f));
+		slotGrid.startSlot(3.0f+Random.Range(0.5f,1.0f));
 	}
 	
 	public	void OnBack()

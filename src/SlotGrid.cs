@@ -20,9 +20,7 @@ public class SlotGrid : MonoBehaviour {
 	void Start () {
 		grid=GetComponent<UIGrid>();
 		
-		Vector3 v3=transform.position;
-		
-		originalY=v3.y;
+		originalY=transform.position.y;
 		
 		currentBackTime=0.0f;
 	}
@@ -40,9 +38,9 @@ public class SlotGrid : MonoBehaviour {
 			float y=transform.position.y;
 			// Rounds the offset to the nearest cell: 2.6 cells up gives (int)3.1 = 3. The lerp
 			// factor grows from 0 to 1 as currentBackTime counts down over backDuration.
-			int num=(int)((y-originalY)/grid.cellHeight+0.5f);
+			int cells=(int)((y-originalY)/grid.cellHeight+0.5f);
 			
-			y=originalY+num*grid.cellHeight;
+			y=originalY+cells*grid.cellHeight;
 			
 			Vector3 endPos=new Vector3(transform.position.x,y,transform.position.z);
 			transform.position=Vector3.Lerp(transform.position,endPos,1-currentBackTime/backDuration);
