@@ -190,7 +190,6 @@ public class SpinnerManager : MonoBehaviour {
 		slotItemList = new SpinnerItem[8];
 		List<SpinnerItem> resultList = new List<SpinnerItem>();
 		
-		int rand = 0;
 		resultList.AddRange(GetRandomItem(UnityEngine.Random.Range(1, 3), item1List));
 		resultList.AddRange(GetRandomItem(UnityEngine.Random.Range(3, 4), item3List));
 		resultList.AddRange(GetRandomItem(8-resultList.Count, item4List));
@@ -407,11 +406,11 @@ public class SpinnerManager : MonoBehaviour {
 		maskBg.gameObject.SetActive(true);
 		// Rotates the highlight mask onto the winning slot, offset by one slot width.
 		maskBg.transform.localRotation = Quaternion.Euler(0, 0, rotationItem.transform.localRotation.eulerAngles.z-(currentIndex-1)*45);
-		TweenAlpha ta = maskBg.gameObject.AddComponent<TweenAlpha>();
-		ta.from = 0f;
-		ta.to = 1f;
-		ta.duration = 0.5f;
-		ta.style = UITweener.Style.PingPong;
+		TweenAlpha fade = maskBg.gameObject.AddComponent<TweenAlpha>();
+		fade.from = 0f;
+		fade.to = 1f;
+		fade.duration = 0.5f;
+		fade.style = UITweener.Style.PingPong;
 		yield return new WaitForSeconds(1.5f);
 		ShowPrize();
 		uicamera.enableMouseOrTouch();

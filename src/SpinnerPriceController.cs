@@ -35,38 +35,38 @@ public class SpinnerPriceController : MonoBehaviour {
 		debugName = name;
 		//内容设置为填充块的索引
 		sprite.spriteName = name;
-		Resource r = new Resource(0, 0);
+		Resource compensation = new Resource(0, 0);
 		bool hadItem = false;
 		if(name=="glove1" && GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.gloves[0].id)>0) {
-			r = GameSetting.GetInstance().weaponConfiguration.gloves[0].resource;
+			compensation = GameSetting.GetInstance().weaponConfiguration.gloves[0].resource;
 			hadItem = true;
 		}
 		if(name=="glove2" && GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.gloves[1].id)>0) {
-			r = GameSetting.GetInstance().weaponConfiguration.gloves[1].resource;
+			compensation = GameSetting.GetInstance().weaponConfiguration.gloves[1].resource;
 			hadItem = true;
 		}
 		if(name=="glove3" && GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.gloves[2].id)>0) {
-			r = GameSetting.GetInstance().weaponConfiguration.gloves[2].resource;
+			compensation = GameSetting.GetInstance().weaponConfiguration.gloves[2].resource;
 			hadItem = true;
 		}
 		if(name=="bulletProof1" && GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.bulletProofs[0].id)>0) {
-			r = GameSetting.GetInstance().weaponConfiguration.bulletProofs[0].resource;
+			compensation = GameSetting.GetInstance().weaponConfiguration.bulletProofs[0].resource;
 			hadItem = true;
 		}
 		if(name=="bulletProof2" && GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.bulletProofs[1].id)>0) {
-			r = GameSetting.GetInstance().weaponConfiguration.bulletProofs[1].resource;
+			compensation = GameSetting.GetInstance().weaponConfiguration.bulletProofs[1].resource;
 			hadItem = true;
 		}
 		if(name=="bulletProof3" && GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.bulletProofs[2].id)>0) {
-			r = GameSetting.GetInstance().weaponConfiguration.bulletProofs[2].resource;
+			compensation = GameSetting.GetInstance().weaponConfiguration.bulletProofs[2].resource;
 			hadItem = true;
 		}
 		if(name=="goldenClip" && GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.goldenClip.id)>0) {
-			r = GameSetting.GetInstance().weaponConfiguration.goldenClip.resource;
+			compensation = GameSetting.GetInstance().weaponConfiguration.goldenClip.resource;
 			hadItem = true;
 		}
 		if(name=="goldenBullet" && GameSetting.GetInstance().getPackItemNum(GameSetting.GetInstance().weaponConfiguration.goldenBullet.id)>0) {
-			r = GameSetting.GetInstance().weaponConfiguration.goldenBullet.resource;
+			compensation = GameSetting.GetInstance().weaponConfiguration.goldenBullet.resource;
 			hadItem = true;
 		}
 		if(!hadItem) {
@@ -87,14 +87,14 @@ public class SpinnerPriceController : MonoBehaviour {
 			hadWord.gameObject.SetActive(false);
 		} else {
 			hadWord.gameObject.SetActive(true);
-			if(r.cash>0) {
+			if(compensation.cash>0) {
 				hadWord.text = "You already have this item. You get compensation of cash";
 				sprite.spriteName = "cash5";
-				label.text = r.cash.ToString();
+				label.text = compensation.cash.ToString();
 			} else {
 				hadWord.text = "You already have this item. You get compensation of gold";
 				sprite.spriteName = "gold5";
-				label.text = r.gold.ToString();
+				label.text = compensation.gold.ToString();
 			}
 		}
 

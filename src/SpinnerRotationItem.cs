@@ -31,13 +31,12 @@ public class SpinnerRotationItem : MonoBehaviour {
 	
 	//计算减速度
 	public void calDownAccelerated() {
-		float f = this.transform.localRotation.eulerAngles.z;
-		lastRotation = f;
+		lastRotation = this.transform.localRotation.eulerAngles.z;
 
-		float t = maxSpeed * maxSpeed / 2 / upAccelerated;
-		Debug.Log("Get tt:"+t);
-		float s = deltaDegree + 360 * n - t;
-		downAccelerated = maxSpeed * maxSpeed / 2 / s;
+		float upDegree = maxSpeed * maxSpeed / 2 / upAccelerated;
+		Debug.Log("Get tt:"+upDegree);
+		float downDegree = deltaDegree + 360 * n - upDegree;
+		downAccelerated = maxSpeed * maxSpeed / 2 / downDegree;
 	}
 	
 	// Update is called once per frame
@@ -64,8 +63,7 @@ public class SpinnerRotationItem : MonoBehaviour {
 		
 		if(speed>0) {
 			Vector3 angle = transform.localRotation.eulerAngles;
-			float d = speed * Time.fixedDeltaTime;
-			angle.z += d;
+			angle.z += speed * Time.fixedDeltaTime;
 			transform.localRotation = Quaternion.Euler(angle);
 		}
 
