@@ -89,7 +89,7 @@ public class ShopItemBuyConfirm : MonoBehaviour {
 			OnClose ();
 			if (topBarLogic != null) {
 				topBarLogic.showLoading (false);
-				topBarLogic.ShowGetItem ("healthRecover", 5);
+				topBarLogic.ShowGetItem ("healthRecover", defaultBuyNum);
 			}
 		}, () =>{
 			if (updateGameObject != null) {

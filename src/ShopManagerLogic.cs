@@ -129,18 +129,18 @@ public class ShopManagerLogic:MonoBehaviour
 		{
 			if (currentForce==Force.CHARACTOR)
 			{
-				ShopCharacterCell script=t.gameObject.GetComponent<ShopCharacterCell>();
-				script.updateData();
+				ShopCharacterCell cell=t.gameObject.GetComponent<ShopCharacterCell>();
+				cell.updateData();
 			}
 			else if (currentForce==Force.ITEMS)
 			{
-				ShopItemCell script=t.gameObject.GetComponent<ShopItemCell>();
-				script.updateData();
+				ShopItemCell cell=t.gameObject.GetComponent<ShopItemCell>();
+				cell.updateData();
 			}
 			else if (currentForce==Force.BAMK)
 			{
-				ShopBankItemCell script=t.gameObject.GetComponent<ShopBankItemCell>();
-				script.updateData();
+				ShopBankItemCell cell=t.gameObject.GetComponent<ShopBankItemCell>();
+				cell.updateData();
 			}
 		}
 		
@@ -280,25 +280,25 @@ public class ShopManagerLogic:MonoBehaviour
 		Debug.Log("OnBuyCharacter");
 		// The dialog is parented to the camera at z -15 so it draws in front of the shop.
 		// updateGameObject gives the dialog this object to report back to after a purchase.
-		Transform ConfirmCell=GameObject.Instantiate(shopCharacterBuyConfirm,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity) as Transform;
-		ConfirmCell.parent=camera;
-		ConfirmCell.localScale=new Vector3(1.0f,1.0f,1.0f);
-		ConfirmCell.localPosition=new Vector3(0.0f,0.0f,-15.0f);
-		ConfirmCell.gameObject.GetComponent<ShopCharacterBuyConfirm>().item=item;
-		ConfirmCell.gameObject.GetComponent<ShopCharacterBuyConfirm>().updateData();
-		ConfirmCell.gameObject.GetComponent<ShopCharacterBuyConfirm>().updateGameObject=this.gameObject;
+		Transform confirm=GameObject.Instantiate(shopCharacterBuyConfirm,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity) as Transform;
+		confirm.parent=camera;
+		confirm.localScale=new Vector3(1.0f,1.0f,1.0f);
+		confirm.localPosition=new Vector3(0.0f,0.0f,-15.0f);
+		confirm.gameObject.GetComponent<ShopCharacterBuyConfirm>().item=item;
+		confirm.gameObject.GetComponent<ShopCharacterBuyConfirm>().updateData();
+		confirm.gameObject.GetComponent<ShopCharacterBuyConfirm>().updateGameObject=this.gameObject;
 	}
 	
 	public void OnBuyItems(WeaponConfiguration.ShopItem item)
 	{
 		Debug.Log("OnBuyItems");
-		Transform ConfirmCell=GameObject.Instantiate(shopItemBuyConfirm,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity) as Transform;
-		ConfirmCell.parent=camera;
-		ConfirmCell.localScale=new Vector3(1.0f,1.0f,1.0f);
-		ConfirmCell.localPosition=new Vector3(0.0f,0.0f,-15.0f);
-		ConfirmCell.gameObject.GetComponent<ShopItemBuyConfirm>().item=item;
-		ConfirmCell.gameObject.GetComponent<ShopItemBuyConfirm>().updateGameObject=this.gameObject;
-		ConfirmCell.gameObject.GetComponent<ShopItemBuyConfirm>().updateData();
+		Transform confirm=GameObject.Instantiate(shopItemBuyConfirm,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity) as Transform;
+		confirm.parent=camera;
+		confirm.localScale=new Vector3(1.0f,1.0f,1.0f);
+		confirm.localPosition=new Vector3(0.0f,0.0f,-15.0f);
+		confirm.gameObject.GetComponent<ShopItemBuyConfirm>().item=item;
+		confirm.gameObject.GetComponent<ShopItemBuyConfirm>().updateGameObject=this.gameObject;
+		confirm.gameObject.GetComponent<ShopItemBuyConfirm>().updateData();
 	}
 	
 	void OnLevelWasLoaded()
@@ -306,16 +306,16 @@ public class ShopManagerLogic:MonoBehaviour
 		// Reads the value passed from the previous scene. Any string starting with "bank" opens
 		// the bank tab, and "bank_cash" also requests the five-row jump. Clearing transmitObject
 		// makes the request apply only once.
-		object obj=LevelController.GetInstance().transmitObject;
-		if (obj!=null)
+		object transmitted=LevelController.GetInstance().transmitObject;
+		if (transmitted!=null)
 		{
-			string tstr=obj as string;
-			if (tstr.StartsWith("bank"))
+			string request=transmitted as string;
+			if (request.StartsWith("bank"))
 			{
 				currentForce=Force.BAMK;
 			}
 			
-			if (tstr=="bank_cash")
+			if (request=="bank_cash")
 			{
 				needToJumpCash=true;
 				Debug.Log("BANK_CASH");
@@ -329,13 +329,13 @@ public class ShopManagerLogic:MonoBehaviour
 	{
 		// The popup sits at z -13 and receives this object as pushNotificationObject, so it can
 		// notify the shop. The resource r is passed to it before updateData runs.
-		GameObject lmObj=GameObject.Instantiate(luckOfMoneyGameObject) as GameObject;
-		lmObj.transform.parent=camera;
-		lmObj.transform.localPosition=new Vector3(0.0f,0.0f,-13.0f);
-		lmObj.transform.localScale=new Vector3(1.0f,1.0f,1.0f);
-		lmObj.GetComponent<LuckOfMoneyController>().pushNotificationObject=this.gameObject;
-		lmObj.GetComponent<LuckOfMoneyController>().resource=r;
-		lmObj.GetComponent<LuckOfMoneyController>().updateData();
+		GameObject popup=GameObject.Instantiate(luckOfMoneyGameObject) as GameObject;
+		popup.transform.parent=camera;
+		popup.transform.localPosition=new Vector3(0.0f,0.0f,-13.0f);
+		popup.transform.localScale=new Vector3(1.0f,1.0f,1.0f);
+		popup.GetComponent<LuckOfMoneyController>().pushNotificationObject=this.gameObject;
+		popup.GetComponent<LuckOfMoneyController>().resource=r;
+		popup.GetComponent<LuckOfMoneyController>().updateData();
 	}
 	
 	public void OnPushToBankLuckOfMoney()
@@ -363,13 +363,13 @@ public class ShopManagerLogic:MonoBehaviour
 
 	public void OnBuyBank(WeaponConfiguration.Payment payment)
 	{
-		Transform ConfirmCell=GameObject.Instantiate(shopBankBuyConfirm,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity) as Transform;
-		ConfirmCell.parent=camera;
-		ConfirmCell.localScale=new Vector3(1.0f,1.0f,1.0f);
-		ConfirmCell.localPosition=new Vector3(0.0f,0.0f,-15.0f);
-		ConfirmCell.gameObject.GetComponent<ShopBankBuyConfirm>().payment=payment;
-		ConfirmCell.gameObject.GetComponent<ShopBankBuyConfirm>().updateData();
-		ConfirmCell.gameObject.GetComponent<ShopBankBuyConfirm>().updateGameObject=this.gameObject;
+		Transform confirm=GameObject.Instantiate(shopBankBuyConfirm,new Vector3(0.0f,0.0f,0.0f),Quaternion.identity) as Transform;
+		confirm.parent=camera;
+		confirm.localScale=new Vector3(1.0f,1.0f,1.0f);
+		confirm.localPosition=new Vector3(0.0f,0.0f,-15.0f);
+		confirm.gameObject.GetComponent<ShopBankBuyConfirm>().payment=payment;
+		confirm.gameObject.GetComponent<ShopBankBuyConfirm>().updateData();
+		confirm.gameObject.GetComponent<ShopBankBuyConfirm>().updateGameObject=this.gameObject;
 	}
 	
 	public void OnPaySuccess()
