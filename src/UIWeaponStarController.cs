@@ -78,20 +78,20 @@ public class UIWeaponStarController : MonoBehaviour {
 		}
 	
 		for(int i=0;i<maxStar;i++){
-			GameObject tmpStar = Instantiate(originalStar) as GameObject;
-			tmpStar.transform.parent = transform;
+			GameObject star = Instantiate(originalStar) as GameObject;
+			star.transform.parent = transform;
 			
 			
-			tmpStar.transform.localScale = originalStar.transform.localScale;
+			star.transform.localScale = originalStar.transform.localScale;
 			if(isLeft){
-				tmpStar.transform.localPosition = new Vector3((i-maxStar+1)*distance,0,0);							
+				star.transform.localPosition = new Vector3((i-maxStar+1)*distance,0,0);							
 			}else if(isRight){
-				tmpStar.transform.localPosition = new Vector3(i*distance,0,0);				
+				star.transform.localPosition = new Vector3(i*distance,0,0);				
 				
 			}else{
-				tmpStar.transform.localPosition = new Vector3(i*distance - distance*(maxStar-1)/2,0,-1);
+				star.transform.localPosition = new Vector3(i*distance - distance*(maxStar-1)/2,0,-1);
 			}
-			stars[i] = tmpStar.GetComponent<UISprite>();
+			stars[i] = star.GetComponent<UISprite>();
 			// Slots 0 to currentStar-1 are filled, so with currentStar 0 no star is shown.
 			if(i<=currentStar-1){
 				stars[i].spriteName = "star";
@@ -132,8 +132,8 @@ public class UIWeaponStarController : MonoBehaviour {
 			fx.transform.parent =   gameObject.transform;
 			fx.transform.localPosition = new Vector3(stars[currentStar-1].transform.localPosition.x-5.8f,stars[currentStar-1].transform.localPosition.y+1.5f,stars[currentStar-1].transform.localPosition.z-100);
 			
-			WeaponStarFX tfx = fx.GetComponent<WeaponStarFX>();
-			tfx.targetX = stars[currentStar-1].transform.localPosition.x+10;
+			WeaponStarFX starFX = fx.GetComponent<WeaponStarFX>();
+			starFX.targetX = stars[currentStar-1].transform.localPosition.x+10;
 			
 			Debug.Log("StarFx:"+fx.transform.localPosition+" star:"+stars[currentStar-1].transform.localPosition);
 	

@@ -72,8 +72,6 @@ public class UnlockItemConfirm : MonoBehaviour {
 		// In both ad callbacks, music is switched back on only if it was on when the button was
 		// pressed.
 		bool oldFlag = GameSetting.GetInstance ().playerConfiguration.isMusicOn;
-		if (oldFlag) {
-		}
 
 
 		// The first callback grants the slot for free and refreshes; the second only hides the

@@ -82,11 +82,11 @@ public class WeaponBuyConfirmLogic : MonoBehaviour {
             weaponSprite.spriteName = weapon.name;
             // Each background width scales with its maximum rate plus an 11 pixel margin. Example:
             // a rate of 0.5 with the width at 137 gives 79.5.
-            damageProgressBg.transform.localScale = new Vector3(((float)weapon.maxRdamage)*(maxProcessBgWidth)+(11),13,0);
-            accProgressBg.transform.localScale = new Vector3(((float)weapon.maxRacc)*(maxProcessBgWidth)+(11),13,0);
-            fireProgressBg.transform.localScale = new Vector3(((float)weapon.maxRfireRate)*(maxProcessBgWidth)+(11),13,0);
-            reloadProgressBg.transform.localScale = new Vector3(((float)weapon.maxRreloadRate)*(maxProcessBgWidth)+(11),13,0);
-            clipProgressBg.transform.localScale = new Vector3(((float)weapon.maxRammo)*(maxProcessBgWidth)+(11),13,0);
+            damageProgressBg.transform.localScale = new Vector3((float)weapon.maxRdamage*maxProcessBgWidth+11,13,0);
+            accProgressBg.transform.localScale = new Vector3((float)weapon.maxRacc*maxProcessBgWidth+11,13,0);
+            fireProgressBg.transform.localScale = new Vector3((float)weapon.maxRfireRate*maxProcessBgWidth+11,13,0);
+            reloadProgressBg.transform.localScale = new Vector3((float)weapon.maxRreloadRate*maxProcessBgWidth+11,13,0);
+            clipProgressBg.transform.localScale = new Vector3((float)weapon.maxRammo*maxProcessBgWidth+11,13,0);
 
             // Zeroed so the bars show only the next level's value, with no separate gain segment.
             damageProgress.nextLevelRate = 0;

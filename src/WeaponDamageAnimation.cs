@@ -18,15 +18,15 @@ public class WeaponDamageAnimation : MonoBehaviour {
 
     void Update () {
         if(Time.time-startTime<duration) {
-            float a = 0;
-            int targetNum = Time.time-startTime<(duration/2)?originalNum:this.targetNum;
+            float alpha = 0;
+            int shownNum = Time.time-startTime<(duration/2)?originalNum:targetNum;
             // The alpha goes from 1 to 0 at the middle and back to 1. Example: at a quarter of the
             // duration it is 0.5.
-            a = Mathf.Abs((Time.time-startTime)/duration*2-1);
+            alpha = Mathf.Abs((Time.time-startTime)/duration*2-1);
             Color color = label.color;
-            color.a = a;
+            color.a = alpha;
             label.color = color;
-            label.text = targetNum.ToString();
+            label.text = shownNum.ToString();
         } else {
             label.text = targetNum.ToString();
             Color color = label.color;

@@ -133,34 +133,34 @@ public class WeaponManagerLogic : MonoBehaviour
 	{
         // The list is a copy, so the filter below can remove entries while the loop still walks
         // the original collection.
-        System.Collections.Generic.List<UserWeapon> listTMP = new System.Collections.Generic.List<UserWeapon>(GameSetting.GetInstance().weapons);
+        System.Collections.Generic.List<UserWeapon> listedWeapons = new System.Collections.Generic.List<UserWeapon>(GameSetting.GetInstance().weapons);
 
-        foreach (UserWeapon tempUserWeapon in GameSetting.GetInstance().weapons)
+        foreach (UserWeapon userWeapon in GameSetting.GetInstance().weapons)
         {
             // Outside the isJalrano setting, the three "_2" weapons stay listed only once owned;
             // everything else in this class indexes the filtered array.
             if (!GameSetting.GetInstance().isJalrano)
             {
-                if (!tempUserWeapon.hasWeapon())
+                if (!userWeapon.hasWeapon())
                 {
-                    if (tempUserWeapon.name == "AK47_2" || tempUserWeapon.name == "Shotgun_2" || tempUserWeapon.name == "zuolun_2")
+                    if (userWeapon.name == "AK47_2" || userWeapon.name == "Shotgun_2" || userWeapon.name == "zuolun_2")
                     {
-                        listTMP.Remove(tempUserWeapon);
+                        listedWeapons.Remove(userWeapon);
                     }
                 }
             }
         }
 
-        weapons = listTMP.ToArray();
+        weapons = listedWeapons.ToArray();
 
-        int indexTmp = 0;
+        int scrollIndex = 0;
         // Starts the list scroll at the main weapon, or at index 0 when the main weapon was
         // filtered out or is null.
         for (int i = 0; i < weapons.Length; i++)
         {
             if (weapons[i] == GameSetting.GetInstance().mainWeapon)
             {
-                indexTmp = i;
+                scrollIndex = i;
             }
         }
 
@@ -174,7 +174,7 @@ public class WeaponManagerLogic : MonoBehaviour
             {
                 if (weapons[i] == currentSelectedWeapon)
                 {
-                    indexTmp = i;
+                    scrollIndex = i;
                 }
             }
 
@@ -216,23 +216,23 @@ public class WeaponManagerLogic : MonoBehaviour
         updateWeaponData();
 		
         // 進行顯示偏移調正
-        if (indexTmp - 1 > 0)
+        if (scrollIndex - 1 > 0)
         {
-            indexTmp = indexTmp - 1;
+            scrollIndex = scrollIndex - 1;
         }
-        if (indexTmp > weapons.Length - 3)
+        if (scrollIndex > weapons.Length - 3)
         {
-            indexTmp = weapons.Length - 3;
+            scrollIndex = weapons.Length - 3;
         }
-        Vector3 positionTmp = root.GetFixedPosition(tablePanel.transform.position);
+        Vector3 panelPosition = root.GetFixedPosition(tablePanel.transform.position);
         // Each row is 130 units tall. The panel moves up and its clip range moves down by the same
         // amount, so the visible window scrolls while staying on screen.
-        positionTmp.y = positionTmp.y + indexTmp * 130;
-        Vector4 clipRangeTmp = tablePanel.clipRange;
-        clipRangeTmp.y = clipRangeTmp.y - indexTmp * 130;
+        panelPosition.y = panelPosition.y + scrollIndex * 130;
+        Vector4 clipRange = tablePanel.clipRange;
+        clipRange.y = clipRange.y - scrollIndex * 130;
 
-        tablePanel.transform.position = root.GetOriginalPosition(positionTmp);
-        tablePanel.clipRange = clipRangeTmp;
+        tablePanel.transform.position = root.GetOriginalPosition(panelPosition);
+        tablePanel.clipRange = clipRange;
 
         isInUpgrading = false;
 
@@ -249,30 +249,30 @@ public class WeaponManagerLogic : MonoBehaviour
     /// </summary>
     public virtual void setUpWeapon()
     {
-        int indexTmp = 0;
+        int scrollIndex = 0;
         for (int i = 0; i < weapons.Length; i++)
         {
             if (weapons[i] == currentSelectedWeapon)
             {
-                indexTmp = i;
+                scrollIndex = i;
             }
         }
 
         // Clamps the index to the range 1 to Length-2 so the spring target never scrolls past
         // either end of the list; the y target is 35 + index*130.
-        if (indexTmp > weapons.Length - 2)
+        if (scrollIndex > weapons.Length - 2)
         {
-            indexTmp = weapons.Length - 2;
+            scrollIndex = weapons.Length - 2;
         }
 
-        if (indexTmp <= 0)
+        if (scrollIndex <= 0)
         {
-            indexTmp = 1;
+            scrollIndex = 1;
         }
 
-        Vector3 positionTmp = tablePanel.transform.localPosition;
+        Vector3 panelPosition = tablePanel.transform.localPosition;
 
-        Vector3 position = new Vector3(positionTmp.x, 35 + indexTmp * 130, 0);
+        Vector3 position = new Vector3(panelPosition.x, 35 + scrollIndex * 130, 0);
 
         SpringPanel.Begin(tablePanel.gameObject, position, 13);
     }
@@ -296,13 +296,11 @@ public class WeaponManagerLogic : MonoBehaviour
 
         for (int i = 0; i < weapons.Length; i++)
         {
-            UserWeapon weaponTmp = weapons[i];
-
             Transform weaponCell = Instantiate(weaponTableCell, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
             weaponCell.parent = tableCellParent.transform;
             weaponCell.localScale = new Vector3(1, 1, 1);
             weaponCell.gameObject.GetComponent<WeaponScenTableCell>().weaponManagerLogic = this;
-            weaponCell.gameObject.GetComponent<WeaponScenTableCell>().weapon = weaponTmp;
+            weaponCell.gameObject.GetComponent<WeaponScenTableCell>().weapon = weapons[i];
             weaponCell.gameObject.GetComponent<WeaponScenTableCell>().updateData();
         }
 
@@ -508,8 +506,7 @@ public class WeaponManagerLogic : MonoBehaviour
 
                 if (!hasGoldenClip && GameSetting.GetInstance().playerConfiguration.oil <= 999)
                 {
-                    // The oil value is cast to int, so the fraction is dropped before display.
-                    restAmmoLabel.text = ((int)GameSetting.GetInstance().playerConfiguration.oil).ToString();
+                    restAmmoLabel.text = GameSetting.GetInstance().playerConfiguration.oil.ToString();
 
                     ammoBtnBackground.spriteName = "b1";
                     ammoBtnObj.GetComponent<Collider>().enabled = true;
@@ -633,7 +630,7 @@ public class WeaponManagerLogic : MonoBehaviour
 
         // The progress bars scale with the ratio between real screen height and the UI root's
         // design height.
-        float screenHeightRate = (float)Screen.height / (float)root.manualHeight;
+        float screenHeightRate = (float)Screen.height / root.manualHeight;
 
         accProgress.screenRate = screenHeightRate;
         fireProgress.screenRate = screenHeightRate;
@@ -742,29 +739,29 @@ public class WeaponManagerLogic : MonoBehaviour
 
                 buyConfirm.gameObject.name = weaponBuyConfirm.gameObject.name + "_C";
 
-                WeaponBuyConfirmLogic wbcLogic = buyConfirm.gameObject.GetComponent<WeaponBuyConfirmLogic>();
-                wbcLogic.weapon = currentSelectedWeapon;
-                wbcLogic.weaponManagerLogic = this;
-                wbcLogic.updateData();
+                WeaponBuyConfirmLogic buyConfirmLogic = buyConfirm.gameObject.GetComponent<WeaponBuyConfirmLogic>();
+                buyConfirmLogic.weapon = currentSelectedWeapon;
+                buyConfirmLogic.weaponManagerLogic = this;
+                buyConfirmLogic.updateData();
             }
         }
 	}
 
     public void OnEquip()
     {
-        Transform buyConfirm = Instantiate(chooseEquipWeaponIndex, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
+        Transform chooseEquip = Instantiate(chooseEquipWeaponIndex, new Vector3(0, 0, 0), Quaternion.identity) as Transform;
 
-        buyConfirm.gameObject.SetActive(true);
-        buyConfirm.gameObject.name = chooseEquipWeaponIndex.gameObject.name + "_C";
-        buyConfirm.parent = popupParent;
-        buyConfirm.localScale = new Vector3(1, 1, 1);
+        chooseEquip.gameObject.SetActive(true);
+        chooseEquip.gameObject.name = chooseEquipWeaponIndex.gameObject.name + "_C";
+        chooseEquip.parent = popupParent;
+        chooseEquip.localScale = new Vector3(1, 1, 1);
 
-        buyConfirm.localPosition = new Vector3(buyConfirm.localPosition.x, buyConfirm.localPosition.y, -5);
+        chooseEquip.localPosition = new Vector3(chooseEquip.localPosition.x, chooseEquip.localPosition.y, -5);
 
-        ChooseEquipIndexController ceiLogic = buyConfirm.gameObject.GetComponent<ChooseEquipIndexController>();
-        ceiLogic.weapon = currentSelectedWeapon;
-        ceiLogic.weaponManagerLogic = this;
-        ceiLogic.updateData();
+        ChooseEquipIndexController chooseEquipLogic = chooseEquip.gameObject.GetComponent<ChooseEquipIndexController>();
+        chooseEquipLogic.weapon = currentSelectedWeapon;
+        chooseEquipLogic.weaponManagerLogic = this;
+        chooseEquipLogic.updateData();
     }
 
 
@@ -829,10 +826,10 @@ public class WeaponManagerLogic : MonoBehaviour
         unlockItemConfirm.transform.localPosition = new Vector3(0, 0, -12);
         unlockItemConfirm.transform.localScale = new Vector3(1, 1, 1);
 
-        UnlockItemConfirm uicLogic = unlockItemConfirm.GetComponent<UnlockItemConfirm>();
-        uicLogic.updateObject = this.gameObject;
-        uicLogic.slot = GameSetting.GetInstance().playerConfiguration.rightWeapon;
-        uicLogic.updateData();
+        UnlockItemConfirm unlockLogic = unlockItemConfirm.GetComponent<UnlockItemConfirm>();
+        unlockLogic.updateObject = this.gameObject;
+        unlockLogic.slot = GameSetting.GetInstance().playerConfiguration.rightWeapon;
+        unlockLogic.updateData();
     }
 
     public void updateUnlockItemSlotForce()
@@ -905,7 +902,7 @@ public class WeaponManagerLogic : MonoBehaviour
             });
     }
 
-    void ShowGigtPopup()
+    void ShowGiftPopup()
     {
         giftPopup.SetActive(true);
     }
@@ -965,6 +962,6 @@ public class WeaponManagerLogic : MonoBehaviour
 
     public void OnClickBigGiftBtn()
     {
-        ShowGigtPopup();
+        ShowGiftPopup();
     }
 }

@@ -162,11 +162,11 @@ public class WeaponUI3DController : MonoBehaviour {
        // least one child. The spark is parented to this holder, placed at that child and given the
        // camera's rotation.
        currentActiveWeaponObj.GetComponent<WeaponUIBlink>().blink();
-       GameObject temp = Instantiate(sparkObject) as GameObject;
+       GameObject spark = Instantiate(sparkObject) as GameObject;
 
-       temp.transform.parent = transform;
-       temp.transform.position = currentActiveWeaponObj.transform.GetChild(0).transform.position;
-       temp.transform.rotation = camera.transform.rotation;
+       spark.transform.parent = transform;
+       spark.transform.position = currentActiveWeaponObj.transform.GetChild(0).transform.position;
+       spark.transform.rotation = camera.transform.rotation;
 
     }
 }

@@ -147,17 +147,17 @@ public class WeaponUIFire : MonoBehaviour
         {
             // The burst lasts a random time between min(2×fireSpeed, 1) and min(10×fireSpeed, 3)
             // seconds. fireSpeed 0.1 gives 0.2 to 1 s, and fireSpeed 0.5 gives 1 to 3 s.
-            float speed1 = weaponUIFire.fireSpeed * 2.0f;
-            float speed2 = weaponUIFire.fireSpeed * 10;
-            if (speed1 > 1.0f)
+            float minBurst = weaponUIFire.fireSpeed * 2.0f;
+            float maxBurst = weaponUIFire.fireSpeed * 10;
+            if (minBurst > 1.0f)
             {
-                speed1 = 1.0f;
+                minBurst = 1.0f;
             }
-            if (speed2 > 3.0f)
+            if (maxBurst > 3.0f)
             {
-                speed2 = 3.0f;
+                maxBurst = 3.0f;
             }
-            endTime = Time.time + Random.Range(speed1, speed2);
+            endTime = Time.time + Random.Range(minBurst, maxBurst);
 
             // Setting lastFireTime to -1 makes the first frame in this state fire at once,
             // provided the game has run longer than fireSpeed − 1 seconds.

@@ -40,7 +40,7 @@ public class WeaponUIProgress : MonoBehaviour {
     {
         meshFilter = gameObject.GetComponent<MeshFilter>();
 
-        Mesh m = new Mesh();
+        Mesh mesh = new Mesh();
         
 
         // The corners run from top right clockwise with matching UVs, and triangles 1-2-0 and
@@ -49,19 +49,19 @@ public class WeaponUIProgress : MonoBehaviour {
         
         Vector2[] uv = new Vector2[] { new Vector2(1, 1), new Vector2(1, 0), new Vector2(0, 0), new Vector2(0, 1) };
 
-        int[] t = new int[] { 1, 2, 0, 0, 2, 3 };
+        int[] triangles = new int[] { 1, 2, 0, 0, 2, 3 };
 
-        m.vertices = vertices;
-        m.uv = uv;
-        m.triangles = t;
-        meshFilter.sharedMesh = m;
+        mesh.vertices = vertices;
+        mesh.uv = uv;
+        mesh.triangles = triangles;
+        meshFilter.sharedMesh = mesh;
 
         // Each call makes a new mesh and a new material, so this bar's parameters do not touch
         // other bars.
-        Material c = new Material(Shader.Find("Custom/" + shaderName));
+        Material material = new Material(Shader.Find("Custom/" + shaderName));
         
-        c.SetTexture("_MainTex", progressBarTexture);
-        this.GetComponent<MeshRenderer>().sharedMaterial = c;
+        material.SetTexture("_MainTex", progressBarTexture);
+        this.GetComponent<MeshRenderer>().sharedMaterial = material;
 
         mat = this.GetComponent<MeshRenderer>().sharedMaterial;
     }

@@ -152,17 +152,17 @@ public class WeaponUIRotation : MonoBehaviour {
         /// </summary>
         public override void DoEnter()
         {
-            float speed1 = weaponUIRotation.fireSpeed * 2.0f;
-            float speed2 = weaponUIRotation.fireSpeed * 10;
-            if (speed1 > 1.0f)
+            float minBurst = weaponUIRotation.fireSpeed * 2.0f;
+            float maxBurst = weaponUIRotation.fireSpeed * 10;
+            if (minBurst > 1.0f)
             {
-                speed1 = 1.0f;
+                minBurst = 1.0f;
             }
-            if (speed2 > 3.0f)
+            if (maxBurst > 3.0f)
             {
-                speed2 = 3.0f;
+                maxBurst = 3.0f;
             }
-            endTime = Time.time + Random.Range(speed1, speed2);
+            endTime = Time.time + Random.Range(minBurst, maxBurst);
 
             // Setting lastFireTime to -1 lets the first frame in the state fire immediately once
             // the game has run longer than fireSpeed − 1 seconds.
