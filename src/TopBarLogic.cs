@@ -36,12 +36,12 @@ public class TopBarLogic : MonoBehaviour {
         Camera cam = NGUITools.FindCameraForLayer(gameObject.layer);
         
         // The y offset is negated because screen y runs the other way from NGUI's local y.
-        Vector3 backPosInWordSpace = backBtn.localPosition + new Vector3(backBtn.GetComponent<BoxCollider>().center.x,-backBtn.GetComponent<BoxCollider>().center.y,0);
+        Vector3 backCenter = backBtn.localPosition + new Vector3(backBtn.GetComponent<BoxCollider>().center.x,-backBtn.GetComponent<BoxCollider>().center.y,0);
         
 		// Maps UI units to pixels. For example x=0 with fixed width 960 gives the screen centre,
 		// Screen.width/2.
-		float x = (backPosInWordSpace.x / NGUITools.GetRoot(gameObject).GetComponent<UIRoot>().GetFixedWidth() + 0.5f) * Screen.width;
-		float y = (1 - backPosInWordSpace.y / NGUITools.GetRoot(gameObject).GetComponent<UIRoot>().manualHeight) * Screen.height;
+		float x = (backCenter.x / NGUITools.GetRoot(gameObject).GetComponent<UIRoot>().GetFixedWidth() + 0.5f) * Screen.width;
+		float y = (1 - backCenter.y / NGUITools.GetRoot(gameObject).GetComponent<UIRoot>().manualHeight) * Screen.height;
 
 		Ray ray = cam.ScreenPointToRay(new Vector3(x,  y, 0));
         
@@ -158,12 +158,12 @@ public class TopBarLogic : MonoBehaviour {
             // The Prize2 prefab is loaded once and cached for later calls.
             _getItem = Resources.Load<GameObject>("Prize2");
         }
-        GameObject find = GameObject.Instantiate(_getItem) as GameObject;
+        GameObject prize = GameObject.Instantiate(_getItem) as GameObject;
         // Parented to this bar's parent so the prize shows above it and is not moved with the bar.
-        find.transform.parent = this.transform.parent;
-        find.transform.localPosition = new Vector3(0, 0, -10);
-        find.transform.localScale = new Vector3(1f, 1f, 1f);
-        find.GetComponent<ShowItem>().UpdateData(spriteName, num);
+        prize.transform.parent = this.transform.parent;
+        prize.transform.localPosition = new Vector3(0, 0, -10);
+        prize.transform.localScale = new Vector3(1f, 1f, 1f);
+        prize.GetComponent<ShowItem>().UpdateData(spriteName, num);
     }
 
     public void ShowGetItem(List<string> spriteNameList, List<int> numList)
@@ -172,10 +172,10 @@ public class TopBarLogic : MonoBehaviour {
         {
             _getItem = Resources.Load<GameObject>("Prize2");
         }
-        GameObject find = GameObject.Instantiate(_getItem) as GameObject;
-        find.transform.parent = this.transform.parent;
-        find.transform.localPosition = new Vector3(0, 0, -10);
-        find.transform.localScale = new Vector3(1f, 1f, 1f);
-        find.GetComponent<ShowItem>().UpdateData(spriteNameList, numList);
+        GameObject prize = GameObject.Instantiate(_getItem) as GameObject;
+        prize.transform.parent = this.transform.parent;
+        prize.transform.localPosition = new Vector3(0, 0, -10);
+        prize.transform.localScale = new Vector3(1f, 1f, 1f);
+        prize.GetComponent<ShowItem>().UpdateData(spriteNameList, numList);
     }
 }

@@ -33,7 +33,7 @@ public class UICloudManager : MonoBehaviour {
 		float startX = 0-transform.localPosition.x-root.GetFixedWidth()/2-400;
 		float startY = 0- transform.localPosition.y - root.manualHeight/2+50;
 		Vector3 cloudStart  = new Vector3(startX,Random.Range(startY,0-transform.localPosition.y+root.manualHeight/2-50),0);
-		float radio = Random.Range(10f,40f);
+		float spread = Random.Range(10f,40f);
 		
 		for(int i=0;i<2;i++){
 			
@@ -43,7 +43,7 @@ public class UICloudManager : MonoBehaviour {
 		cloud.transform.parent = transform;
 		float cloudScale = Random.Range(2.0f,4.0f);
 		cloud.transform.localScale = new Vector3(75*cloudScale,36*cloudScale,1);
-		cloud.transform.localPosition = cloudStart+new Vector3(Random.Range(0,-radio),Random.Range(-radio,radio),0);
+		cloud.transform.localPosition = cloudStart+new Vector3(Random.Range(0,-spread),Random.Range(-spread,spread),0);
 		
 		float speedTime = Random.Range(30f,40f);
 		
