@@ -19,7 +19,7 @@ public class LoadingImageScaler : MonoBehaviour {
 		
 		float fixedWidth = root.GetFixedWidth();
 		float fixedHeight = root.activeHeight;
-		float fixedAspect = (float)fixedWidth / fixedHeight;
+		float fixedAspect = fixedWidth / fixedHeight;
 	
 		float width,height;
 		// For a 1136x640 screen and 960x640 bounds, 1.775 is not below 1.5, so height fits:
