@@ -16,23 +16,23 @@ public class MissionNotificationController : MonoBehaviour {
 	}
 	
 	
-	public void ShowNotification(string[] ws)
+	public void ShowNotification(string[] words)
 	{
-		StartCoroutine(ShowNotificationDelay(ws));
+		StartCoroutine(ShowNotificationDelay(words));
 	}
 	
-	IEnumerator ShowNotificationDelay(string[] ws)
+	IEnumerator ShowNotificationDelay(string[] words)
 	{
-		foreach(string word in ws)
+		foreach(string word in words)
 		{
-			GameObject notificationPrefab = Instantiate(originalObject) as GameObject;
-			notificationPrefab.SetActive(true);
-			notificationPrefab.transform.parent = transform;
-			notificationPrefab.transform.localPosition = new Vector3(0,0,0);
-			notificationPrefab.transform.localScale = originalObject.transform.localScale;
+			GameObject notification = Instantiate(originalObject) as GameObject;
+			notification.SetActive(true);
+			notification.transform.parent = transform;
+			notification.transform.localPosition = new Vector3(0,0,0);
+			notification.transform.localScale = originalObject.transform.localScale;
 			
 			Debug.Log("ws:"+word);
-			float time = notificationPrefab.GetComponent<MissionNotificationWord>().ShowNotification(word);
+			float time = notification.GetComponent<MissionNotificationWord>().ShowNotification(word);
 			// Waits the time the word returns, so the next word spawns 0.2 s after the previous
 			// one starts rising and fading.
 			yield return new WaitForSeconds(time);
