@@ -19,11 +19,11 @@ public class GamePanelUILoading : MonoBehaviour {
 		index = index%14;
 		// The first seven steps switch indicators on one by one; the next seven switch them off in
 		// the same order.
-		int color = index/7;
+		int half = index/7;
 		index = index%7;
 		for (int i = 0; i < gs.Length; i++)
 		{
-			if(color == 0)
+			if(half == 0)
 			{
 				if(i<index)
 				{
