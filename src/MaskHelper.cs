@@ -36,9 +36,9 @@ public class MaskHelper : MonoBehaviour {
 			transform.position = anchor.transform.position;
 			transform.localScale = anchor.transform.localScale;
 			Vector3 origin = transform.localPosition;
-			Vector3 moment = origin + new Vector3(offset.x*transform.localScale.x,offset.y*transform.localScale.y,0);
-			moment.z = 0;
-			transform.localPosition = moment;
+			Vector3 position = origin + new Vector3(offset.x*transform.localScale.x,offset.y*transform.localScale.y,0);
+			position.z = 0;
+			transform.localPosition = position;
 		}
 		
 	}
