@@ -791,10 +791,10 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
         {
             // Oil is split into whole and hundredths parts. For example, 12.345 shows "12." and
             // "34". The fraction is truncated to two digits, so 12.05 shows "05".
-            int am = (int)ammo;
-            int sm = (int)((ammo - am)*100);
-            ammoLabel.text = string.Empty + am+".";
-            ammo2Label.text = sm.ToString("00");
+            int whole = (int)ammo;
+            int hundredths = (int)((ammo - whole)*100);
+            ammoLabel.text = string.Empty + whole+".";
+            ammo2Label.text = hundredths.ToString("00");
             hasGoldenClipSign.gameObject.SetActive(false);
         }
         else
@@ -833,10 +833,10 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
 
     public void showWarningWord(string word)
     {
-        GameObject obj = Instantiate(warningObject) as GameObject;
-        obj.transform.parent = warningObjectParent;
-        obj.transform.localPosition = new Vector3(0f, 0f, 0f);
-        obj.transform.localScale = new Vector3(1f, 1f, 1f);
+        GameObject warning = Instantiate(warningObject) as GameObject;
+        warning.transform.parent = warningObjectParent;
+        warning.transform.localPosition = new Vector3(0f, 0f, 0f);
+        warning.transform.localScale = new Vector3(1f, 1f, 1f);
 
         NGUITools.PlaySound(alertClip);
 
@@ -885,9 +885,9 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
     public void ShowSuccessSignObject()
     {
         GetComponent<HurtFadeController>().enabled = false;
-        foreach (GameObject obj in hideUIs)
+        foreach (GameObject hideUI in hideUIs)
         {
-            TweenAlphaGroup.Begin(obj, 0.5f, 0);
+            TweenAlphaGroup.Begin(hideUI, 0.5f, 0);
         }
 
 
@@ -897,9 +897,9 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
     public void ShowFailedSignObject()
     {
         GetComponent<HurtFadeController>().enabled = false;
-        foreach (GameObject obj in hideUIs)
+        foreach (GameObject hideUI in hideUIs)
         {
-            TweenAlphaGroup.Begin(obj, 0.5f, 0);
+            TweenAlphaGroup.Begin(hideUI, 0.5f, 0);
         }
         failedSignObject.SetActive(true);
     }
@@ -989,13 +989,13 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
                 if (GameSetting.GetInstance().buyAmmo(currentWeapon))
                 {
                     Resource res = currentWeapon.buyAmmoResource();
-                    GameObject flayGoldObj = Instantiate(flyGoldOriginal) as GameObject;
-                    flayGoldObj.transform.parent = weapinSprite.transform.parent;
+                    GameObject flyGoldObj = Instantiate(flyGoldOriginal) as GameObject;
+                    flyGoldObj.transform.parent = weapinSprite.transform.parent;
                     // The cost animation starts offset from the weapon icon by (-100, -40) in the
                     // icon's parent space.
-                    flayGoldObj.transform.localPosition = weapinSprite.transform.localPosition + new Vector3(-100, -40, 5);
-                    flayGoldObj.transform.localScale = new Vector3(1, 1, 1);
-                    flayGoldObj.GetComponent<FlyingGoldController>().startNegativeAnim(res.cash, 1);
+                    flyGoldObj.transform.localPosition = weapinSprite.transform.localPosition + new Vector3(-100, -40, 5);
+                    flyGoldObj.transform.localScale = new Vector3(1, 1, 1);
+                    flyGoldObj.GetComponent<FlyingGoldController>().startNegativeAnim(res.cash, 1);
                     playerPropsManager.updateWeaponAmmo();
                     if (GameSetting.GetInstance().playerConfiguration.isSoundOn)
                     {
@@ -1027,7 +1027,7 @@ public class SnipUIManager : MonoBehaviour,IPauseCallback,IUIItemSlotCallback
         // events add nothing.
         if (ammoObject.GetComponent<TweenAlphaGroup>() == null)
         {
-            TweenAlphaGroup tw = ammoObject.AddComponent<TweenAlphaGroup>();
+            ammoObject.AddComponent<TweenAlphaGroup>();
         }
     }
 
