@@ -119,7 +119,7 @@ public class UISpriteAnimationFixed : MonoBehaviour
 		{
 			if(Time.time>lastAnimationTime+deltaTime || lastAnimationTime<=0){
 				mDelta += Time.deltaTime;
-				float rate = 1f /( float)mFPS;
+				float rate = 1f / mFPS;
 				
 				if (rate < mDelta)
 				{
