@@ -31,16 +31,16 @@ public class TimeFreezeFXController : MonoBehaviour
         {
             if (sprites != null && sprites.Length > 0)
             {
-                foreach (UIWidget r in sprites)
+                foreach (UIWidget sprite in sprites)
                 {
-                    r.alpha = value;
+                    sprite.alpha = value;
                     if (value <= 0)
                     {
-                        r.enabled = false;
+                        sprite.enabled = false;
                     }
                     else
                     {
-                        r.enabled = true;
+                        sprite.enabled = true;
                     }
                 }
             }

@@ -146,8 +146,8 @@ public class UICalcColliderExpression : MonoBehaviour {
 			return p.x;
 		}
 		else if(name.Length > 2 && name[0] == 'a'  && Char.IsNumber(name[1])){
-			String target = name.Substring(1,name.Length - 2);
-			int index = int.Parse(target);
+			String digits = name.Substring(1,name.Length - 2);
+			int index = int.Parse(digits);
 			if(index < anchors.Length){
 			   if(name[name.Length - 1] == 'x'){
 					return root.GetFixedPosition(anchors[index].position).x;

@@ -148,8 +148,8 @@ public class UICalcExpression : MonoBehaviour {
 			return scale.x;
 		}else if(name.Length>2 && name[0] == 'a' && char.IsNumber(name[1])){
 			
-			string sub = name.Substring(1,name.Length-2);
-			int index = int.Parse(sub);
+			string digits = name.Substring(1,name.Length-2);
+			int index = int.Parse(digits);
 			if( index < anchors.Length){
 				if(name[name.Length-1] == 'x'){
 					CalcObject(anchors[index].gameObject);

@@ -152,10 +152,10 @@ public class UIStretchReverse : MonoBehaviour
 				// Both measures are rescaled so the height equals the root's active height,
 				// keeping the screen's aspect ratio. For 1136x640 pixels and an active height of
 				// 320 the factor is 0.5, giving w = 568 and h = 320.
-				float overflowArea = (mRoot.activeHeight/ h);
+				float heightScale = (mRoot.activeHeight/ h);
 				
-				w *= overflowArea; 
-				h *= overflowArea; 
+				w *= heightScale; 
+				h *= heightScale; 
 			}
 
 			Vector3 scale = mTrans.localScale;
