@@ -20,7 +20,7 @@ public class ZombieFlyGenerator : SZEvent
         protected IEnumerator GenerateZombies()
         {
             Debug.Log("GenerateZombies");
-            for (int num = this.num; num > 0; --num)
+            for (int remaining = this.num; remaining > 0; --remaining)
             {
                 // Offsets go only in the positive direction, from 0 up to each component of
                 // randomPositionRange.
@@ -64,17 +64,17 @@ public class ZombieFlyGenerator : SZEvent
 
         public int aliveZombie()
         {
-            int num = 0;
+            int count = 0;
             for (int i = 0; i < transform.childCount; i++)
             {
-                Transform childT = transform.GetChild(i);
-                FSMZombieAI childZombieAI = childT.gameObject.GetComponent<FSMZombieAI>();
+                Transform child = transform.GetChild(i);
+                FSMZombieAI childZombieAI = child.gameObject.GetComponent<FSMZombieAI>();
                 if(childZombieAI.isLive)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         public bool isKillAll()

@@ -24,8 +24,8 @@ public class ZombieFlyGeneratorCurve : SZEvent
                 int currentTime = (int)(Time.time - markTime);
                 // The curve value is truncated, e.g. 2.7 spawns 2 zombies and a value below 1
                 // spawns none.
-                int num = (int)generateCurve.Evaluate(currentTime);
-                for (int i =0; i < num; i++)
+                int count = (int)generateCurve.Evaluate(currentTime);
+                for (int i =0; i < count; i++)
                 {
                     // Unlike the count spawner, offsets range both ways around the spawner.
                     float x = transform.position.x + Random.Range(-randomPositionRange.x, randomPositionRange.x);
@@ -70,17 +70,17 @@ public class ZombieFlyGeneratorCurve : SZEvent
 
         public int aliveZombie()
         {
-            int num = 0;
+            int count = 0;
             for (int i = 0; i < transform.childCount; i++)
             {
-                Transform childT = transform.GetChild(i);
-                FSMZombieAI childZombieAI = childT.gameObject.GetComponent<FSMZombieAI>();
+                Transform child = transform.GetChild(i);
+                FSMZombieAI childZombieAI = child.gameObject.GetComponent<FSMZombieAI>();
                 if (childZombieAI.isLive)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         public bool isKillAll()

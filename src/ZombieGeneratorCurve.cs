@@ -138,10 +138,10 @@ public class ZombieGeneratorCurve : SZEvent {
     public int aliveZombie() {
         int count = 0;
         for (int i = 0; i < transform.childCount; i++) {
-            Transform obj = transform.GetChild(i);
-            FSMZombieAI script = obj.gameObject.GetComponent<FSMZombieAI>();
+            Transform child = transform.GetChild(i);
+            FSMZombieAI zombieAI = child.gameObject.GetComponent<FSMZombieAI>();
 
-            if (script != null && script.gameObject!= null && script.isLive) {
+            if (zombieAI != null && zombieAI.gameObject!= null && zombieAI.isLive) {
                 count++;
             }
         }

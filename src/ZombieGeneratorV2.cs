@@ -104,11 +104,11 @@ public class ZombieGeneratorV2 : SZEvent {
     public int aliveZombie() {
         int count = 0;
         for (int i = 0; i < transform.childCount; i++) {
-            Transform obj = transform.GetChild(i);
-            FSMZombieAI script = obj.gameObject.GetComponent<FSMZombieAI>();
+            Transform child = transform.GetChild(i);
+            FSMZombieAI zombieAI = child.gameObject.GetComponent<FSMZombieAI>();
 
             // Every child is assumed to carry FSMZombieAI; a child without one would throw here.
-            if (script.isLive ) {
+            if (zombieAI.isLive ) {
                 count++;
             }
         }

@@ -73,10 +73,10 @@ public class ZombieGroupGenerator : SZEvent {
 
                 // The local offset goes through the spawner's transform, so scale and rotation of
                 // the spawner shape the pasture.
-                Transform zombiePlane = (Instantiate(zombieLoaded.transform,
+                Transform zombieTransform = (Instantiate(zombieLoaded.transform,
                                                     gameObject.transform.localToWorldMatrix.MultiplyPoint(new Vector3(x, 0, z)),
                                                     Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(-360f, 360f), 0))) as Transform);
-                GameObject zombie = zombiePlane.gameObject;
+                GameObject zombie = zombieTransform.gameObject;
 
                 zombie.name = zombieLoaded.name;
 
@@ -164,9 +164,9 @@ public class ZombieGroupGenerator : SZEvent {
             z = UnityEngine.Random.Range(-pastureRange, pastureRange);
         } while (x * x + z * z >= pastureRange * pastureRange);
 
-        Vector3 my_p = new Vector3(x, 0, z);
+        Vector3 localPoint = new Vector3(x, 0, z);
         
-        return transform.localToWorldMatrix.MultiplyPoint3x4(my_p);
+        return transform.localToWorldMatrix.MultiplyPoint3x4(localPoint);
     }
 
     /// <summary>
@@ -176,10 +176,10 @@ public class ZombieGroupGenerator : SZEvent {
     public int aliveZombie() {
         int count = 0;
         for (int i = 0; i < transform.childCount; i++) {
-            Transform obj = transform.GetChild(i);
-            FSMZombieAI script = obj.gameObject.GetComponent<FSMZombieAI>();
+            Transform child = transform.GetChild(i);
+            FSMZombieAI zombieAI = child.gameObject.GetComponent<FSMZombieAI>();
 
-            if (script.isLive) {
+            if (zombieAI.isLive) {
                 count++;
             }
         }
