@@ -192,17 +192,17 @@ public class ZombieAIV2 : MonoBehaviour {
            state = State.Idle;
        }
        if(state == State.Idle){
-            bool isAttrackExist = false;
+            bool inSight = false;
             if (sightDistance > 0) {
                 float distance = getDistance();
                 if (distance < sightDistance) {
-                    isAttrackExist = true;
+                    inSight = true;
                 }
             }
             else {
-                isAttrackExist = true;
+                inSight = true;
             }
-            if(isAttrackExist){
+            if(inSight){
                 state = State.Move;
             }
         }
@@ -325,17 +325,17 @@ public class ZombieAIV2 : MonoBehaviour {
                 // The flight time is taken as the sum of two square-root terms, rise from the
                 // throw point and fall to 0.7 above the target; horizontal force is distance over
                 // that time, scaled by 100.
-                float x = (GetTargetObject().transform.position.x + Random.Range(-0.25f,0.25f) - throwTransform.position.x) * 100
+                float forceX = (GetTargetObject().transform.position.x + Random.Range(-0.25f,0.25f) - throwTransform.position.x) * 100
                                 / (Mathf.Sqrt((y - (throwTransform.position.y))*0.2f)
                                     + Mathf.Sqrt((y - (GetTargetObject().transform.position.y + 0.7f))*0.2f)); //用二次函数法计算出x轴上的力
                 // Vertical force from the same y.
-                float z = Mathf.Sqrt(20*(y - (throwTransform.position.y))) * 100; // 计算y轴上的力
-                float w = 100 * (GetTargetObject().transform.position.z + Random.Range(-0.25f,0.25f) - throwTransform.position.z)
+                float forceY = Mathf.Sqrt(20*(y - (throwTransform.position.y))) * 100; // 计算y轴上的力
+                float forceZ = 100 * (GetTargetObject().transform.position.z + Random.Range(-0.25f,0.25f) - throwTransform.position.z)
                                 / (Mathf.Sqrt((y - (throwTransform.position.y))*0.2f)
                                     + Mathf.Sqrt((y - (GetTargetObject().transform.position.y + 0.7f))*0.2f)); //计算z轴上的力
                 // Applying the force at a point jittered by up to 1 unit on x and z adds spin to
                 // the thrown object.
-                rb.AddForceAtPosition(new Vector3(x, z, w),speedPoint);
+                rb.AddForceAtPosition(new Vector3(forceX, forceY, forceZ),speedPoint);
             }else{
                 Debug.LogError("throwObject Null");
             }
@@ -559,13 +559,13 @@ public class ZombieAIV2 : MonoBehaviour {
     IEnumerator BodyDispear(){
         agent.enabled = false;
 
-        Collider bc = zombieHead.gameObject.GetComponent<Collider>();
-        if(bc!=null){
-            bc.enabled = false;
+        Collider headCollider = zombieHead.gameObject.GetComponent<Collider>();
+        if(headCollider!=null){
+            headCollider.enabled = false;
         }
-        Collider hc = zombieBody.gameObject.GetComponent<Collider>();
-        if(hc!=null){
-            hc.enabled = false;
+        Collider bodyCollider = zombieBody.gameObject.GetComponent<Collider>();
+        if(bodyCollider!=null){
+            bodyCollider.enabled = false;
         }
         yield return new WaitForSeconds(1f);
         startDissolve = true;

@@ -272,10 +272,10 @@ public class ZombieBossAI : MonoBehaviour
 				cloneObject.SetActive (true);
 				Rigidbody rb = cloneObject.AddComponent<Rigidbody> ();
 				
-				Vector3 targetPos = cloneObject.transform.position;
+				Vector3 forcePoint = cloneObject.transform.position;
 				
-				targetPos.z = targetPos.z + Random.Range (-1f, 1f);
-				targetPos.x = targetPos.x + Random.Range (-1f, 1f);
+				forcePoint.z = forcePoint.z + Random.Range (-1f, 1f);
+				forcePoint.x = forcePoint.x + Random.Range (-1f, 1f);
 				
 				float height = Mathf.Max (throwTransform.position.y, GetTargetObject ().transform.position.y + 0.7f) + 2 + Random.Range (-1f, 1f);
 				float targetX = GetTargetObject ().transform.position.x + Random.Range (-0.25f, 0.25f);
@@ -291,7 +291,7 @@ public class ZombieBossAI : MonoBehaviour
 				float y = 100 * Mathf.Sqrt (2.0f * 10 * (height - throwTransform.position.y));//竖直投掷初始速度
 				float z = 100 * ((targetZ - throwTransform.position.z) / (Mathf.Sqrt ((height - throwTransform.position.y) * 0.2f) + Mathf.Sqrt ((height - targetY) * 0.2f)));//垂直投掷初始速度
 				
-				rb.AddForceAtPosition (new Vector3 (x, y, z), targetPos);//给手榴弹添加速度
+				rb.AddForceAtPosition (new Vector3 (x, y, z), forcePoint);//给手榴弹添加速度
 				
 			} else {
 				Debug.LogError ("throwObject Null");
@@ -475,13 +475,13 @@ public class ZombieBossAI : MonoBehaviour
 			playerPropsManager.updateZombieTargetHandle -= OnUpdateZombieTarget;
 		}
 		agent.enabled = false;
-		Collider bc = zombieHead.gameObject.GetComponent<Collider> ();
-		if (bc != null) {
-			bc.enabled = false;
+		Collider headCollider = zombieHead.gameObject.GetComponent<Collider> ();
+		if (headCollider != null) {
+			headCollider.enabled = false;
 		}
-		Collider hc = zombieBody.gameObject.GetComponent<Collider> ();
-		if (hc != null) {
-			hc.enabled = false;
+		Collider bodyCollider = zombieBody.gameObject.GetComponent<Collider> ();
+		if (bodyCollider != null) {
+			bodyCollider.enabled = false;
 		}
 		yield return new WaitForSeconds (2);
 		startDissolve = true;
@@ -561,13 +561,13 @@ public class ZombieBossAI : MonoBehaviour
 	}
 
 	public void OnStep () {
-		float dist = getDistance();  
-		float v = 0;
-		if(dist < 30) {
+		float distance = getDistance();  
+		float boomValue = 0;
+		if(distance < 30) {
 			// Camera shake falls off linearly from 0.2 at distance 0 to 0 at 30 units.
-			v = (30- dist)/30*0.2f;
+			boomValue = (30- distance)/30*0.2f;
 		}
-		cameraObject.SendMessage("boom",v);
+		cameraObject.SendMessage("boom",boomValue);
 	}
 
 	IEnumerator roarAction () {
