@@ -188,8 +188,8 @@ public class ZombieFlyAI : MonoBehaviour
             float distance = getDistance();
             Vector3 relative = GetTargetObject().transform.position - transform.position;
             relative.y = 0;
-            Quaternion targetQuan = Quaternion.LookRotation(relative);
-            float angle = Quaternion.Angle(targetQuan, transform.rotation);
+            Quaternion targetRotation = Quaternion.LookRotation(relative);
+            float angle = Quaternion.Angle(targetRotation, transform.rotation);
             // Starts only when no action runs, so attack, hit and attack again can't overlap.
             if (hp > 0 && distance < GetMeleeAttackRange() && action == Action.none)
             {
@@ -397,12 +397,12 @@ public class ZombieFlyAI : MonoBehaviour
 
     bool isOnceAnimationPlaying()
     {
-        foreach (AnimationState animationStatas in animation)
+        foreach (AnimationState animationState in animation)
         {
-            if (animationStatas.enabled && 
-                animationStatas.wrapMode != WrapMode.Loop && 
-                animationStatas.wrapMode != WrapMode.PingPong &&
-                animationStatas.time < animationStatas.length)
+            if (animationState.enabled && 
+                animationState.wrapMode != WrapMode.Loop && 
+                animationState.wrapMode != WrapMode.PingPong &&
+                animationState.time < animationState.length)
             { 
                 return true;
             }
@@ -428,8 +428,8 @@ public class ZombieFlyAI : MonoBehaviour
     {
         // The added Rigidbody lets the dead body fall under physics before dissolving a second
         // later.
-        Rigidbody r = gameObject.AddComponent<Rigidbody>();
-        r.freezeRotation = true;
+        Rigidbody body = gameObject.AddComponent<Rigidbody>();
+        body.freezeRotation = true;
         yield return new WaitForSeconds(1);
         startDissolve = true;
         mRenderer.material.shader = shaderDissolve;
@@ -498,9 +498,9 @@ public class ZombieFlyAI : MonoBehaviour
         // The offset is rotated by the target's rotation, so it spans up to ±0.5 in the target's
         // own X and Y.
         target = GetTargetObject().transform.position;
-        float attactOffsetX = Random.Range(-0.5f, 0.5f);
-        float attactOffsetY = Random.Range(-0.5f, 0.5f);
-        attackPositionOffset = new Vector3(attactOffsetX, attactOffsetY, 0);
+        float attackOffsetX = Random.Range(-0.5f, 0.5f);
+        float attackOffsetY = Random.Range(-0.5f, 0.5f);
+        attackPositionOffset = new Vector3(attackOffsetX, attackOffsetY, 0);
         attackPositionOffset = GetTargetObject().transform.rotation * attackPositionOffset;
     }
 
@@ -515,9 +515,9 @@ public class ZombieFlyAI : MonoBehaviour
             action = Action.none;
         }
         target = GetTargetObject().transform.position;
-        float attactOffsetX = Random.Range(-0.5f, 0.5f);
-        float attactOffsetY = Random.Range(-0.5f, 0.5f);
-        attackPositionOffset = new Vector3(attactOffsetX, attactOffsetY, 0);
+        float attackOffsetX = Random.Range(-0.5f, 0.5f);
+        float attackOffsetY = Random.Range(-0.5f, 0.5f);
+        attackPositionOffset = new Vector3(attackOffsetX, attackOffsetY, 0);
         attackPositionOffset = GetTargetObject().transform.rotation * attackPositionOffset;
         // Retargeting makes the zombie turn almost at once toward the new target.
         angularSpeed = 1000;
