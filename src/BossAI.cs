@@ -34,12 +34,12 @@ public class BossAI : ZombieAI {
 			obstacle.enabled = false;
 		}
 		agent.enabled = true;
-		float mSpeed = 1.0f;
+		float motionSpeed = 1.0f;
 		if(playerPropsManager != null){
-			mSpeed = playerPropsManager.zombieMotionSpeed;
+			motionSpeed = playerPropsManager.zombieMotionSpeed;
 		}
-		agent.speed = getSpeed() * mSpeed;
-		agent.angularSpeed = angularSpeed * mSpeed;
+		agent.speed = getSpeed() * motionSpeed;
+		agent.angularSpeed = angularSpeed * motionSpeed;
 		// The destination is refreshed only on the first call or after 3 seconds; between
 		// refreshes the agent keeps steering toward the old point.
 		if(lastModifiedTargetTime == 0 || Time.time - lastModifiedTargetTime > 3.0f){

@@ -585,10 +585,10 @@ public class FSMZombieAI : MonoBehaviour
 		
 	}
 	
-	public virtual void fadeBody(float m_fTime) {
+	public virtual void fadeBody(float amount) {
 		foreach(Renderer renderer in mRenderers){
 			// Sets the dissolve _Amount on every renderer; the caller supplies the progress value.
-			renderer.material.SetFloat("_Amount",m_fTime);
+			renderer.material.SetFloat("_Amount",amount);
 		}
 	}
 
@@ -639,10 +639,10 @@ public class FSMZombieAI : MonoBehaviour
 			DestroyImmediate (burnAudioSource.gameObject);
 		}
 		if(hadBurnSound || iZombieEnvironment.canGetBurnSound()){
-			GameObject gameObject=new GameObject("burnAudioSource");
+			GameObject burnAudioObject=new GameObject("burnAudioSource");
 			// Placed halfway between the player and the zombie.
-			gameObject.transform.position=iZombieEnvironment.position+(transform.position-iZombieEnvironment.position)/2f;
-			burnAudioSource=gameObject.AddComponent<AudioSource>();
+			burnAudioObject.transform.position=iZombieEnvironment.position+(transform.position-iZombieEnvironment.position)/2f;
+			burnAudioSource=burnAudioObject.AddComponent<AudioSource>();
 			burnAudioSource.loop=true;
 			burnAudioSource.clip=(AudioClip)Resources.Load ("audio/burn", typeof (AudioClip));
 			if(GameSetting.GetInstance().playerConfiguration.isSoundOn){

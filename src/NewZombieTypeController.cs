@@ -28,14 +28,14 @@ public class NewZombieTypeController : MonoBehaviour {
 			count = 3;
 		}
 		for (int i = 0; i < count; i++) {
-			GameObject newless = Instantiate(originalItem) as GameObject;
-			newless.transform.parent = grid.transform;
-			newless.transform.localScale = new Vector3(342.0f, 342.0f, 1.0f);
-			newless.transform.localPosition = new Vector3(0.0f, -12.0f, -1.0f);
-			newless.GetComponent<UISprite>().spriteName = zombies[i];
+			GameObject item = Instantiate(originalItem) as GameObject;
+			item.transform.parent = grid.transform;
+			item.transform.localScale = new Vector3(342.0f, 342.0f, 1.0f);
+			item.transform.localPosition = new Vector3(0.0f, -12.0f, -1.0f);
+			item.GetComponent<UISprite>().spriteName = zombies[i];
 			// MakePixelPerfect follows the fixed scale, resizing the item to its sprite's own
 			// dimensions.
-			newless.GetComponent<UISprite>().MakePixelPerfect();
+			item.GetComponent<UISprite>().MakePixelPerfect();
 		}
 		grid.Reposition();
 	}
