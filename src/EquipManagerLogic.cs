@@ -747,7 +747,7 @@ public class EquipManagerLogic : MonoBehaviour {
 		topBar.GetComponent<TopBarLogic>().showLoading(true);
 	}
 
-	void ShowGigtPopup(){
+	void ShowGiftPopup(){
 		giftPopup.SetActive(true);
 	}
 	public void OnClickGiftPopupClose(){
@@ -785,7 +785,7 @@ public class EquipManagerLogic : MonoBehaviour {
 	}
 	public void OnClickBigGiftBtn(UserWeapon weapon){
 		currentSelectedWeapon = weapon;
-		ShowGigtPopup();
+		ShowGiftPopup();
 	}
 	
 }
